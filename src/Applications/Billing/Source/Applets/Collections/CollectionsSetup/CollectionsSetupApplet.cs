@@ -1,0 +1,779 @@
+using System;
+using Welririx.Core;
+using Welririx.Core.Business;
+using Welririx.Core.Search;
+using Welririx.Common;
+using Welririx.Security;
+using Welririx.Billing;
+using Welririx.UI.Web;
+using Welririx.UI.Web.Applets.Search;
+using Welririx.UI.Web.Controls;
+using BillingCommonConstants;
+namespace Welririx.Billing
+{
+    public partial class CollectionsSetupApplet : VisualApplet
+    {
+        #region private methods
+        /// <summary>
+        /// Loads Alert row from grid state
+        /// </summary>
+        /// <param name="p_PageMode">p_PageMode</param>
+        private Result LoadMSAlertByGridRow(COLLECTIONS_PAGE_MODE p_PageMode)
+        {
+            Result rsltReturn = Result.Success;
+
+            if(base.ValidatePageControls())
+            {
+                // New Component
+                IDelinquencyMSAlert objMSAlert = base.NewComponent(m_COLLECTIONSALERTMoniker, base.CurrentUser) as IDelinquencyMSAlert;
+                GridState.GridRowCollection objGridRow = new GridState.GridRowCollection();
+               
+                if (objMSAlert == null)
+                {
+                    rsltReturn += new Result(this, 2, ResultSeverity.Error, LoadLocalString("LoadMSAlertByGridRowUnabletoLoadObj"));
+                }
+                //GridStateRow
+               
+                GridState objAlertGridState = base.GetControlValue(base.GetDecoratedName("gridMSAlert")) as GridState;
+                if (objAlertGridState == null)
+                {
+                    rsltReturn += new Result(this, 5, ResultSeverity.Error, LoadLocalString("LoadMSAlertByGridRowCouldNotGetGridState"));
+                }
+
+                // Get the parent ID
+                string strParentID = Converter.CastToString(this.GetStateValue("GridParentNodeID"));
+                if (strParentID == null)
+                {
+                    rsltReturn += new Result(this, 4, ResultSeverity.Error, LoadLocalString("LoadMSAlertByGridRowUnabletoGetParentID"));
+                }
+
+                if (rsltReturn.IsSuccess)
+                {
+                    rsltReturn += objMSAlert.Clear();
+                    if (rsltReturn.IsSuccess)
+                    {
+                        if (p_PageMode == COLLECTIONS_PAGE_MODE.Create)
+                        {
+                            objGridRow = objAlertGridState.AddedRows;
+                        }
+                        else if (p_PageMode == COLLECTIONS_PAGE_MODE.Edit)
+                        {
+                            objGridRow = objAlertGridState.UpdatedRows;
+                            ((IDelinquencyMSAlertBase)objMSAlert).MilestoneAlertKey = GetIntCellValue(objGridRow[0].Cells["gcMilestoneAlertKey"].Value);
+                            rsltReturn += ((IComponent)objMSAlert).LoadByKey();
+                        }
+                        else if (p_PageMode == COLLECTIONS_PAGE_MODE.Delete)
+                        {
+                            if (objAlertGridState.DeletedKeys.Count > 0)
+                            {
+                                ((IDelinquencyMSAlertBase)objMSAlert).MilestoneAlertKey = GetIntCellValue(objAlertGridState.DeletedKeys[0]);
+                                rsltReturn += ((IComponent)objMSAlert).LoadByKey();
+                            }
+                        }
+
+                    }
+
+                    //DIRECTION: AlertCode need validation
+                    bool boolValidCode = NullDefault.BoolDefault;
+                    if (rsltReturn.IsSuccess && p_PageMode != COLLECTIONS_PAGE_MODE.Delete)
+                    {
+                        ((IDelinquencyMilestoneBase)((IDelinquencyMSAlertBase)objMSAlert).Milestone).MilestoneKey = Converter.CastToInt(strParentID);
+                        ((IDelinquencyMSAlertBase)objMSAlert).Alert.Code = GetStringCellValue(objGridRow[0].Cells["gcAlertDefineKey"].Value);
+                        //check if this alert is valid
+                        Result validateCodeRslt = Result.Success;
+                        validateCodeRslt += ((IComponent)((IDelinquencyMSAlertBase)objMSAlert).Alert).LoadByID();
+                        if (validateCodeRslt.IsSuccess)
+                        {
+                            if (validateCodeRslt.IsNoDataFound)
+                            {                                
+                                validateCodeRslt += this.DisplayMessage("InvalidAlertCode");
+                                if (validateCodeRslt.IsSuccess)
+                                {
+                                    validateCodeRslt += DisplayMilestoneGrid(m_CollectionsMSAlerts, "/CollectionsSetupMS_Alert.ascx");
+                                }
+                            }
+                            else
+                            {
+                                boolValidCode = true;
+                            }
+                        }
+                        rsltReturn += validateCodeRslt;
+                        //Direction: ConditionFormula. 
+                        if (rsltReturn.IsSuccess)
+                        {
+                            ((IDelinquencyMSAlertBase)objMSAlert).IncrementResolution.Code = this.GetStringCellValue(objGridRow[0].Cells["gcIncrement"].Value);
+                            ((IDelinquencyMSAlertBase)objMSAlert).DecrementResolution.Code = this.GetStringCellValue(objGridRow[0].Cells["gcIncrement"].Value);
+                            ((IDelinquencyMSAlertBase)objMSAlert).BelowResolution.Code = this.GetStringCellValue(objGridRow[0].Cells["gcIncrement"].Value);
+                            ((IDelinquencyMSAlertBase)objMSAlert).PaidOffResolution.Code = this.GetStringCellValue(objGridRow[0].Cells["gcIncrement"].Value);
+
+                            ((IDelinquencyMSAlertBase)objMSAlert).ApplyToAccount = this.GetBooleanCellValue(objGridRow[0].Cells["gcApplyToAccount"].Value);
+                            ((IDelinquencyMSAlertBase)objMSAlert).ApplyToContact = this.GetBooleanCellValue(objGridRow[0].Cells["gcApplyToContact"].Value);
+                            ((IDelinquencyMSAlertBase)objMSAlert).Reason.Code = this.GetStringCellValue(objGridRow[0].Cells["gcAlertReason"].Value);
+                            ((IDelinquencyMSAlertBase)objMSAlert).DisplayOrder = this.GetIntCellValue(objGridRow[0].Cells["gcDisplayorder"].Value);
+
+
+                            //perform on
+                            PerformDMSActionType performOn = (PerformDMSActionType)Enum.Parse(typeof(PerformDMSActionType), GetStringCellValue(objGridRow[0].Cells["gdPerformOn"].Value));
+                            ((IDelinquencyMSAlertBase)objMSAlert).PerformOn = performOn;
+
+                            //Direction: convert some 
+                            if (((IDelinquencyMSAlertBase)objMSAlert).PerformOn.Equals(PerformDMSActionType.Consider_Only))
+                            {
+                                ((IDelinquencyMSAlertBase)objMSAlert).PerformOn = PerformDMSActionType.All_Selected;
+                            }
+
+
+                            string ConditionFormula = this.GetStringCellValue(objGridRow[0].Cells["gcAlertConditionFormula"].Value);
+                            if (ConditionFormula.Equals(NullDefault.StringDefault))
+                            {
+                                //this condition is not mandatory. 
+                                rsltReturn += ((IDelinquencyMSAlertBase)objMSAlert).ConditionFormula.Clear();
+                            }
+                            else
+                            {
+                                //that may have been changed. Revalidate them. 
+                                AppletUtilities appletUtil = new AppletUtilities();
+                                int lookuphandlerKey;
+                                string strErrorMessage;
+                                rsltReturn += appletUtil.ValidateFormula(this.CurrentUser, m_COLLECTIONSALERTMoniker, "ConditionFormula", ConditionFormula, out lookuphandlerKey, out strErrorMessage);
+
+                                if (rsltReturn.IsSuccess)
+                                {
+                                    if (lookuphandlerKey != NullDefault.IntDefault)
+                                    {
+                                        ((IDelinquencyMSAlertBase)objMSAlert).ConditionFormula.HandlerKey = lookuphandlerKey;
+                                    }
+                                    else
+                                    {
+                                        //invalid condition formula has been entered. Display a message and reload a grid with old value
+                                        rsltReturn += this.DisplayMessage("InvalidConditionFormula");
+                                        if (rsltReturn.IsSuccess)
+                                        {
+                                            //load with old handler key. 
+                                            string strHandlerKey = this.GetStringCellValue(objGridRow[0].Cells["gcHandlerKey"].Value);
+                                            if (strHandlerKey != NullDefault.StringDefault)
+                                            {
+                                                int handlerKey = Converter.CastToInt(strHandlerKey);
+                                                ((IDelinquencyMSAlertBase)objMSAlert).ConditionFormula.HandlerKey = handlerKey;
+                                            }                                        
+                                        }
+                                    }
+                                }
+
+
+                            }
+
+                        }
+
+                    }
+                    if (rsltReturn.IsSuccess)
+                    {
+                        if (boolValidCode || p_PageMode == COLLECTIONS_PAGE_MODE.Delete)
+                        {
+                            //check MSAlerts count, if there are more than 1 alerts with this perform on, display a message
+                            int intMSAlerts = NullDefault.IntDefault;
+                            rsltReturn += objMSAlert.GetDelinquencyMSAlertsCount(ref intMSAlerts);
+
+                            if (rsltReturn.IsSuccess)
+                            {
+                                if (intMSAlerts > 0)
+                                {
+                                    rsltReturn += this.DisplayMessage("PRIMARYKeyViolation");
+                                    rsltReturn += objAlertGridState.Refresh(true);
+                                }
+                                else
+                                {
+                                    if (((IDelinquencyMSAlertBase)objMSAlert).PerformOn.Equals(PerformDMSActionType.Consider_Only))
+                                    {
+                                        ((IDelinquencyMSAlertBase)objMSAlert).PerformOn = PerformDMSActionType.All_Selected;
+                                    }
+                                    if (p_PageMode == COLLECTIONS_PAGE_MODE.Create)
+                                    {
+                                        rsltReturn += objMSAlert.Add();
+                                    }
+                                    else if (p_PageMode == COLLECTIONS_PAGE_MODE.Edit)
+                                    {
+                                        rsltReturn += objMSAlert.Update();
+                                    }
+                                    else if (p_PageMode == COLLECTIONS_PAGE_MODE.Delete)
+                                    {
+                                        rsltReturn += objMSAlert.Delete();
+                                    }
+
+                                    if (rsltReturn.IsSuccess)
+                                    {
+                                        rsltReturn += DisplayMilestoneGrid(m_CollectionsMSAlerts, "/CollectionsSetupMS_Alert.ascx");
+                                    }
+
+                                    //Failure Handling
+                                    if (!rsltReturn.IsSuccess)
+                                    {
+                                        Result failureHandlingResult = Result.Success;
+                                        failureHandlingResult += objAlertGridState.Refresh(true);
+                                        if (failureHandlingResult.IsSuccess)
+                                        {
+                                            failureHandlingResult = this.CheckFailure(rsltReturn.Code, rsltReturn.Description);
+                                        }
+                                        rsltReturn += failureHandlingResult;
+                                    }
+                                }
+                            }
+                        }
+                    }
+
+                }
+
+            } //end of validatePageControl.
+           
+            return rsltReturn;
+        }
+
+        /// <summary>
+        /// Loads Log row from grid state
+        /// </summary>
+        /// <param name="p_PageMode">p_PageMode</param>
+        private Result LoadMSLogByGridRow(COLLECTIONS_PAGE_MODE p_PageMode)
+        {
+            Result rsltReturn = Result.Success;
+            //Validate user inputs
+            if (base.ValidatePageControls())
+            {
+                // New Component
+                IDelinquencyMSLog objMSLog = ServerApplication.NewComponent(m_COLLECTIONSLOGMoniker, null, this.CurrentUser) as IDelinquencyMSLog;                
+                GridState.GridRowCollection objGridRow = new GridState.GridRowCollection();
+                //GridStateRow
+                GridState objLogGridState = base.GetControlValue(base.GetDecoratedName("grdMSLogs")) as GridState;
+                // Get the parent ID
+                string strParentID = Converter.CastToString(this.GetStateValue("GridParentNodeID"));
+                if (rsltReturn.IsSuccess)
+                {
+
+                    if (objMSLog == null)
+                    {
+                        rsltReturn += new Result(this, 2, ResultSeverity.Error, LoadLocalString("LoadMSLogByGridRowUnabletoLoadObj"));
+                    }
+
+                    if (objLogGridState == null)
+                    {
+                        rsltReturn += new Result(this, 5, ResultSeverity.Error, LoadLocalString("LoadMSLogByGridRowCouldnotGetGridState"));
+                    }
+                    if (strParentID == null)
+                    {
+                        rsltReturn += new Result(this, 4, ResultSeverity.Error, LoadLocalString("LoadMSLogByGridRowUnabletoGetParentID"));
+                    }
+                }
+
+                if (rsltReturn.IsSuccess)
+                {
+                    rsltReturn += objMSLog.Clear();
+                    if (rsltReturn.IsSuccess)
+                    {
+                        if (p_PageMode == COLLECTIONS_PAGE_MODE.Create)
+                        {
+                            objGridRow = objLogGridState.AddedRows;
+                        }
+                        else if (p_PageMode == COLLECTIONS_PAGE_MODE.Edit)
+                        {
+                            objGridRow = objLogGridState.UpdatedRows;
+                            ((IDelinquencyMSLogBase)objMSLog).MilestoneLogKey = GetIntCellValue(objGridRow[0].Cells["gdkey"].Value);
+                            rsltReturn += ((IComponent)objMSLog).LoadByKey();
+                        }
+                        else if (p_PageMode == COLLECTIONS_PAGE_MODE.Delete)
+                        {
+                            if (objLogGridState.DeletedKeys.Count > 0)
+                            {
+                                ((IDelinquencyMSLogBase)objMSLog).MilestoneLogKey = GetIntCellValue(objLogGridState.DeletedKeys[0]);
+                                rsltReturn += ((IComponent)objMSLog).LoadByKey();
+                            }
+
+                        }
+                    }
+                }
+                
+                //DIRECTION: LogType, convert it into code.
+                bool boolValidCode = NullDefault.BoolDefault;
+                if (rsltReturn.IsSuccess)
+                {
+                    if (p_PageMode != COLLECTIONS_PAGE_MODE.Delete)
+                    {
+                        ((IDelinquencyMilestoneBase)((IDelinquencyMSLogBase)objMSLog).Milestone).MilestoneKey = Converter.CastToInt(strParentID);
+                        ((IDelinquencyMSLogBase)objMSLog).LogType.Code = this.GetStringCellValue(objGridRow[0].Cells["dgLog"].Value);
+
+                        //DIRECTION: PerformOn
+                        PerformDMSActionType performOn = (PerformDMSActionType)Enum.Parse(typeof(PerformDMSActionType), GetStringCellValue(objGridRow[0].Cells["gdPerformOn"].Value));
+                        ((IDelinquencyMSLogBase)objMSLog).PerformOn = performOn;
+
+                        //DIRECTION: Display Order
+                        ((IDelinquencyMSLogBase)objMSLog).DisplayOrder = GetIntCellValue(objGridRow[0].Cells["gdDisplayOrder"].Value);
+
+                        //check if this log type is valid
+                        Result validateCodeRslt = Result.Success;
+                        validateCodeRslt += ((IComponent)((IDelinquencyMSLogBase)objMSLog).LogType).LoadByID();
+                        if (validateCodeRslt.IsSuccess)
+                        {
+                            if (validateCodeRslt.IsNoDataFound)
+                            {
+                                //an invalid Log code is entered, display message and display old value
+                                validateCodeRslt += this.DisplayMessage("InvalidLogCode");
+                                if (validateCodeRslt.IsSuccess)
+                                {
+                                    validateCodeRslt += DisplayMilestoneGrid(m_CollectionsMSLogs, "/CollectionsSetupMS_Log.ascx");
+                                }
+                            }
+                            else
+                            {
+                                boolValidCode = true;
+                            }
+                        }
+                        else
+                        {
+                            //Failed to load log type
+                            rsltReturn += new Result(this, 2, ResultSeverity.Error, LoadLocalString("LoadMSLogByGridRow(UnabletoLoadLogType"));
+                        }
+
+                        rsltReturn += validateCodeRslt;
+                    }
+                    if (rsltReturn.IsSuccess)
+                    {
+                        if (boolValidCode || p_PageMode == COLLECTIONS_PAGE_MODE.Delete)
+                        {
+                            //check MSLogs count, if there are more than 1 Logs with this perform on, display a message
+                            int intMSLogs = NullDefault.IntDefault;
+                            rsltReturn += objMSLog.GetDelinquencyMSLogsCount(ref intMSLogs);
+
+                            if (rsltReturn.IsSuccess)
+                            {
+                                if (intMSLogs > 0)
+                                {
+                                    rsltReturn += this.DisplayMessage("PRIMARYKeyViolation");
+                                    rsltReturn += objLogGridState.Refresh(true);
+                                }
+                                else if (objMSLog.PerformOn.Equals(PerformDMSActionType.Consider_Only))
+                                {
+                                    rsltReturn += this.DisplayMessage("INVALIDPerformOn");
+                                    rsltReturn += objLogGridState.Refresh(true);
+                                }
+                                else
+                                {
+                                    //Don't save changes if error occured
+                                    if (p_PageMode == COLLECTIONS_PAGE_MODE.Create)
+                                    {
+                                        rsltReturn += objMSLog.Add();
+                                    }
+                                    else if (p_PageMode == COLLECTIONS_PAGE_MODE.Edit)
+                                    {
+                                        rsltReturn += objMSLog.Update();
+                                    }
+                                    else if (p_PageMode == COLLECTIONS_PAGE_MODE.Delete)
+                                    {
+                                        rsltReturn += objMSLog.Delete();
+                                    }
+
+                                    if (rsltReturn.IsSuccess)
+                                    {
+                                        rsltReturn += DisplayMilestoneGrid(m_CollectionsMSLogs, "/CollectionsSetupMS_Log.ascx");
+                                    }
+
+                                    //Failure Handling
+                                    if (!rsltReturn.IsSuccess)
+                                    {
+                                        Result failureHandlingResult = Result.Success;
+                                        failureHandlingResult += objLogGridState.Refresh(true);
+                                        if (failureHandlingResult.IsSuccess)
+                                        {
+                                            failureHandlingResult = this.CheckFailure(rsltReturn.Code, rsltReturn.Description);
+                                        }
+                                        rsltReturn = failureHandlingResult;
+                                    }
+                                }
+                            }
+                        }
+                    }
+                }
+
+            }
+            return rsltReturn;
+        }
+
+        /// <summary>
+        /// Loads Charge Deposit row from grid state
+        /// </summary>
+        /// <param name="p_PageMode">p_PageMode</param>
+        private Result LoadDepositChargeByGridRow(COLLECTIONS_PAGE_MODE p_PageMode)
+        {
+            Result rsltReturn = Result.Success;
+            if(base.ValidatePageControls())
+            {
+                // New Component
+                IDelinquencyMSDeposit objMSDeposit = base.CompList.GetByID(m_CollectionsMSDepositChargeComp) as IDelinquencyMSDeposit;
+                GridState.GridRowCollection objGridRow = new GridState.GridRowCollection();
+                if (objMSDeposit == null)
+                {
+                    rsltReturn += new Result(this, 2, ResultSeverity.Error, LoadLocalString("SetupDelinquencyApplet_LoadServiceRequestByGridRowUnabletoLoadObj"));
+                }
+                //GridRow
+                GridState objGridState = base.GetControlValue(base.GetDecoratedName("grdDepositCharge")) as GridState;
+                if (objGridState == null)
+                {
+                    rsltReturn += new Result(this, 6, ResultSeverity.Error, LoadLocalString("SetupDelinquencyApplet_LoadDepositChargeByGridRowUnabletoGetGridState"));
+                }
+
+                // Get the parent ID
+                string strParentID = Converter.CastToString(this.GetStateValue("GridParentNodeID"));
+                if (strParentID == null)
+                {
+                    rsltReturn += new Result(this, 4, ResultSeverity.Error, LoadLocalString("SetupDelinquencyApplet_LoadDepositChargeByGridRowUnabletoGetParentID"));
+                }
+
+                if (rsltReturn.IsSuccess)
+                {
+                    rsltReturn += objMSDeposit.Clear();
+                    // Determine if we are operating on a new deposit charge or an existing one
+                    if (rsltReturn.IsSuccess)
+                    {
+
+                        if (p_PageMode == COLLECTIONS_PAGE_MODE.Create)
+                        {
+                            objGridRow = objGridState.AddedRows;
+                        }
+                        else if (p_PageMode == COLLECTIONS_PAGE_MODE.Edit)
+                        {
+                            objGridRow = objGridState.UpdatedRows;
+                            ((IDelinquencyMSDepositBase)objMSDeposit).DelinquencyMSDepositKey = GetIntCellValue(objGridRow[0].Cells["gcDepositKey"].Value);
+                            rsltReturn += ((IComponent)objMSDeposit).LoadByKey();
+                        }
+                        else if (p_PageMode == COLLECTIONS_PAGE_MODE.Delete)
+                        {
+                            if (objGridState.DeletedKeys.Count > 0)
+                            {
+                                ((IDelinquencyMSDepositBase)objMSDeposit).DelinquencyMSDepositKey = GetIntCellValue(objGridState.DeletedKeys[0]);
+                                rsltReturn += ((IComponent)objMSDeposit).LoadByKey();
+                            }
+
+                        }
+                    }
+                    bool boolValidCode = NullDefault.BoolDefault;
+                    if (rsltReturn.IsSuccess)
+                    {
+                        if (p_PageMode != COLLECTIONS_PAGE_MODE.Delete)
+                        {
+                            ((IDelinquencyMilestoneBase)((IDelinquencyMSDepositBase)objMSDeposit).Milestone).MilestoneKey = Converter.CastToInt(strParentID);
+
+                            //Perform On/
+                            PerformDMSActionType performOn = (PerformDMSActionType)Enum.Parse(typeof(PerformDMSActionType), GetStringCellValue(objGridRow[0].Cells["gdPerformOn"].Value));
+                            ((IDelinquencyMSDepositBase)objMSDeposit).PerformOn = performOn;
+
+                            //DIRECTION: Display Order
+                            ((IDelinquencyMSDepositBase)objMSDeposit).DisplayOrder = GetIntCellValue(objGridRow[0].Cells["gdDisplayOrder"].Value);
+
+                            //ConditionFormula may be manually updated
+                            string ConditionFormula = this.GetStringCellValue(objGridRow[0].Cells["gcDepositConditionalFormula"].Value);
+                            if (ConditionFormula.Equals(NullDefault.StringDefault))
+                            {
+                                rsltReturn += ((IDelinquencyMSDepositBase)objMSDeposit).ConditionFormula.Clear();
+                            }
+                            else
+                            {
+                                string momentHandlerKey = GetStringCellValue(objGridRow[0].Cells["gcHandlerKey"].Value);
+                                if (momentHandlerKey != NullDefault.StringDefault)
+                                {
+                                    int momentHandlerInt = Converter.CastToInt(momentHandlerKey);
+
+                                    //Load HandlerKey if there is value in VisualApplet
+                                    ((IDelinquencyMSDepositBase)objMSDeposit).ConditionFormula.HandlerKey = momentHandlerInt;
+                                }
+                            }
+
+                            if (rsltReturn.IsSuccess)
+                            {
+                                ((IDelinquencyMSDepositBase)objMSDeposit).DepositCharge.Code = this.GetStringCellValue(objGridRow[0].Cells["gcDepositCharge"].Value);
+
+                                rsltReturn += this.ValidateDepositCharge(objMSDeposit, ref boolValidCode);
+                                //if the invalid charge was just entered, display message and display old value
+                                if (rsltReturn.IsSuccess && !boolValidCode)
+                                {
+                                    rsltReturn += this.DisplayMessage("InvalidDepositCharge");
+                                    if (rsltReturn.IsSuccess)
+                                    {
+                                        rsltReturn += DisplayMilestoneGrid(m_CollectionsMSDepositCollection, "/CollectionsSetupMS_DepositCharge.ascx");
+                                    }
+                                }
+                            }
+                        }
+
+                        if (rsltReturn.IsSuccess)
+                        {
+                            if (boolValidCode || p_PageMode == COLLECTIONS_PAGE_MODE.Delete)
+                            {
+                                //check deposit charges count, if there are more than 1 deposit charges with this perform on, display a message
+                                int intMSDepositCharges = NullDefault.IntDefault;
+                                rsltReturn += objMSDeposit.GetDelinquencyMSDepositChargesCount(ref intMSDepositCharges);
+
+                                if (rsltReturn.IsSuccess)
+                                {
+                                    if (intMSDepositCharges > 0)
+                                    {
+                                        rsltReturn += this.DisplayMessage("PRIMARYKeyViolation");
+                                        rsltReturn += objGridState.ClearData();
+                                        rsltReturn += objGridState.Refresh(true);
+                                    }
+                                    else if (((IDelinquencyMSDepositBase)objMSDeposit).PerformOn.Equals(PerformDMSActionType.Consider_Only))
+                                    {
+                                        rsltReturn += this.DisplayMessage("INVALIDPerformOn");
+                                        rsltReturn += objGridState.ClearData();
+                                        rsltReturn += objGridState.Refresh(true);
+                                    }
+                                    else
+                                    {
+                                        //Don't save changes if error occured
+                                        if (p_PageMode == COLLECTIONS_PAGE_MODE.Create)
+                                        {
+                                            rsltReturn += objMSDeposit.Add();
+                                        }
+                                        else if (p_PageMode == COLLECTIONS_PAGE_MODE.Edit)
+                                        {
+                                            rsltReturn += objMSDeposit.Update();
+                                        }
+                                        else if (p_PageMode == COLLECTIONS_PAGE_MODE.Delete)
+                                        {
+                                            rsltReturn += objMSDeposit.Delete();
+                                        }
+
+                                        if (rsltReturn.IsSuccess)
+                                        {
+                                            rsltReturn += DisplayMilestoneGrid(m_CollectionsMSDepositCollection, "/CollectionsSetupMS_DepositCharge.ascx");
+                                        }
+
+                                        //Failure Handling
+                                        if (!rsltReturn.IsSuccess)
+                                        {
+                                            Result failureHandlingResult = Result.Success;
+                                            failureHandlingResult += objGridState.Refresh(true);
+                                            if (failureHandlingResult.IsSuccess)
+                                            {
+                                                failureHandlingResult = this.CheckFailure(rsltReturn.Code, rsltReturn.Description);
+                                            }
+                                            rsltReturn = failureHandlingResult;
+                                        }
+                                    }
+                                }
+                            }
+                        }
+
+                    }
+                }
+
+            }
+            return rsltReturn;
+        }
+
+        /// <summary>
+        /// Loads One-off Penalty row from grid state
+        /// </summary>
+        /// <param name="p_PageMode">p_PageMode</param>
+        private Result LoadOneoffPenaltyByGridRow(COLLECTIONS_PAGE_MODE p_PageMode)
+        {
+            Result rsltReturn = Result.Success;
+            if (base.ValidatePageControls())
+            {
+                // New Component
+                IDelinquencyMSOneoffPenalty objMSOneoffPenalty = base.CompList.GetByID(m_CollectionsMSOneoffPenaltyComp) as IDelinquencyMSOneoffPenalty;
+                GridState.GridRowCollection objGridRow = new GridState.GridRowCollection();
+                if (objMSOneoffPenalty == null)
+                {
+                    rsltReturn += new Result(this, 2, ResultSeverity.Error, LoadLocalString("SetupDelinquencyApplet_LoadOneoffPenaltyByGridRowUnabletoLoadObj"));
+                }
+                //GridRow
+                GridState objGridState = base.GetControlValue(base.GetDecoratedName("grdOneoffPenalty")) as GridState;
+                if (objGridState == null)
+                {
+                    rsltReturn += new Result(this, 6, ResultSeverity.Error, LoadLocalString("SetupDelinquencyApplet_LoadOneoffPenaltyByGridRowUnabletoGetGridState"));
+                }
+
+                // Get the parent ID
+                string strParentID = Converter.CastToString(this.GetStateValue("GridParentNodeID"));
+                if (strParentID == null)
+                {
+                    rsltReturn += new Result(this, 4, ResultSeverity.Error, LoadLocalString("SetupDelinquencyApplet_LoadOneoffPenaltyByGridRowUnabletoGetParentID"));
+                }
+
+                if (rsltReturn.IsSuccess)
+                {
+                    rsltReturn += objMSOneoffPenalty.Clear();
+                    // Determine if we are operating on a new one-off penalty or an existing one
+                    if (rsltReturn.IsSuccess)
+                    {
+
+                        if (p_PageMode == COLLECTIONS_PAGE_MODE.Create)
+                        {
+                            objGridRow = objGridState.AddedRows;
+                        }
+                        else if (p_PageMode == COLLECTIONS_PAGE_MODE.Edit)
+                        {
+                            objGridRow = objGridState.UpdatedRows;
+                            ((IDelinquencyMSOneoffPenaltyBase)objMSOneoffPenalty).DelinquencyMSOneoffPenaltyKey = GetIntCellValue(objGridRow[0].Cells["gcOneoffPenaltyKey"].Value);
+                            rsltReturn += ((IComponent)objMSOneoffPenalty).LoadByKey();
+                        }
+                        else if (p_PageMode == COLLECTIONS_PAGE_MODE.Delete)
+                        {
+                            if (objGridState.DeletedKeys.Count > 0)
+                            {
+                                ((IDelinquencyMSOneoffPenaltyBase)objMSOneoffPenalty).DelinquencyMSOneoffPenaltyKey = GetIntCellValue(objGridState.DeletedKeys[0]);
+                                rsltReturn += ((IComponent)objMSOneoffPenalty).LoadByKey();
+                            }
+
+                        }
+                    }
+                    bool boolValidCode = NullDefault.BoolDefault;
+                    if (rsltReturn.IsSuccess)
+                    {
+                        if (p_PageMode != COLLECTIONS_PAGE_MODE.Delete)
+                        {
+                            ((IDelinquencyMilestoneBase)((IDelinquencyMSOneoffPenaltyBase)objMSOneoffPenalty).Milestone).MilestoneKey = Converter.CastToInt(strParentID);
+
+                            //Perform On/
+                            PerformDMSActionType performOn = (PerformDMSActionType)Enum.Parse(typeof(PerformDMSActionType), GetStringCellValue(objGridRow[0].Cells["gdPerformOn"].Value));
+                            ((IDelinquencyMSOneoffPenaltyBase)objMSOneoffPenalty).PerformOn = performOn;
+
+                            //DIRECTION: Display Order
+                            ((IDelinquencyMSOneoffPenaltyBase)objMSOneoffPenalty).DisplayOrder = GetIntCellValue(objGridRow[0].Cells["gdDisplayOrder"].Value);
+
+
+                            if (rsltReturn.IsSuccess)
+                            {
+                                ((IDelinquencyMSOneoffPenaltyBase)objMSOneoffPenalty).OneOffCharge.Code = this.GetStringCellValue(objGridRow[0].Cells["gcOneoffCharge"].Value);
+
+                                rsltReturn += this.ValidateOneoffChargeForPenalty(objMSOneoffPenalty, ref boolValidCode);
+                                //if the invalid charge was just entered, display message and display old value
+                                if (rsltReturn.IsSuccess && !boolValidCode)
+                                {
+                                    rsltReturn += this.DisplayMessage("InvalidOneoffPenalty");
+                                    if (rsltReturn.IsSuccess)
+                                    {
+                                        rsltReturn += DisplayMilestoneGrid(m_CollectionsMSOneoffPenaltyCollection, "/CollectionsSetupMS_OneoffPenalty.ascx");
+                                    }
+                                }
+                            }
+
+                            //ConditionFormula may be manually updated
+                            string ConditionFormula = this.GetStringCellValue(objGridRow[0].Cells["gcOneoffPenaltyConditionalFormula"].Value);
+                            if (ConditionFormula.Equals(NullDefault.StringDefault))
+                            {
+                                rsltReturn += ((IDelinquencyMSOneoffPenaltyBase)objMSOneoffPenalty).ConditionFormula.Clear();
+                            }
+                            else
+                            {
+                                string momentHandlerKey = GetStringCellValue(objGridRow[0].Cells["gcHandlerKey"].Value);
+                                if (momentHandlerKey != NullDefault.StringDefault)
+                                {
+                                    int momentHandlerInt = Converter.CastToInt(momentHandlerKey);
+
+                                    //Load HandlerKey if there is value in VisualApplet
+                                    ((IDelinquencyMSOneoffPenaltyBase)objMSOneoffPenalty).ConditionFormula.HandlerKey = momentHandlerInt;
+                                }
+                            }
+                        }
+
+                        if (rsltReturn.IsSuccess)
+                        {
+                            if (boolValidCode || p_PageMode == COLLECTIONS_PAGE_MODE.Delete)
+                            {
+                                //check one-off penalties count, if there are more than 1 penalties with this perform on, display a message
+                                int intMSOneoffPenaltys = NullDefault.IntDefault;
+                                rsltReturn += objMSOneoffPenalty.GetDelinquencyMSOneoffPenaltiesCount(ref intMSOneoffPenaltys);
+
+                                if (rsltReturn.IsSuccess)
+                                {
+                                    if (intMSOneoffPenaltys > 0)
+                                    {
+                                        rsltReturn += this.DisplayMessage("PRIMARYKeyViolation");
+                                        rsltReturn += objGridState.ClearData();
+                                        rsltReturn += objGridState.Refresh(true);
+                                    }
+                                    else if (((IDelinquencyMSOneoffPenaltyBase)objMSOneoffPenalty).PerformOn.Equals(PerformDMSActionType.Consider_Only))
+                                    {
+                                        rsltReturn += this.DisplayMessage("INVALIDPerformOn");
+                                        rsltReturn += objGridState.ClearData();
+                                        rsltReturn += objGridState.Refresh(true);
+                                    }
+                                    else
+                                    {
+                                        //Don't save changes if error occured
+                                        if (p_PageMode == COLLECTIONS_PAGE_MODE.Create)
+                                        {
+                                            rsltReturn += objMSOneoffPenalty.Add();
+                                        }
+                                        else if (p_PageMode == COLLECTIONS_PAGE_MODE.Edit)
+                                        {
+                                            rsltReturn += objMSOneoffPenalty.Update();
+                                        }
+                                        else if (p_PageMode == COLLECTIONS_PAGE_MODE.Delete)
+                                        {
+                                            rsltReturn += objMSOneoffPenalty.Delete();
+                                        }
+
+                                        if (rsltReturn.IsSuccess)
+                                        {
+                                            rsltReturn += DisplayMilestoneGrid(m_CollectionsMSOneoffPenaltyCollection, "/CollectionsSetupMS_OneoffPenalty.ascx");
+                                        }
+
+                                        //Failure Handling
+                                        if (!rsltReturn.IsSuccess)
+                                        {
+                                            Result failureHandlingResult = Result.Success;
+                                            failureHandlingResult += objGridState.Refresh(true);
+                                            if (failureHandlingResult.IsSuccess)
+                                            {
+                                                failureHandlingResult = this.CheckFailure(rsltReturn.Code, rsltReturn.Description);
+                                            }
+                                            rsltReturn = failureHandlingResult;
+                                        }
+                                    }
+                                }
+                            }
+                        }
+
+                    }
+                }
+
+            }
+            return rsltReturn;            
+        }
+
+        /// <summary>
+        /// Validates that the one-off charge of the penalty exists
+        /// </summary>
+        /// <param name="p_objMSOneoffPenalty">p_objMSOneoffPenalty</param>
+        /// <param name="p_bValidOneoffCharge">p_bValidOneoffCharge</param>
+        private Result ValidateOneoffChargeForPenalty(IDelinquencyMSOneoffPenalty p_objMSOneoffPenalty, ref bool p_bValidOneoffCharge)
+        {
+            Result rsltReturn = Result.Success;
+            ILineItemSetupCollection objLineItemSetups = base.NewComponent(m_LINEITEMSETUPSMoniker, base.CurrentUser) as ILineItemSetupCollection;
+            if (objLineItemSetups != null)
+            {
+                rsltReturn += objLineItemSetups.LoadLineItemSetupCodeForOneoffCharge(((IDelinquencyMSOneoffPenaltyBase)p_objMSOneoffPenalty).OneOffCharge.Code);
+                if (rsltReturn.IsSuccess)
+                {
+                    if (!rsltReturn.IsNoDataFound && objLineItemSetups.Count >= 1)
+                    {
+                        rsltReturn += ((IDelinquencyMSOneoffPenaltyBase)p_objMSOneoffPenalty).OneOffCharge.CopyFrom(objLineItemSetups[0]);
+                        if (rsltReturn.IsSuccess)
+                        {
+                            p_bValidOneoffCharge = true;
+                        }
+                    }
+                }
+                else
+                {
+                    rsltReturn += new Result(this, 2, ResultSeverity.Error, "Load is failed on LineItemSetupCollection in ValidateOneoffChargeForPenalty().");
+                }
+            }
+            else
+            {
+                rsltReturn += new Result(this, 6, ResultSeverity.Error, "Null LineItemSetupCollection component in ValidateOneoffChargeForPenalty().");
+            }
+            return rsltReturn;
+        }
+        #endregion
+    }
+}

@@ -1,0 +1,16 @@
+using System;
+using Welririx.Core;
+using Welririx.UI.Web.Controls;
+using System.Web.UI.WebControls;
+
+namespace Welririx.Billing
+{
+	public class CollectionsSetupMS_DecrementValue : System.Web.UI.UserControl
+	{
+		
+		protected void Page_Load(object sender, EventArgs e)
+		{
+
+		}
+	}
+}
