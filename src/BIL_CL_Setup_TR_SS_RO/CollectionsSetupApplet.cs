@@ -1,11 +1,8 @@
 using Welririx.Core;
 using Welririx.Core.Business;
 using Welririx.Core.Data;
-using Welririx.Core.Security;
 using Welririx.UI.Web;
-using Welririx.UI.Web.Applets;
 using Welririx.UI.Web.Controls;
-using Welririx.UI.Web.Events;
 using Welririx.Resources;
 
 namespace Welririx.Billing
@@ -211,7 +208,7 @@ namespace Welririx.Billing
 					l_Result += RefreshTree(l_SelectedNode);
 
 					//update the br Create Collection Group node if this is the 1st Scheme Group.
-					if (l_SelectedNode.NodeType == COLLECTIONS_NODE_TYPE.SchemeGroup)	
+					if (l_SelectedNode.NodeType == COLLECTIONS_NODE_TYPE.Setup)	
 					{
 						if (CheckforChildren(l_SelectedNode.ParentNodeId).IsSuccess == true)
 						{
@@ -560,7 +557,7 @@ namespace Welririx.Billing
 				l_Result +=	l_Group.Clear();
 				if (l_Result.IsSuccess)
 				{
-					if (m_SelectedNode.NodeType == COLLECTIONS_NODE_TYPE.SchemeGroup)
+					if (m_SelectedNode.NodeType == COLLECTIONS_NODE_TYPE.Setup)
 					{
 						this.SaveStateValue("CurrentPage", CURRENT_PAGE.CollectionsGroup);
 						l_Result += OpenCollectionsPopup("/ManageCollectionsGroup.aspx", 650, 435, "Collections Group", "AddCollectionsGroup", m_SelectedNode.ParentKey);

@@ -3,20 +3,10 @@ using System.Data;
 
 using Welririx.UI.Web;
 using Welririx.UI.Web.Controls;
-using Welririx.UI.Web.Events;
-using Welririx.Core.Action;
 using Welririx.Core;
 using Welririx.Core.Business;
-using Welririx.Core.Components;
 using Welririx.Core.Correspondence;
 using Welririx.Core.Data;
-using Welririx.Core.People;
-using Welririx.Core.Search;
-using Welririx.Core.Search.DataProviders;
-using Welririx.Core.User;
-using Welririx.UI.Web.Applets;
-using Welririx.UI.Web.Applets.Plugins.ValidateFormula;
-using DateComponent = Welririx.Core.Business.DateComponent;
 
 namespace Welririx.Billing
 {

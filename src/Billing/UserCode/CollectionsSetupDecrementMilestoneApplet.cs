@@ -2,7 +2,6 @@ using System;
 using Welririx.Core;
 using Welririx.Core.Business;
 using Welririx.Core.Data;
-using Welririx.UI.Applet;
 using Welririx.Search;
 
 namespace Welririx.Billing

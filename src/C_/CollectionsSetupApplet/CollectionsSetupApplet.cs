@@ -3,11 +3,8 @@ namespace Welririx.Billing
     using Welririx;
     using Welririx.Core;
     using Welririx.Core.Business;
-    using Welririx.Core.Security;
     using Welririx.UI.Web;
     using Welririx.UI.Web.Controls;
-    using Welririx.UI.Web.Controls.Search;
-    using Welririx.UI.Web.Events;
     using System;
     using System.Collections;
     using System.Web.UI;
@@ -324,7 +321,7 @@ namespace Welririx.Billing
                 {
                     return p_Result;
                 }
-                object obj4 = base.GetStateValue("isLienScheme");
+                object obj4 = base.GetStateValue("IsLienScheme");
                 if (obj4 != null)
                 {
                     if (Converter.StringToBoolean(Converter.CastToString(obj4)))

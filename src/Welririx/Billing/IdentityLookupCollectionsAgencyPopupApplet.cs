@@ -1,7 +1,6 @@
 using System;
 using Welririx.Core;
 using Welririx.Search;
-using Welririx.UI.Applet;
 using Welririx.Core.Data;
 
 namespace Welririx.Billing

@@ -4,7 +4,6 @@ using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
 using Welririx.Core;
 using Welririx.UI.Web.Controls;
-using Welririx.UI.Applet;
 using Welririx.Core.Data;
 using Welririx.Core.Business;
 

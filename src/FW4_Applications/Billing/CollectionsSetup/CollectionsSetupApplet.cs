@@ -4,15 +4,11 @@ namespace Welririx.Billing
     using System.Web.UI.WebControls;
     using Welririx.Core;
     using Welririx.Core.Business;
-    using Welririx.Core.Collections;
     using Welririx.Core.Correspondence;
     using Welririx.CRM;
     using Welririx.Search;
     using Welririx.UI.Web;
     using Welririx.UI.Web.Controls;
-    using Welririx.UI.Web.Controls.GridState;
-    using Welririx.UI.Web.Icon;
-    using Welririx.UI.Web.Menu;
 #if Build_ISD
     using Telerik.Web.UI;
 

@@ -5,7 +5,6 @@ using System.Web;
 using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
 
-using Welririx.Web;
 using Welririx.Core;
 
 using Welririx.UI;
@@ -21,10 +20,10 @@ namespace Welririx.Billing {
     protected GridColumn gcMilestoneCreditRateKey;
     protected GridColumn gcMileStoneKey;
     protected GridColumn gcCreditRatingPointCode;
-    protected GridColumn gcRequestConditionalFormula;
+    protected GridColumn gcCreditRatingConditionalFormula;
     protected GridColumn gdPerformOn;
     protected GridColumn gcAutoGenerate;
-    protected GridColumn gdDisplayOrder;
+    protected GridColumn gcDisplayOrder;
     protected GridColumn gcHandlerKey;
      
     protected void Page_Load(object sender, EventArgs e)

@@ -5,7 +5,6 @@ using System.Web;
 using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
 
-using Welririx.Web;
 using Welririx.Core;
 
 using Welririx.UI;

@@ -3,26 +3,12 @@ using System.Collections;
 
 using Welririx.Core;
 using Welririx.UI.Web;
-using Welririx.Core.Cache;
 using Welririx.Core.Business;
-using Welririx.Core.CommonID;
 using Welririx.Core.Data;
-using Welririx.Core.Factory;
-using Welririx.Core.Security;
-using Welririx.Core.SearchCriterion;
-using Welririx.Integration.Context;
 
 using Welririx.CRM;
-using Welririx.CRM.Search;
-using Welririx.GlobalSetup;
 using Welririx.Resources;
-using Welririx.TimeTask;
-using Welririx.Tasks;
-using Welririx.Tasks.Search;
-using Welririx.UI.Web.Events;
 using Welririx.UI.Web.Controls;
-using Welririx.Work;
-using Welririx.Work.Quantities;
 using Welririx.Billing;
 using System.IO;
 using System.Collections.Generic;

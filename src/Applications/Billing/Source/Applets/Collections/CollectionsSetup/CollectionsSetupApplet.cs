@@ -1,14 +1,9 @@
 using System;
 using Welririx.Core;
 using Welririx.Core.Business;
-using Welririx.Core.Search;
-using Welririx.Common;
-using Welririx.Security;
 using Welririx.Billing;
 using Welririx.UI.Web;
-using Welririx.UI.Web.Applets.Search;
 using Welririx.UI.Web.Controls;
-using BillingCommonConstants;
 namespace Welririx.Billing
 {
     public partial class CollectionsSetupApplet : VisualApplet
