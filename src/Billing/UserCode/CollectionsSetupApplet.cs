@@ -58,7 +58,8 @@ namespace Welririx.Billing
             MLLog,
             MLDepositDemand,
             MLOneoffPenalty,
-            MLCreditRating
+            MLCreditRating,
+            UnDefined
         }
 
         private enum COLLECTIONS_PAGE_MODE
@@ -199,6 +200,10 @@ namespace Welririx.Billing
             else if (p_FormulaName.EndsWith("gcOneoffPenaltyConditionalFormula"))
             {
                 l_Result += SetGridFormulaKey("grdOneoffPenalty", p_FormulaName, p_sFormulaDisplayName, p_Key);
+            }
+            else if (p_FormulaName.EndsWith("gcCreditRatingConditionalFormula"))
+            {
+                l_Result += SetGridFormulaKey("grdCreditRate", p_FormulaName, p_sFormulaDisplayName, p_Key);
             }
 
             return l_Result;

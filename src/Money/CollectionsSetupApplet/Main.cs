@@ -475,7 +475,7 @@ namespace Welririx.Billing
                         if (l_CollectionsScheme.CollectionsAgency.IdentityKey > 1)
                         {
                             string l_AgencyName;
-                            Result l_Result = GetIdentityFullName(l_CollectionsScheme.CollectionsAgency, out l_AgencyName);
+                            GetIdentityFullName(l_CollectionsScheme.CollectionsAgency, out l_AgencyName);
                             l_ResultReturn += SetControlValue(GetDecoratedName(m_COLLECTIONSAGENCYNAMEEditBox), l_AgencyName);
                         }
 

@@ -3,17 +3,11 @@ using System.Collections;
 
 using Welririx.Core;
 using Welririx.Core.Business;
-using Welririx.Core.Merge;
-using Welririx.Core.Criteria;
-using Welririx.Core.SQLQuery;
 using Welririx.UI.Web;
 using Welririx.UI.Web.Controls;
 
 using Welririx.Resources;
 using Welririx.Core.Correspondence;
-using Welririx.Search.Component;
-using Welririx.Search.SearchService;
-using Welririx.Search.SearchServiceComponent;
 
 namespace Welririx.Billing
 {
@@ -213,7 +207,7 @@ namespace Welririx.Billing
             result = result + ParseNode(p_NodeId, ref l_Node);
             if (result.IsSuccess)
             {
-                if (l_Node.NodeType == COLLECTIONS_NODE_TYPE.Root)
+                if (l_Node.NodeType == COLLECTIONS_NODE_TYPE.Setup)
                 {
                     result = result + GetCountNumber("DelinquencyGroup.DelinquencySetup", l_Node.NodeId, out l_iCount);
                 }
@@ -322,6 +316,38 @@ namespace Welririx.Billing
             }
 
             return result;
+        }
+
+        private Result SetActionsInComplist<T>(string p_AliasName, ArrayList p_MilestoneKeys) where T : class, IComponentCollection
+        {
+            Result l_resReturn = Result.Success;
+
+            T l_objActions = CompList.GetByID(p_AliasName) as T;
+
+            if (l_objActions != null)
+            {
+                l_resReturn += l_objActions.Clear();
+
+                //The actions of each milestone are loaded and added to the collection
+                foreach (object l_MilestoneKey in p_MilestoneKeys)
+                {
+                    T l_objMilestoneActions = NewComponent(l_objActions.GetType().FullName, CurrentUser) as T;
+                    l_resReturn += l_objMilestoneActions.SetProperty("Milestone", l_MilestoneKey);
+                    l_resReturn += l_objMilestoneActions.Load();
+
+                    foreach (object l_objAction in l_objMilestoneActions)
+                    {
+                        l_resReturn += l_objActions.Add(l_objAction);
+                    }
+                }
+            }
+            else
+            {
+                l_resReturn += new Result(this, Convert.ToInt64(AddCollectionsSetupAppletError.DisplayMilestoneGridUnabletoLoadCollection),
+                    ResultSeverity.Error, LoadLocalString("DisplayMilestoneGridUnabletoLoadCollection"));
+            }
+
+            return l_resReturn;
         }
 
         private Result DisableGrid(string p_ControlName,bool p_AllowEdit, bool p_HideMilestoneColumn)
@@ -593,7 +619,7 @@ namespace Welririx.Billing
         {
             Result l_resReturn = Result.Success;
 
-            if (m_SelectedNode.NodeType == COLLECTIONS_NODE_TYPE.Root)
+            if (m_SelectedNode.NodeType == COLLECTIONS_NODE_TYPE.Setup)
             {
                 l_resReturn += LoadChildrenForRootNode();
             }
