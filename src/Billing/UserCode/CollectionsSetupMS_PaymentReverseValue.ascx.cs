@@ -8,7 +8,7 @@ namespace Welririx.Billing
 {
     public class CollectionsSetupMS_PaymentReverseValue : System.Web.UI.UserControl
     {
-        protected EditBox ebReversePaymentMilestone;
+        protected EditBox ebPaymentReverseMilestone;
 
         protected void Page_Load(object sender, EventArgs e)
         {

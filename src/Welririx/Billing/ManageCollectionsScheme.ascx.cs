@@ -8,7 +8,7 @@ namespace Welririx.Billing
         protected EditBox ebEntryMilestoneFormula;
         protected EditBox ebDisplayOrder;
         protected GroupArea gaCollectionScheme;
-        protected GroupArea gaCollectionSchemeComments;
+        protected GroupArea gaCollectionsSchemeComments;
         protected NavigationBar nbCollectionScheme;
         protected EditBox ebHiddenFormulaKey;
         protected Welririx.UI.Web.Controls.HTMLComments cmtSchemeComments;
