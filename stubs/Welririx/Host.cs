@@ -322,7 +322,7 @@ namespace Welririx.UI.Web
             int l_Number = 0;
             foreach (GridState.GridRow l_Row in p_Grid.State.Rows)
             {
-                yield return "   " + ++l_Number + ". " + string.Join(" | ", l_Columns.Select(c => Converter.CastToString(l_Row.Cells[c].Value)));
+                yield return "   " + ++l_Number + ". (key " + Converter.CastToString(l_Row.Key) + ") " + string.Join(" | ", l_Columns.Select(c => Converter.CastToString(l_Row.Cells[c].Value)));
             }
         }
     }
