@@ -1,0 +1,2 @@
+<%@ Control Language="C#" Inherits="Welririx.Billing.CollectionsSetupMS_PaymentReverseValue" %>
+<wx:EditBox ID="ebPaymentReverseMilestone" />

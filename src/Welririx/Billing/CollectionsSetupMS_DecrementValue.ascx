@@ -1,0 +1,2 @@
+<%@ Control Language="C#" Inherits="Welririx.Billing.CollectionsSetupMS_DecrementValue" %>
+<wx:EditBox ID="ebDecrementMilestone" />

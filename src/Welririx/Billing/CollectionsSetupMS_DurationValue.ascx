@@ -1,0 +1,2 @@
+<%@ Control Language="C#" %>
+<wx:EditBox ID="ebDuration" Bind="CollectionsMilestone.Duration" />

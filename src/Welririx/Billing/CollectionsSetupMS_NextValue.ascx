@@ -1,0 +1,2 @@
+<%@ Control Language="C#" %>
+<wx:EditBox ID="ebNextMilestone" />
