@@ -327,7 +327,7 @@ namespace Welririx.Billing
             }
             else
             {
-                returnResult += objDelinquencyMilestone.ReversePayMilestoneFormula.Clear();
+                returnResult += objDelinquencyMilestone.ResolveFormula.Clear();
                 returnResult += SwapView(GetControlContainerId("uccResolveFormula"), base.PagePath + "\\CollectionsSetupMS_ResolveValue.ascx");
             }
             return returnResult;
