@@ -22,6 +22,7 @@ namespace Welririx.Example
             "grid <grid> edit <key> [col=value ...] | delete <key> | select <key>\n" +
             "event <handler> [from <control>] [args]   fire a handler, from its source control\n" +
             "pick <row>                       pick a row (from 1) in the open search\n" +
+            "cancel                           close the open search without a pick\n" +
             "row <Entity> Field=value ...     add reference data (Employee, ContactIdentity, Formula, ...)\n" +
             "show                             the page: tree, control values, grid rows\n" +
             "# comment";
@@ -59,6 +60,9 @@ namespace Welririx.Example
                         break;
                     case "pick":
                         Host.Pick(Converter.CastToInt(l_Args[0]));
+                        break;
+                    case "cancel":
+                        Quiet(Host.Cancel());
                         break;
                     case "row":
                         AddRow(l_Args[0], Cells(l_Args.Skip(1)));

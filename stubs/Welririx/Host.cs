@@ -249,6 +249,17 @@ namespace Welririx.UI.Web
             return l_Result;
         }
 
+        /// <summary>Closes the open search or lookup without a pick.</summary>
+        public Result Cancel()
+        {
+            if (m_Applets.Count < 2) return Report(new Result(this, 7, ResultSeverity.Error, "No search to close"));
+            VisualApplet l_Child = Active;
+            m_Applets.Remove(l_Child);
+            l_Child.RunCleanUpStateSettings();
+            Output.Add("  applet closed");
+            return Result.Success;
+        }
+
         private static Result Invoke(VisualApplet p_Applet, MethodInfo p_Method, object[] p_Args)
         {
             try

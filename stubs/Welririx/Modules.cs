@@ -1,6 +1,7 @@
 // Stand-in for the system's other modules (Resources, CRM, Correspondence, Property) that the
 // Collections Setup applet reads: plain components on the in-memory store, with their host lookups.
 using System.Data;
+using System.Linq;
 using Welririx.Core;
 using Welririx.Core.Business;
 using Welririx.Core.Data;
@@ -66,9 +67,12 @@ namespace Welririx.Resources
     /// <summary>Host lookup of contact identities, shown on the page and with the filter it is given.</summary>
     public class ContactCustomSearchApplet : SearchApplet
     {
+        /// <summary>The filter fills the search criteria; a criterion left at a "none" key (0 or 1) searches all.</summary>
         public Result InitView(string p_Option, string p_Entity, bool p_Single, bool p_Close, string p_PageUrl, DBOperativeCollection p_Filter)
         {
-            return InitView(p_Single, p_Close, p_PageUrl, p_Filter);
+            DBOperativeCollection l_Criteria = new DBOperativeCollection();
+            l_Criteria.AddRange(p_Filter.Where(o => !(o.Value is int) || (int)o.Value > 1));
+            return InitView(p_Single, p_Close, p_PageUrl, l_Criteria);
         }
     }
 }
