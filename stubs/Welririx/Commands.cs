@@ -31,10 +31,6 @@ namespace Welririx.UI.Web
             Text = p_Text;
         }
 
-        public TreeNodeWeb() : this(NullDefault.StringDefault, NullDefault.StringDefault)
-        {
-        }
-
         public string NodeId { get; set; }
         public string Text { get; set; }
         public string IconUrl { get; set; }

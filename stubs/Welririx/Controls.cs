@@ -20,8 +20,6 @@ namespace Welririx.UI.Web.Controls
 
         /// <summary>The value set by the applet or typed by the user; null shows the bound property.</summary>
         public string Value { get; set; }
-
-        public string Text { get; set; }
     }
 
     public class EditBox : WelririxControl { }

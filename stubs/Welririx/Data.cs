@@ -11,9 +11,7 @@ namespace Welririx.Core.Data
     {
         Equals,
         EqualTo = Equals,
-        Equal = Equals,
-        NotEqual,
-        Like
+        Equal = Equals
     }
 
     /// <summary>One row: field name to value; a reference holds the key of the row it points at.</summary>
@@ -110,14 +108,7 @@ namespace Welririx.Core.Data
         {
             if (!HasValue) return true;
             object l_Actual = p_Row.ValueAt(Path);
-            string l_Left = Text(l_Actual);
-            string l_Right = Text(Value);
-            switch (Operator)
-            {
-                case ComparisonOperator.NotEqual: return !string.Equals(l_Left, l_Right, StringComparison.OrdinalIgnoreCase);
-                case ComparisonOperator.Like: return l_Left.IndexOf(l_Right.Trim('%'), StringComparison.OrdinalIgnoreCase) >= 0;
-                default: return string.Equals(l_Left, l_Right, StringComparison.OrdinalIgnoreCase);
-            }
+            return string.Equals(Text(l_Actual), Text(Value), StringComparison.OrdinalIgnoreCase);
         }
 
         private static string Text(object p_Value)
@@ -144,11 +135,8 @@ namespace Welririx.Core.Data
 
     public class SchemaLoader
     {
-        private readonly DataStore m_Store;
-
         public SchemaLoader(DataStore p_Store)
         {
-            m_Store = p_Store;
         }
 
         public Result GenerateSchemaByCommonID(string p_Family, string p_Entity, ref CDBSchema p_Schema)
@@ -171,12 +159,10 @@ namespace Welririx.Core.Data
     public class DataSource
     {
         private CDBSchema m_Schema;
-        private DataStore m_Store;
 
         public Result Init(CDBSchema p_Schema, DataStore p_Store)
         {
             m_Schema = p_Schema;
-            m_Store = p_Store;
             return p_Schema != null && p_Schema.Entities.Count > 0 ? Result.Success : new Result(this, 2, ResultSeverity.Error, "Empty schema");
         }
 
