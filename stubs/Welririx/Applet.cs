@@ -379,7 +379,7 @@ namespace Welririx.UI.Web
             return Converter.CastToString(BoundValue(p_Control.Bind));
         }
 
-        private Result SetValue(WelririxControl p_Control, string p_Id, object p_Value)
+        internal Result SetValue(WelririxControl p_Control, string p_Id, object p_Value)
         {
             if (p_Control == null) return NotFound(p_Id);
             if (p_Control is GridColumn)

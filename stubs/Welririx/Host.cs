@@ -151,13 +151,7 @@ namespace Welririx.UI.Web
         {
             WelririxControl l_Control = Active.FindControl(p_ControlId);
             if (l_Control == null) return Report(new Result(this, 7, ResultSeverity.Error, "No control " + p_ControlId));
-            if (l_Control is GridColumn)
-            {
-                Grid l_Grid = Active.Views.SelectMany(v => v.AllControls()).OfType<Grid>().First(g => g.Columns.Contains(l_Control));
-                return l_Grid.State.SetCellValue(GridState.EDITOR_RECORD, (GridColumn)l_Control, p_Value);
-            }
-            l_Control.Value = p_Value;
-            return Result.Success;
+            return Active.SetValue(l_Control, p_ControlId, p_Value);
         }
 
         public Result SelectNode(string p_NodeId)
