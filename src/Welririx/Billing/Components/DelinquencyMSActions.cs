@@ -19,8 +19,16 @@ namespace Welririx.Billing
 
     #region DelinquencyMSAction
 
+    public interface IDelinquencyMSAction
+    {
+        IDelinquencyMilestone Milestone { get; }
+        PerformDMSActionType PerformOn { get; set; }
+        int DisplayOrder { get; set; }
+        FormulaReference ConditionFormula { get; }
+    }
+
     /// <summary>The common part of a milestone's actions: the milestone, what it is performed on, its order and condition.</summary>
-    public abstract class DelinquencyMSAction : Component
+    public abstract class DelinquencyMSAction : Component, IDelinquencyMSAction
     {
         private const string m_FamilyNAME = "Billing";
 
@@ -54,13 +62,9 @@ namespace Welririx.Billing
 
     #region DelinquencyMSServiceRequest
 
-    public interface IDelinquencyMSServiceRequest : IComponent
+    public interface IDelinquencyMSServiceRequest : IDelinquencyMSAction, IComponent
     {
         int MilestoneServiceRequestKey { get; set; }
-        IDelinquencyMilestone Milestone { get; }
-        PerformDMSActionType PerformOn { get; set; }
-        int DisplayOrder { get; set; }
-        FormulaReference ConditionFormula { get; }
         IServiceRequestType ServiceRequest { get; }
         bool AutoGenerate { get; set; }
         Result GetDelinquencyMSServiceRequestsCount(ref int p_Count);
@@ -97,13 +101,9 @@ namespace Welririx.Billing
 
     #region DelinquencyMSOneoffCharge
 
-    public interface IDelinquencyMSOneoffCharge : IComponent
+    public interface IDelinquencyMSOneoffCharge : IDelinquencyMSAction, IComponent
     {
         int DelinquencyMSOneoffChargeKey { get; set; }
-        IDelinquencyMilestone Milestone { get; }
-        PerformDMSActionType PerformOn { get; set; }
-        int DisplayOrder { get; set; }
-        FormulaReference ConditionFormula { get; }
         ILineItemSetup OneoffCharge { get; }
         Result GetDelinquencyMSOneoffChargesCount(ref int p_Count);
     }
@@ -138,13 +138,9 @@ namespace Welririx.Billing
 
     #region DelinquencyMSAlert
 
-    public interface IDelinquencyMSAlertBase
+    public interface IDelinquencyMSAlertBase : IDelinquencyMSAction
     {
         int MilestoneAlertKey { get; set; }
-        IDelinquencyMilestone Milestone { get; }
-        PerformDMSActionType PerformOn { get; set; }
-        int DisplayOrder { get; set; }
-        FormulaReference ConditionFormula { get; }
         AlertDefinition Alert { get; }
         DelinquencyResolution IncrementResolution { get; }
         DelinquencyResolution DecrementResolution { get; }
@@ -197,13 +193,9 @@ namespace Welririx.Billing
 
     #region DelinquencyMSNotice
 
-    public interface IDelinquencyMSNotice : IComponent
+    public interface IDelinquencyMSNotice : IDelinquencyMSAction, IComponent
     {
         int MilestoneNoticeKey { get; set; }
-        IDelinquencyMilestone Milestone { get; }
-        PerformDMSActionType PerformOn { get; set; }
-        int DisplayOrder { get; set; }
-        FormulaReference ConditionFormula { get; }
         ICorrespondenceProcessSetup CorrespondenceProcessSetup { get; }
     }
 
@@ -231,12 +223,9 @@ namespace Welririx.Billing
 
     #region DelinquencyMSLog
 
-    public interface IDelinquencyMSLogBase
+    public interface IDelinquencyMSLogBase : IDelinquencyMSAction
     {
         int MilestoneLogKey { get; set; }
-        IDelinquencyMilestone Milestone { get; }
-        PerformDMSActionType PerformOn { get; set; }
-        int DisplayOrder { get; set; }
         LogType LogType { get; }
     }
 
@@ -275,13 +264,9 @@ namespace Welririx.Billing
 
     #region DelinquencyMSDeposit
 
-    public interface IDelinquencyMSDepositBase
+    public interface IDelinquencyMSDepositBase : IDelinquencyMSAction
     {
         int DelinquencyMSDepositKey { get; set; }
-        IDelinquencyMilestone Milestone { get; }
-        PerformDMSActionType PerformOn { get; set; }
-        int DisplayOrder { get; set; }
-        FormulaReference ConditionFormula { get; }
         ILineItemSetup DepositCharge { get; }
     }
 
@@ -320,13 +305,9 @@ namespace Welririx.Billing
 
     #region DelinquencyMSOneoffPenalty
 
-    public interface IDelinquencyMSOneoffPenaltyBase
+    public interface IDelinquencyMSOneoffPenaltyBase : IDelinquencyMSAction
     {
         int DelinquencyMSOneoffPenaltyKey { get; set; }
-        IDelinquencyMilestone Milestone { get; }
-        PerformDMSActionType PerformOn { get; set; }
-        int DisplayOrder { get; set; }
-        FormulaReference ConditionFormula { get; }
         ILineItemSetup OneOffCharge { get; }
     }
 
@@ -365,13 +346,9 @@ namespace Welririx.Billing
 
     #region DelinquencyMSCreditRate
 
-    public interface IDelinquencyMSCreditRate : IComponent
+    public interface IDelinquencyMSCreditRate : IDelinquencyMSAction, IComponent
     {
         int DelinquencyMSCreditRateKey { get; set; }
-        IDelinquencyMilestone Milestone { get; }
-        PerformDMSActionType PerformOn { get; set; }
-        int DisplayOrder { get; set; }
-        FormulaReference ConditionFormula { get; }
         CreditRatingPoints CreditRatingPointsCode { get; }
         Result GetDelinquencyMSCreditRateCount(ref int p_Count);
     }
