@@ -139,7 +139,6 @@ namespace Welririx.UI.Web.Controls
         public List<object> DeletedKeys { get; } = new List<object>();
         public object SelectedKey { get; set; }
         public GridRow EditorRecord { get; private set; }
-        public bool Refreshed { get; private set; }
 
         public GridRow NewEditorRecord()
         {
@@ -159,7 +158,6 @@ namespace Welririx.UI.Web.Controls
         /// <summary>Rejects the posted changes: the grid shows its rows again.</summary>
         public Result Refresh(bool p_Reload)
         {
-            Refreshed = true;
             return Result.Success;
         }
 
@@ -178,7 +176,6 @@ namespace Welririx.UI.Web.Controls
             AddedRows.Clear();
             UpdatedRows.Clear();
             DeletedKeys.Clear();
-            Refreshed = false;
         }
     }
 }

@@ -78,7 +78,6 @@ namespace Welririx.Core.Data
         public string Family { get; private set; }
         public string Entity { get; private set; }
         public string Path { get; private set; }
-        public ComparisonOperator Operator { get; private set; }
         public object Value { get; private set; }
         public bool HasValue { get; private set; }
 
@@ -98,7 +97,6 @@ namespace Welririx.Core.Data
         public IDOperativeByCommonID(string p_Family, string p_CommonID, ComparisonOperator p_Operator, object p_Value)
             : this(p_Family, p_CommonID)
         {
-            Operator = p_Operator;
             Value = p_Value;
             HasValue = true;
         }
