@@ -27,6 +27,13 @@ namespace Welririx.Example
             "show                             the page: tree, control values, grid rows\n" +
             "# comment";
 
+        /// <summary>The tables a user may fill with `row`: the other modules' reference data and the Billing code tables, never the applet's own.</summary>
+        public static readonly string[] ReferenceTables =
+        {
+            "Employee", "Contact", "ContactIdentity", "ServiceRequestType", "LineItemSetup", "AlertDefinition", "AlertReason", "LogType",
+            "DelinquencyResolution", "CollectionsResolution", "LienResolution", "CreditRatingPoints", "Formula", "CorrespondenceProcessSetup"
+        };
+
         public AppletHost Host { get; } = new AppletHost();
 
         /// <summary>Runs one command line; returns what the host shows.</summary>
@@ -101,7 +108,7 @@ namespace Welririx.Example
 
         private void AddRow(string p_Entity, IDictionary<string, string> p_Fields)
         {
-            Type l_Type = Component.TypeOfEntity(p_Entity);
+            Type l_Type = ReferenceTables.Contains(p_Entity) ? Component.TypeOfEntity(p_Entity) : null;
             if (l_Type == null)
             {
                 Host.Output.Add("  no table " + p_Entity);
@@ -110,7 +117,11 @@ namespace Welririx.Example
             Component l_Row = (Component)Activator.CreateInstance(l_Type);
             foreach (var l_Field in p_Fields)
             {
-                if (!l_Row.SetValueAt(l_Field.Key, l_Field.Value)) Host.Output.Add("  no field " + p_Entity + "." + l_Field.Key);
+                if (!l_Row.SetValueAt(l_Field.Key, l_Field.Value))
+                {
+                    Host.Output.Add("  no field " + p_Entity + "." + l_Field.Key);
+                    return;
+                }
             }
             Result l_Result = l_Row.Add();
             Host.Output.Add(l_Result.HasFailed ? "  result: " + l_Result : "  added " + p_Entity + " key " + l_Row.PrimaryKey);

@@ -107,19 +107,12 @@ namespace Welririx.Billing.Tests
         }
 
         [Fact]
-        public void DepositDemandsBehindTheLicence()
+        public void DepositDemandsStayBehindTheLicence()
         {
-            Script l_Script = OnGrid("MLDepositDemand_2_5", "row LineItemSetup Code=FEE TypeIndicator=ONE_OFF_CHARGE", "row LineItemSetup Code=DEP TypeIndicator=DEPOSIT");
-            Assert.Contains("message: The deposit charge is not valid.",
-                l_Script.Run("grid grdDepositCharge add gcDepositCharge=FEE gdPerformOn=All_Selected", "event OnCreateCollectionsMSDepositCharge"));
-            Assert.Contains(BadPerformOn, l_Script.Run("grid grdDepositCharge add gcDepositCharge=DEP gdPerformOn=Consider_Only", "event OnCreateCollectionsMSDepositCharge"));
-            l_Script.Run("grid grdDepositCharge add gcDepositCharge=DEP gdPerformOn=All_Selected", "event OnCreateCollectionsMSDepositCharge");
-            Assert.Equal("DEP", Stored<DelinquencyMSDeposit>().DepositCharge.Code);
-
-            l_Script.Run("grid grdDepositCharge edit 2 gdDisplayOrder=2", "event OnEditCollectionsMSDepositCharge");
-            Assert.Equal(2, Stored<DelinquencyMSDeposit>().DisplayOrder);
-            l_Script.Run("grid grdDepositCharge delete 2", "event OnDeleteCollectionsMSDepositCharge");
-            Assert.Equal(0, Count<DelinquencyMSDeposit>());
+            Script l_Script = new Script().WithMilestone().Expand("SchemeAction_2_2");
+            Assert.DoesNotContain("DepositDemand", l_Script.Run("show"));
+            Assert.Contains("The tree shows no node MLDepositDemand_2_5", l_Script.Run("node MLDepositDemand_2_5"));
+            Assert.Contains("The tree shows no node DADepositDemand_2_5", l_Script.Run("node DADepositDemand_2_5"));
         }
 
         [Fact]

@@ -48,7 +48,7 @@ namespace Welririx.Billing.Tests
         {
             Script l_Script = new Script().WithGroup();
             Assert.Equal("G1", Stored<DelinquencyGroup>().Code);
-            l_Script.Run("node Setup_0_2", "event OnExpandNode", "node Group_0_2", "event OnContextMenuClick \"Open Group\"");
+            l_Script.Run("node Group_0_2", "event OnContextMenuClick \"Open Group\"");
             Assert.Contains("ebGroupKey = G1 (read-only)", l_Script.Run("show"));
             Assert.Contains("popup closed", l_Script.Run("set ebDisplayOrder 5", "event OnSaveRecord"));
             Assert.Equal(5, Stored<DelinquencyGroup>().DisplayOrder);
@@ -73,8 +73,8 @@ namespace Welririx.Billing.Tests
             Assert.Contains("popup closed", l_Script.Run("set ebCollectionsAgency 0", "event OnSaveRecord"));
             Assert.Equal("E1", Stored<DelinquencyScheme>().CollectionsManager.EmployeeID);
 
-            l_Script.Run("node Group_0_2", "event OnContextMenuClick \"Create Scheme\"", "set ebSchemeKey Liens", "event OnSaveRecord",
-                "node Scheme_2_3", "event OnContextMenuClick \"Open Scheme\"");
+            l_Script.Run("node Group_0_2", "event OnContextMenuClick \"Create Scheme\"", "set ebSchemeKey Liens", "event OnSaveRecord");
+            l_Script.Expand("Group_0_2").Run("node Scheme_2_3", "event OnContextMenuClick \"Open Scheme\"");
             Assert.Equal(2, Count("DelinquencyScheme"));
             Assert.Contains("ebCollectionsManager =  (hidden)", l_Script.Run("show"));
         }
@@ -102,8 +102,8 @@ namespace Welririx.Billing.Tests
             l_Script.Run("row Formula WorkObject=Welririx.Billing.CollectionsMilestone EventName=ReversePayMilestoneFormula DisplayName=Rev1",
                 "node SchemeMilestone_2_2", "event OnContextMenuClick \"Create Milestone\"", "set ebMilestoneCode M1", "set ebLevel 1",
                 "set ddPaymentReversalMileStone Formula", "event OnSelectReversePaymentFormula",
-                "set ebPaymentReverseMilestoneFormula Rev1", "event OnFormulaModeTextChange from ebPaymentReverseMilestoneFormula", "event OnSaveRecord",
-                "node Milestone_2_2", "event OnContextMenuClick \"Open Milestone\"");
+                "set ebPaymentReverseMilestoneFormula Rev1", "event OnFormulaModeTextChange from ebPaymentReverseMilestoneFormula", "event OnSaveRecord");
+            l_Script.Expand("SchemeMilestone_2_2").Run("node Milestone_2_2", "event OnContextMenuClick \"Open Milestone\"");
             Assert.Contains("popup closed", l_Script.Run("event OnSaveRecord"));
             Assert.Equal(2, Stored<DelinquencyMilestone>().ReversePayMilestoneFormula.HandlerKey);
         }
@@ -112,9 +112,10 @@ namespace Welririx.Billing.Tests
         public void OpeningALienMilestoneLocksItsLienBox()
         {
             Script l_Script = new Script().WithGroup();
-            l_Script.Run("node Group_0_2", "event OnContextMenuClick \"Create Scheme\"", "set ebSchemeKey Liens", "event OnSaveRecord",
-                "node SchemeMilestone_2_2", "event OnContextMenuClick \"Create Milestone\"", "set ebMilestoneCode L1", "set ebLevel 1", "event OnSaveRecord",
-                "node Milestone_2_2", "event OnContextMenuClick \"Open Milestone\"");
+            l_Script.Run("node Group_0_2", "event OnContextMenuClick \"Create Scheme\"", "set ebSchemeKey Liens", "event OnSaveRecord");
+            l_Script.Expand("Group_0_2", "Scheme_2_2").Run("node SchemeMilestone_2_2", "event OnContextMenuClick \"Create Milestone\"",
+                "set ebMilestoneCode L1", "set ebLevel 1", "event OnSaveRecord");
+            l_Script.Expand("SchemeMilestone_2_2").Run("node Milestone_2_2", "event OnContextMenuClick \"Open Milestone\"");
             Assert.Contains("chkLien = False (read-only)", l_Script.Run("show"));
         }
 
@@ -134,14 +135,26 @@ namespace Welririx.Billing.Tests
         public void Job07_SchemeActionNodeShowsTheActionsOfAllItsMilestones()
         {
             Script l_Script = new Script().WithMilestone();
-            l_Script.Run("node SchemeMilestone_2_2", "event OnContextMenuClick \"Create Milestone\"", "set ebMilestoneCode M2", "set ebLevel 2", "event OnSaveRecord",
-                "row LogType Code=L1", "node MLLog_2_4", "event OnClickNode", "grid grdMSLogs add dgLog=L1 gdPerformOn=All_Selected", "event OnCreateCollectionsMsLog",
+            l_Script.Run("node SchemeMilestone_2_2", "event OnContextMenuClick \"Create Milestone\"", "set ebMilestoneCode M2", "set ebLevel 2", "event OnSaveRecord");
+            l_Script.Expand("SchemeMilestone_2_2", "Milestone_2_2", "Milestone_2_3", "SchemeAction_2_2").Run("row LogType Code=L1", "node MLLog_2_4", "event OnClickNode", "grid grdMSLogs add dgLog=L1 gdPerformOn=All_Selected", "event OnCreateCollectionsMsLog",
                 "node MLLog_3_4", "event OnClickNode", "grid grdMSLogs add dgLog=L1 gdPerformOn=All_Selected", "event OnCreateCollectionsMsLog",
                 "node DALog_2_4", "event OnClickNode");
             string l_Shown = l_Script.Run("show");
             Assert.Contains("grid grdMSLogs (read-only): gcMilestone", l_Shown);
             Assert.Contains(") M1 | L1", l_Shown);
             Assert.Contains(") M2 | L1", l_Shown);
+            Assert.Contains("The grid grdMSLogs does not allow delete", l_Script.Run("grid grdMSLogs delete 2"));
+            l_Script.Run("event OnDeleteCollectionsMSLog");
+            Assert.Equal(2, Count("DelinquencyMSLog"));
+        }
+
+        [Fact]
+        public void ConsoleRowAddsOnlyReferenceDataAndNothingOnAnUnknownField()
+        {
+            Script l_Script = new Script().WithMilestone();
+            Assert.Contains("no table DelinquencyMSDeposit", l_Script.Run("row DelinquencyMSDeposit Milestone=2 PerformOn=All_Selected"));
+            Assert.Contains("no field LogType.Nope", l_Script.Run("row LogType Code=L1 Nope=1"));
+            Assert.Equal(0, Count("DelinquencyMSDeposit") + Count("LogType"));
         }
 
         [Fact]
@@ -175,7 +188,8 @@ namespace Welririx.Billing.Tests
             Assert.Contains("validation: ebNextMilestoneFormula: The formula is not valid.",
                 l_Script.Run("set ebNextMilestoneFormula Nope", "event OnFormulaModeTextChange from ebNextMilestoneFormula"));
 
-            l_Script.Run("event OnSaveRecord", "row Formula WorkObject=Welririx.Billing.DelinquencyMSNotice EventName=ConditionFormula DisplayName=Cond1",
+            l_Script.Run("event OnSaveRecord");
+            l_Script.Expand("SchemeMilestone_2_2", "Milestone_2_2").Run("row Formula WorkObject=Welririx.Billing.DelinquencyMSNotice EventName=ConditionFormula DisplayName=Cond1",
                 "row CorrespondenceProcessSetup Name=Letter1", "node MLNotice_2_3", "event OnClickNode", "event OnConditionFormulaPopup", "pick 1",
                 "set gcCorrespondenceProcessSetupKey 2", "grid grdMSNotice add gdPerformOn=All_Selected", "event OnCreateCollectionsMsNotice");
             Assert.Equal(3, Stored<DelinquencyMSNotice>().ConditionFormula.HandlerKey);
@@ -199,7 +213,7 @@ namespace Welririx.Billing.Tests
             Assert.Equal(2, l_Saved.DecrementMilestone.MilestoneKey);
             Assert.Equal(2, l_Saved.NextMilestone.MilestoneKey);
             Assert.Equal(2, l_Saved.ReversePayMilestone.MilestoneKey);
-            l_Script.Run("node Milestone_2_3", "event OnContextMenuClick \"Open Milestone\"");
+            l_Script.Expand("SchemeMilestone_2_2").Run("node Milestone_2_3", "event OnContextMenuClick \"Open Milestone\"");
             Assert.Contains("ebDecrementMilestone = M1", l_Script.Run("show"));
         }
 
@@ -214,8 +228,8 @@ namespace Welririx.Billing.Tests
             l_Script.Run("set ebResolutionCode PAID", "event OnSaveRecord");
             Assert.Equal("PAID", Stored<DelinquencyMilestone>().CollectionsResolutionCode.Code);
 
-            l_Script.Run("node Group_0_2", "event OnContextMenuClick \"Create Scheme\"", "set ebSchemeKey Liens", "event OnSaveRecord",
-                "node SchemeMilestone_3_3", "event OnContextMenuClick \"Create Milestone\"", "set ebMilestoneCode L1", "set ebLevel 1");
+            l_Script.Run("node Group_0_2", "event OnContextMenuClick \"Create Scheme\"", "set ebSchemeKey Liens", "event OnSaveRecord");
+            l_Script.Expand("Group_0_2", "Scheme_2_3").Run("node SchemeMilestone_3_3", "event OnContextMenuClick \"Create Milestone\"", "set ebMilestoneCode L1", "set ebLevel 1");
             Assert.Contains("1. (key LIENPAID) LIENPAID", l_Script.Run("event OnResolutionCodeClick from ebResolutionCode"));
             l_Script.Run("pick 1", "event OnSaveRecord");
             Assert.Equal("LIENPAID", Stored<DelinquencyMilestone>(1).LienResolutionCode.Code);
@@ -251,8 +265,8 @@ namespace Welririx.Billing.Tests
         public void Job14_DecrementMilestoneSearchListsTheMilestonesOfOneScheme()
         {
             Script l_Script = new Script().WithMilestone();
-            l_Script.Run("node Group_0_2", "event OnContextMenuClick \"Create Scheme\"", "set ebSchemeKey S2", "set ebCollectionsManager E1", "event OnSaveRecord",
-                "node SchemeMilestone_3_3", "event OnContextMenuClick \"Create Milestone\"", "set ebMilestoneCode X1", "set ebLevel 1", "event OnSaveRecord");
+            l_Script.Run("node Group_0_2", "event OnContextMenuClick \"Create Scheme\"", "set ebSchemeKey S2", "set ebCollectionsManager E1", "event OnSaveRecord");
+            l_Script.Expand("Group_0_2", "Scheme_2_3").Run("node SchemeMilestone_3_3", "event OnContextMenuClick \"Create Milestone\"", "set ebMilestoneCode X1", "set ebLevel 1", "event OnSaveRecord");
             string l_Shown = l_Script.Run("open Welririx.Billing.CollectionsSetupDecrementMilestoneApplet 3");
             Assert.Contains("| X1 |", l_Shown);
             Assert.DoesNotContain("| M1 |", l_Shown);

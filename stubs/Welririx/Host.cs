@@ -158,6 +158,7 @@ namespace Welririx.UI.Web
         {
             Tree l_Tree = Active.TopView.AllControls().OfType<Tree>().FirstOrDefault();
             if (l_Tree == null) return Report(new Result(this, 7, ResultSeverity.Error, "No tree"));
+            if (l_Tree.RootNode.Find(p_NodeId) == null) return Report(new Result(this, 7, ResultSeverity.Error, "The tree shows no node " + p_NodeId));
             l_Tree.Selection.ActionNodeId = p_NodeId;
             return Result.Success;
         }
@@ -169,6 +170,11 @@ namespace Welririx.UI.Web
             if (l_Grid == null) return Report(new Result(this, 7, ResultSeverity.Error, "No grid " + p_GridId));
             GridState l_State = l_Grid.State;
             GridState.GridRow l_Row = l_State.Rows.FirstOrDefault(r => Converter.CastToString(r.Key) == p_Key);
+            bool l_Allowed = p_Action == "add" ? l_Grid.CanAdd : p_Action == "edit" ? l_Grid.CanEdit : p_Action == "delete" ? l_Grid.CanDelete : true;
+            if (!l_Allowed)
+            {
+                return Report(new Result(this, 7, ResultSeverity.Error, "The grid " + p_GridId + " does not allow " + p_Action));
+            }
             if (p_Action != "add" && l_Row == null) return Report(new Result(this, 7, ResultSeverity.Error, "No row " + p_Key + " in " + p_GridId));
             if (p_Action == "delete")
             {
