@@ -139,6 +139,10 @@ namespace Welririx.Billing
                     {
                         l_objMilestone.DurationFormula.HandlerKey = p_Key;
                     }
+                    else if (p_FormulaName.Equals(GetDecoratedName("ebCreditHistoryFormula")))
+                    {
+                        l_objMilestone.CreditRatingPointsFormula.HandlerKey = p_Key;
+                    }
                     else if (p_FormulaName.Equals(GetDecoratedName("ebNextMilestoneFormula")))
                     {
                         l_objMilestone.NextMilestoneFormula.HandlerKey = p_Key;

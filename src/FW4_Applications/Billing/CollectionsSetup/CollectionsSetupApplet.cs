@@ -85,6 +85,9 @@ namespace Welririx.Billing
 
                 if (result.IsSuccess)
                 {
+                    // First of all, clear.
+                    result += delinquencyMSNotice.Clear();
+
                     // Identifies the row from the GridState's AddedRows, UpdatedRows,
                     // DeletedKeys property.
                     if (p_PageMode == CollectionsSetupApplet.COLLECTIONS_PAGE_MODE.Create)

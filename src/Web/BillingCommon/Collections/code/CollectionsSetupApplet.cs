@@ -70,6 +70,10 @@ namespace Welririx.Billing
                             //DurationFormula
                             popuAppletName = "DurationFormula";
                         }
+                        else if (srcId.Equals(GetDecoratedName("ebCreditHistoryFormula")))
+                        {
+                            popuAppletName = "CreditRatingPointsFormula";
+                        }
                         else if (srcId.Equals(GetDecoratedName("ebNextMilestoneFormula")))
                         {
                             //NextMilestoneFormula

@@ -97,9 +97,9 @@ namespace Welririx.Billing
                         if (rsltReturn.IsSuccess)
                         {
                             ((IDelinquencyMSAlertBase)objMSAlert).IncrementResolution.Code = this.GetStringCellValue(objGridRow[0].Cells["gcIncrement"].Value);
-                            ((IDelinquencyMSAlertBase)objMSAlert).DecrementResolution.Code = this.GetStringCellValue(objGridRow[0].Cells["gcIncrement"].Value);
-                            ((IDelinquencyMSAlertBase)objMSAlert).BelowResolution.Code = this.GetStringCellValue(objGridRow[0].Cells["gcIncrement"].Value);
-                            ((IDelinquencyMSAlertBase)objMSAlert).PaidOffResolution.Code = this.GetStringCellValue(objGridRow[0].Cells["gcIncrement"].Value);
+                            ((IDelinquencyMSAlertBase)objMSAlert).DecrementResolution.Code = this.GetStringCellValue(objGridRow[0].Cells["gcDecrement"].Value);
+                            ((IDelinquencyMSAlertBase)objMSAlert).BelowResolution.Code = this.GetStringCellValue(objGridRow[0].Cells["gcFormula"].Value);
+                            ((IDelinquencyMSAlertBase)objMSAlert).PaidOffResolution.Code = this.GetStringCellValue(objGridRow[0].Cells["gcFullPayment"].Value);
 
                             ((IDelinquencyMSAlertBase)objMSAlert).ApplyToAccount = this.GetBooleanCellValue(objGridRow[0].Cells["gcApplyToAccount"].Value);
                             ((IDelinquencyMSAlertBase)objMSAlert).ApplyToContact = this.GetBooleanCellValue(objGridRow[0].Cells["gcApplyToContact"].Value);
