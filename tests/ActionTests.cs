@@ -62,10 +62,14 @@ namespace Welririx.Billing.Tests
         [Fact]
         public void Alerts()
         {
-            Script l_Script = OnGrid("MLAlert_2_2", "row AlertDefinition Code=A1");
+            Script l_Script = OnGrid("MLAlert_2_2", "row AlertDefinition Code=A1", "row DelinquencyResolution Code=INC", "row DelinquencyResolution Code=DEC",
+                "row DelinquencyResolution Code=BELOW", "row DelinquencyResolution Code=PAID");
             Assert.Contains("message: The alert code is not valid.", l_Script.Run("grid gridMSAlert add gcAlertDefineKey=A9 gdPerformOn=All_Selected", "event OnCreateCollectionsMSAlert"));
-            l_Script.Run("grid gridMSAlert add gcAlertDefineKey=A1 gdPerformOn=Consider_Only gcApplyToAccount=Y", "event OnCreateCollectionsMSAlert");
-            Assert.Equal(PerformDMSActionType.All_Selected, Stored<DelinquencyMSAlert>().PerformOn);
+            l_Script.Run("grid gridMSAlert add gcAlertDefineKey=A1 gdPerformOn=Consider_Only gcApplyToAccount=Y gcIncrement=INC gcDecrement=DEC gcFormula=BELOW gcFullPayment=PAID",
+                "event OnCreateCollectionsMSAlert");
+            DelinquencyMSAlert l_Alert = Stored<DelinquencyMSAlert>();
+            Assert.Equal(PerformDMSActionType.All_Selected, l_Alert.PerformOn);
+            Assert.Equal("INC DEC BELOW PAID", string.Join(" ", l_Alert.IncrementResolution.Code, l_Alert.DecrementResolution.Code, l_Alert.BelowResolution.Code, l_Alert.PaidOffResolution.Code));
             Assert.Contains(Duplicate, l_Script.Run("grid gridMSAlert add gcAlertDefineKey=A1 gdPerformOn=All_Selected", "event OnCreateCollectionsMSAlert"));
 
             l_Script.Run("grid gridMSAlert edit 2 gcAlertReason=R1", "event OnEditCollectionsMSAlert");
@@ -78,17 +82,20 @@ namespace Welririx.Billing.Tests
         [Fact]
         public void Notices()
         {
-            Script l_Script = OnGrid("MLNotice_2_3", "row CorrespondenceProcessSetup Name=Letter1",
+            Script l_Script = OnGrid("MLNotice_2_3", "row CorrespondenceProcessSetup Name=Letter1", "row CorrespondenceProcessSetup Name=Letter2",
                 "row Formula WorkObject=Welririx.Billing.DelinquencyMSNotice EventName=ConditionFormula DisplayName=Cond1");
             Assert.Contains("message: The formula is not valid.",
                 l_Script.Run("grid grdMSNotice add gcCorrespondenceProcessSetupKey=2 gdPerformOn=All_Selected gcNoticeConditionFormula=Nope", "event OnCreateCollectionsMsNotice"));
             Assert.Equal(0, Stored<DelinquencyMSNotice>().ConditionFormula.HandlerKey);
+            l_Script.Run("grid grdMSNotice add gcCorrespondenceProcessSetupKey=3 gdPerformOn=All_Selected", "event OnCreateCollectionsMsNotice");
+            Assert.Equal(2, Count<DelinquencyMSNotice>());
 
             l_Script.Run("grid grdMSNotice edit 2 gcNoticeConditionFormula=Cond1", "event OnEditCollectionsMsNotice");
-            Assert.Equal(2, Stored<DelinquencyMSNotice>().ConditionFormula.HandlerKey);
-            Assert.Contains("Letter1 | All_Selected | Cond1", l_Script.Run("show"));
+            string l_Shown = l_Script.Run("show");
+            Assert.Contains("Letter1 | All_Selected | Cond1", l_Shown);
+            Assert.Contains("Letter2 | All_Selected | ", l_Shown);
             l_Script.Run("grid grdMSNotice delete 2", "event OnDeleteCollectionsMSNotice");
-            Assert.Equal(0, Count<DelinquencyMSNotice>());
+            Assert.Equal("Letter2", Stored<DelinquencyMSNotice>().CorrespondenceProcessSetup.Name);
         }
 
         [Fact]

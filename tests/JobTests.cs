@@ -146,6 +146,7 @@ namespace Welririx.Billing.Tests
             Assert.Contains("The grid grdMSLogs does not allow delete", l_Script.Run("grid grdMSLogs delete 2"));
             l_Script.Run("event OnDeleteCollectionsMSLog");
             Assert.Equal(2, Count("DelinquencyMSLog"));
+            Assert.Contains("result: Success", l_Script.Run("node DAAlert_2_2", "event OnClickNode"));
         }
 
         [Fact]
@@ -161,15 +162,19 @@ namespace Welririx.Billing.Tests
         public void Job09_AgencyAndManagerArePickedOrTypedAndClearEachOther()
         {
             Script l_Script = new Script().WithScheme();
-            l_Script.Run("row ContactIdentity FirstName=Bob LastName=Agency", "node Scheme_2_2", "event OnContextMenuClick \"Open Scheme\"",
-                "event OnClickCollectionsAgencyPopup from ebCollectionsAgency");
+            l_Script.Run("row ContactIdentity FirstName=Bob LastName=Agency", "node Scheme_2_2", "event OnContextMenuClick \"Open Scheme\"");
+            Assert.Contains("validation: ebCollectionsManager: The employee ID is not valid.",
+                l_Script.Run("set ebCollectionsManager E9", "event OnCollectionsManagerChange from ebCollectionsManager"));
+            Assert.DoesNotContain("popup closed", l_Script.Run("event OnSaveRecord"));
+            l_Script.Run("event OnClickCollectionsAgencyPopup from ebCollectionsAgency");
             string l_Picked = l_Script.Run("pick 1", "show");
             Assert.Contains("ebCollectionsAgencyName = Agency", l_Picked);
             Assert.Contains("ebCollectionsManager = \n", l_Picked);
+            Assert.Contains("popup closed", l_Script.Run("event OnSaveRecord"));
+            Assert.Equal(2, Stored<DelinquencyScheme>().CollectionsAgency.IdentityKey);
 
-            Assert.Contains("validation: ebCollectionsManager: The employee ID is not valid.",
-                l_Script.Run("set ebCollectionsManager E9", "event OnCollectionsManagerChange from ebCollectionsManager"));
-            l_Script.Run("set ebCollectionsManager E1", "event OnCollectionsManagerChange from ebCollectionsManager");
+            l_Script.Expand("Group_0_2").Run("node Scheme_2_2", "event OnContextMenuClick \"Open Scheme\"",
+                "set ebCollectionsManager E1", "event OnCollectionsManagerChange from ebCollectionsManager");
             Assert.Contains("ebCollectionsManagerName = Ann Lee", l_Script.Run("show"));
             l_Script.Run("event OnSaveRecord");
             Assert.Equal("E1", Stored<DelinquencyScheme>().CollectionsManager.EmployeeID);
@@ -184,15 +189,24 @@ namespace Welririx.Billing.Tests
                 "node Group_0_2", "event OnContextMenuClick \"Open Group\"", "event OnFormulaPopup from ebEntrySchemeFormula", "pick 1", "event OnSaveRecord");
             Assert.Equal(2, Stored<DelinquencyGroup>().EntrySchemeFormula.HandlerKey);
 
-            l_Script.Run("node Milestone_2_2", "event OnContextMenuClick \"Open Milestone\"", "set ddNextMileStone Formula", "event OnSelectNextFormula");
+            l_Script.Run("row Formula WorkObject=Welririx.Billing.CollectionsMilestone EventName=CreditRatingPointsFormula DisplayName=Cr1",
+                "row Formula WorkObject=Welririx.Billing.CollectionsMilestone EventName=NextMilestoneFormula DisplayName=Next1",
+                "node Milestone_2_2", "event OnContextMenuClick \"Open Milestone\"", "event OnFormulaPopup from ebCreditHistoryFormula", "pick 1",
+                "set ddNextMileStone Formula", "event OnSelectNextFormula");
             Assert.Contains("validation: ebNextMilestoneFormula: The formula is not valid.",
                 l_Script.Run("set ebNextMilestoneFormula Nope", "event OnFormulaModeTextChange from ebNextMilestoneFormula"));
+            Assert.DoesNotContain("popup closed", l_Script.Run("event OnSaveRecord"));
+            Assert.Contains("popup closed", l_Script.Run("set ebNextMilestoneFormula Next1", "event OnFormulaModeTextChange from ebNextMilestoneFormula", "event OnSaveRecord"));
+            Assert.Equal(3, Stored<DelinquencyMilestone>().CreditRatingPointsFormula.HandlerKey);
+            Assert.Equal(4, Stored<DelinquencyMilestone>().NextMilestoneFormula.HandlerKey);
+            l_Script.Expand("SchemeMilestone_2_2").Run("node Milestone_2_2", "event OnContextMenuClick \"Open Milestone\"");
+            Assert.Contains("ebCreditHistoryFormula = Cr1", l_Script.Run("show"));
 
             l_Script.Run("event OnSaveRecord");
             l_Script.Expand("SchemeMilestone_2_2", "Milestone_2_2").Run("row Formula WorkObject=Welririx.Billing.DelinquencyMSNotice EventName=ConditionFormula DisplayName=Cond1",
                 "row CorrespondenceProcessSetup Name=Letter1", "node MLNotice_2_3", "event OnClickNode", "event OnConditionFormulaPopup", "pick 1",
                 "set gcCorrespondenceProcessSetupKey 2", "grid grdMSNotice add gdPerformOn=All_Selected", "event OnCreateCollectionsMsNotice");
-            Assert.Equal(3, Stored<DelinquencyMSNotice>().ConditionFormula.HandlerKey);
+            Assert.Equal(5, Stored<DelinquencyMSNotice>().ConditionFormula.HandlerKey);
         }
 
         [Fact]
@@ -247,6 +261,10 @@ namespace Welririx.Billing.Tests
             Assert.DoesNotContain("DEP", l_LineItems);
             l_Script.Run("pick 1", "grid grdOneoffCharge add gdPerformOn=All_Selected", "event OnCreateCollectionsMsOneoffCharge");
             Assert.Equal("FEE", Stored<DelinquencyMSOneoffCharge>().OneoffCharge.Code);
+            l_Script.Run("row LineItemSetup Code=FEE2 TypeIndicator=ONE_OFF_CHARGE", "event OnSelectOneoffCharge from gcOneoffCharge", "pick 2",
+                "grid grdOneoffCharge edit 2", "event OnEditCollectionsMSOneoffCharge");
+            Assert.Equal("FEE2", Stored<DelinquencyMSOneoffCharge>().OneoffCharge.Code);
+            Assert.Equal(PerformDMSActionType.All_Selected, Stored<DelinquencyMSOneoffCharge>().PerformOn);
 
             l_Script.Run("node MLServiceRequest_2_0", "event OnClickNode", "event OnRequestTypePopup from gcServiceRequestCode", "pick 1",
                 "grid grdServiceRequest add gdPerformOn=All_Selected", "event OnCreateCollectionsMsServiceRequest");

@@ -45,6 +45,11 @@ namespace Welririx.UI.Web
         public Result AddCommand(Command p_Command)
         {
             Commands.Add(p_Command);
+            if (p_Command is CmdSetValidationMsg)
+            {
+                WelririxControl l_Control = m_Applet.FindControl(((CmdSetValidationMsg)p_Command).ControlId);
+                if (l_Control != null) l_Control.ValidationMessage = ((CmdSetValidationMsg)p_Command).Message;
+            }
             Tree l_Tree = m_Applet.Views.SelectMany(v => v.AllControls()).OfType<Tree>().FirstOrDefault();
             if (l_Tree != null) ApplyToTree(l_Tree, p_Command);
             return Result.Success;
@@ -358,9 +363,10 @@ namespace Welririx.UI.Web
             return Result.Success;
         }
 
+        /// <summary>False while a validation message that the applet set stands on a control of the open page.</summary>
         protected bool ValidatePageControls()
         {
-            return true;
+            return TopView == null || !TopView.AllControls().Any(c => c.ValidationMessage != null);
         }
 
         /// <summary>The value a control shows: a grid its state, a tree its selection, an edit box its value or its bound property.</summary>
@@ -372,7 +378,8 @@ namespace Welririx.UI.Web
             if (p_Control is GridColumn)
             {
                 Grid l_Grid = GridOf((GridColumn)p_Control);
-                return l_Grid == null || l_Grid.State.EditorRecord == null ? null : l_Grid.State.EditorRecord.Cells[p_Control].Value;
+                GridState.GridRow l_Editor = l_Grid == null ? null : l_Grid.State.EditorRecord;
+                return l_Editor == null || !l_Editor.Cells.Names.Contains(p_Control.ID) ? null : l_Editor.Cells[p_Control].Value;
             }
             if (!(p_Control is EditBox || p_Control is DropDownBox || p_Control is CheckBox)) return p_Control;
             if (p_Control.Value != null) return p_Control.Value;

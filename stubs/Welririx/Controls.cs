@@ -20,6 +20,9 @@ namespace Welririx.UI.Web.Controls
 
         /// <summary>The value set by the applet or typed by the user; null shows the bound property.</summary>
         public string Value { get; set; }
+
+        /// <summary>The validation message the applet set on the control; it stands until the user types into it or a pick fills it.</summary>
+        public string ValidationMessage { get; set; }
     }
 
     public class EditBox : WelririxControl { }

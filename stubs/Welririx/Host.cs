@@ -151,6 +151,7 @@ namespace Welririx.UI.Web
         {
             WelririxControl l_Control = Active.FindControl(p_ControlId);
             if (l_Control == null) return Report(new Result(this, 7, ResultSeverity.Error, "No control " + p_ControlId));
+            l_Control.ValidationMessage = null;
             return Active.SetValue(l_Control, p_ControlId, p_Value);
         }
 
@@ -194,7 +195,11 @@ namespace Welririx.UI.Web
                 object l_Value = l_Row == null ? null : l_Row.Cells[l_Column].Value;
                 if (l_State.EditorRecord != null && l_State.EditorRecord.Cells.Names.Contains(l_Column.ID)) l_Value = l_State.EditorRecord.Cells[l_Column].Value;
                 string l_Typed;
-                if (p_Cells.TryGetValue(l_Column.ID, out l_Typed)) l_Value = l_Typed;
+                if (p_Cells.TryGetValue(l_Column.ID, out l_Typed))
+                {
+                    l_Value = l_Typed;
+                    l_Column.ValidationMessage = null;
+                }
                 l_Posted.Cells[l_Column].Value = l_Value;
             }
             (p_Action == "add" ? l_State.AddedRows : l_State.UpdatedRows).Add(l_Posted);
@@ -238,7 +243,16 @@ namespace Welririx.UI.Web
                     l_Result += Set(l_Search.SourceId, Converter.CastToString(l_Search.SearchGrid.State.SelectedRows[0].Source.ValueAt(l_Search.SourceField)));
                 }
                 l_Parent.PostControlValues();
+                // a control that the pick fills loses its message, unless the callback sets one again
+                int l_Commands = l_Parent.Page.Commands.Count;
+                Dictionary<WelririxControl, string> l_Messaged = l_Parent.TopView.AllControls().Where(c => c.ValidationMessage != null)
+                    .ToDictionary(c => c, c => Converter.CastToString(l_Parent.ValueOf(c)));
                 if (l_Search.Callback != null) l_Result += Invoke(l_Parent, l_Search.Callback.Method, new object[] { l_Picked });
+                List<string> l_SetAgain = l_Parent.Page.Commands.Skip(l_Commands).OfType<CmdSetValidationMsg>().Select(c => c.ControlId).ToList();
+                foreach (var l_Entry in l_Messaged.Where(e => !l_SetAgain.Contains(e.Key.ID) && Converter.CastToString(l_Parent.ValueOf(e.Key)) != e.Value))
+                {
+                    l_Entry.Key.ValidationMessage = null;
+                }
                 EndPost(l_Parent);
             }
             else

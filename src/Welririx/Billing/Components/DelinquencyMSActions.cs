@@ -47,14 +47,13 @@ namespace Welririx.Billing
         /// </summary>
         protected Result GetSameActionCount(string p_ActionName, IComponent p_Action, ref int p_Count)
         {
-            Result l_Result = Result.Success;
             DBOperativeCollection l_Filter = new DBOperativeCollection();
             l_Filter.Add(new IDOperativeByCommonID(m_FamilyNAME, Entity + ".Milestone", ComparisonOperator.Equals, Milestone.MilestoneKey));
             l_Filter.Add(new IDOperativeByCommonID(m_FamilyNAME, Entity + "." + p_ActionName, ComparisonOperator.Equals, p_Action.PrimaryKey));
             l_Filter.Add(new IDOperativeByCommonID(m_FamilyNAME, Entity + ".PerformOn", ComparisonOperator.Equals, PerformOn));
             string l_OwnKey = Converter.CastToString(PrimaryKey);
             p_Count = LoadAll(Entity, l_Filter).Count(r => Converter.CastToString(r.PrimaryKey) != l_OwnKey);
-            return l_Result;
+            return Result.Success;
         }
     }
 

@@ -333,7 +333,8 @@ namespace Welririx.Billing
                 {
                     T l_objMilestoneActions = NewComponent(l_objActions.GetType().FullName, CurrentUser) as T;
                     l_resReturn += l_objMilestoneActions.SetProperty("Milestone", l_MilestoneKey);
-                    l_resReturn += l_objMilestoneActions.Load();
+                    Result l_resLoad = l_objMilestoneActions.Load();
+                    if (l_resLoad.HasFailed) l_resReturn += l_resLoad;
 
                     foreach (object l_objAction in l_objMilestoneActions)
                     {
