@@ -14,11 +14,9 @@ namespace Welririx.UI.Web
         public MenuCommand(string p_Text, string p_Handler)
         {
             Text = p_Text;
-            Handler = p_Handler;
         }
 
         public string Text { get; private set; }
-        public string Handler { get; private set; }
         public string ServerRuleParameter { get; set; }
         public int ViewAccessId { get; set; }
     }
@@ -72,12 +70,10 @@ namespace Welririx.UI.Web
     {
         public CmdAddTreeNode(string p_TreeId, string p_ParentNodeId, TreeNodeWeb p_Node, bool p_Expand = false)
         {
-            TreeId = p_TreeId;
             ParentNodeId = p_ParentNodeId;
             Node = p_Node;
         }
 
-        public string TreeId { get; private set; }
         public string ParentNodeId { get; private set; }
         public TreeNodeWeb Node { get; private set; }
 
@@ -91,11 +87,9 @@ namespace Welririx.UI.Web
     {
         public CmdTreeDeleteNode(string p_TreeId, string p_NodeId)
         {
-            TreeId = p_TreeId;
             NodeId = p_NodeId;
         }
 
-        public string TreeId { get; private set; }
         public string NodeId { get; private set; }
 
         public override string Describe()
@@ -189,11 +183,9 @@ namespace Welririx.UI.Web
         public CmdShowMessageBox(string p_Message, MessageBoxType p_Type)
         {
             Message = p_Message;
-            Type = p_Type;
         }
 
         public string Message { get; private set; }
-        public MessageBoxType Type { get; private set; }
 
         public override string Describe()
         {

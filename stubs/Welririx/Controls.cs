@@ -26,10 +26,7 @@ namespace Welririx.UI.Web.Controls
     }
 
     public class EditBox : WelririxControl { }
-    public class DropDownBox : WelririxControl
-    {
-        public string Items { get; set; }
-    }
+    public class DropDownBox : WelririxControl { }
     public class CheckBox : WelririxControl { }
     public class GroupArea : WelririxControl { }
     public class GroupBox : WelririxControl { }

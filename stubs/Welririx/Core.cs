@@ -11,7 +11,6 @@ namespace Welririx.Core
         Success,
         NoDataFound,
         Information,
-        Warning,
         Error,
         Fatal,
         Emergency,
@@ -20,7 +19,6 @@ namespace Welririx.Core
 
     public class Result
     {
-        public object Source { get; private set; }
         public long Code { get; private set; }
         public ResultSeverity Severity { get; private set; }
         public string Description { get; private set; }
@@ -28,7 +26,6 @@ namespace Welririx.Core
 
         public Result(object p_Source, long p_Code, ResultSeverity p_Severity, string p_Description, Exception p_Exception = null)
         {
-            Source = p_Source;
             Code = p_Code;
             Severity = p_Severity;
             Description = p_Description ?? string.Empty;
@@ -155,8 +152,6 @@ namespace Welririx.Core
 
     public static class ServerApplication
     {
-        public static readonly System.Collections.Generic.List<string> Log = new System.Collections.Generic.List<string>();
-
         public static object NewComponent(string p_Moniker, object p_User)
         {
             return NewComponent(p_Moniker, null, p_User);
@@ -201,9 +196,9 @@ namespace Welririx.Core
             }
         }
 
+        /// <summary>The stand-in keeps no log: the console shows each result.</summary>
         public static void LogEntry(string p_Where, Result p_Result)
         {
-            Log.Add(p_Where + ": " + p_Result);
         }
     }
 }

@@ -75,7 +75,6 @@ namespace Welririx.Core.Data
 
     public class IDOperativeByCommonID
     {
-        public string Family { get; private set; }
         public string Entity { get; private set; }
         public string Path { get; private set; }
         public object Value { get; private set; }
@@ -83,7 +82,6 @@ namespace Welririx.Core.Data
 
         public IDOperativeByCommonID(string p_Family, string p_CommonID)
         {
-            Family = p_Family;
             int l_Dot = p_CommonID.IndexOf('.');
             Entity = l_Dot < 0 ? p_CommonID : p_CommonID.Substring(0, l_Dot);
             Path = l_Dot < 0 ? string.Empty : p_CommonID.Substring(l_Dot + 1);
@@ -127,7 +125,6 @@ namespace Welririx.Core.Data
 
     public class CDBSchema
     {
-        public string Family { get; set; }
         public List<string> Entities { get; } = new List<string>();
     }
 
@@ -139,7 +136,7 @@ namespace Welririx.Core.Data
 
         public Result GenerateSchemaByCommonID(string p_Family, string p_Entity, ref CDBSchema p_Schema)
         {
-            p_Schema = new CDBSchema { Family = p_Family };
+            p_Schema = new CDBSchema();
             return AddToSchemaByCommonID(p_Family, p_Entity, ref p_Schema);
         }
 
