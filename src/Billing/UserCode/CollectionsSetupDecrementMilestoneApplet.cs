@@ -107,8 +107,8 @@ namespace Welririx.Billing
 			if(objwheres==null)
 			{
 				objwheres = new DBOperativeCollection();
-				objwheres.Add(new IDOperativeByCommonID("Billing", "DelinquencyMilestone.Scheme", ComparisonOperator.Equals, l_sSchemekey));
 			}
+			objwheres.Add(new IDOperativeByCommonID("Billing", "DelinquencyMilestone.Scheme", ComparisonOperator.Equals, l_sSchemekey));
  
 			//Peform Search
 			if(objwheres!=null)
