@@ -883,10 +883,10 @@ namespace Welririx.Billing
 		{
 			Result result = Result.Success;
 			IDelinquencyScheme objDelinquencyScheme = CompList.GetByID(m_CollectionsScheme) as IDelinquencyScheme;
-			DBOperativeCollection collSearchData = new DBOperativeCollection();
-			collSearchData.Add(new IDOperativeByCommonID(MemberName.RESOURCES, MemberName.CONTACT_IDENTITY_IDENTITY_KEY, objDelinquencyScheme.CollectionsAgency.IdentityKey));
 			if (objDelinquencyScheme != null)
 			{
+				DBOperativeCollection collSearchData = new DBOperativeCollection();
+				collSearchData.Add(new IDOperativeByCommonID(MemberName.RESOURCES, MemberName.CONTACT_IDENTITY_IDENTITY_KEY, objDelinquencyScheme.CollectionsAgency.IdentityKey));
 				result = CallChildApplet("Welririx.Resources.ContactCustomSearchApplet", new EventDelegate(OnCollectionsAgencyPopupClose), "cbExpire", Welririx.Core.Entity.ResourcesEntity.CONTACT_IDENTITY, true, true, PagePath + "/IdentityLookupCollectionsAgencyPopup.ascx", collSearchData);
 			}
 			else
