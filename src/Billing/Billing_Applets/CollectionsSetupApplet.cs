@@ -243,7 +243,7 @@ namespace Welririx.Billing
                 returnResult += SwapView(GetControlContainerId("uccDecrementFormula"), base.PagePath + "\\CollectionsSetupMS_DecrementValue.ascx");
                 if (returnResult.IsSuccess && objMilestone.DecrementMilestone.MilestoneKey > 0)
                 {
-                    returnResult += DisplayMilestoneCode("ebDecrementMilestone", objMilestone.DecrementMilestone.MilestoneKey);
+                    returnResult += DisplayMilestoneCode(GetControlContainerId("ebDecrementMilestone"), objMilestone.DecrementMilestone.MilestoneKey);
                 }
             }
             return returnResult;
