@@ -168,121 +168,119 @@ namespace Welririx.Billing
 
         protected override Result InitialLoad(string p_ControlName)
         {
-            Result p_Result = Result.Success;
+            Result result = Result.Success;
             if ((p_ControlName != null) && !p_ControlName.StartsWith("uccComments"))
             {
-                bool p_Value = NullDefault.BoolDefault;
+                bool isLienScheme = NullDefault.BoolDefault;
                 if (p_ControlName.StartsWith("uccResolutionCode"))
                 {
-                    p_Result += this.CheckIsLienScheme(Converter.CastToInt(base.GetStateValue("ParentId")), out p_Value);
-                    if (p_Result.IsSuccess)
+                    result += this.CheckIsLienScheme(Converter.CastToInt(base.GetStateValue("ParentId")), out isLienScheme);
+                    if (result.IsSuccess)
                     {
-                        if (p_Value)
+                        if (isLienScheme)
                         {
                             this.SaveStateValue("IsLienScheme", true);
-                            p_Result += this.SetResolutionCodeBindProperty(true);
-                            return p_Result;
+                            result += this.SetResolutionCodeBindProperty(true);
+                            return result;
                         }
                         this.SaveStateValue("IsLienScheme", false);
-                        p_Result += this.SetResolutionCodeBindProperty(false);
+                        result += this.SetResolutionCodeBindProperty(false);
                     }
-                    return p_Result;
+                    return result;
                 }
-                string stateValue = Converter.CastToString(base.GetStateValue("SelectedNodeName"));
-                p_Result += this.ParseNode(stateValue, ref this.m_SelectedNode);
-                if (p_Result.IsSuccess)
+                result += this.ParseNode(Converter.CastToString(base.GetStateValue("SelectedNodeName")), ref this.m_SelectedNode);
+                if (result.IsSuccess)
                 {
                     switch (this.m_SelectedNode.NodeType)
                     {
                         case COLLECTIONS_NODE_TYPE.DAServiceRequest:
-                            p_Result += this.DisableGrid("grdServiceRequest", false, false);
-                            return p_Result;
+                            result += this.DisableGrid("grdServiceRequest", false, false);
+                            return result;
 
                         case COLLECTIONS_NODE_TYPE.DAOneoffCharge:
-                            p_Result += this.DisableGrid("grdOneoffCharge", false, false);
-                            return p_Result;
+                            result += this.DisableGrid("grdOneoffCharge", false, false);
+                            return result;
 
                         case COLLECTIONS_NODE_TYPE.DANotice:
-                            p_Result += this.DisableGrid("grdMSNotice", false, false);
-                            return p_Result;
+                            result += this.DisableGrid("grdMSNotice", false, false);
+                            return result;
 
                         case COLLECTIONS_NODE_TYPE.DALog:
-                            p_Result += this.DisableGrid("grdMSLogs", false, false);
-                            return p_Result;
+                            result += this.DisableGrid("grdMSLogs", false, false);
+                            return result;
 
                         case COLLECTIONS_NODE_TYPE.DAAlert:
-                            p_Result += this.DisableGrid("gridMSAlert", false, false);
-                            return p_Result;
+                            result += this.DisableGrid("gridMSAlert", false, false);
+                            return result;
 
                         case COLLECTIONS_NODE_TYPE.DADepositDemand:
-                            p_Result += this.DisableGrid("grdDepositCharge", false, false);
-                            return p_Result;
+                            result += this.DisableGrid("grdDepositCharge", false, false);
+                            return result;
 
                         case COLLECTIONS_NODE_TYPE.DAOneoffPenalty:
-                            p_Result += this.DisableGrid("grdOneoffPenalty", false, false);
-                            return p_Result;
+                            result += this.DisableGrid("grdOneoffPenalty", false, false);
+                            return result;
 
                         case COLLECTIONS_NODE_TYPE.DACreditRating:
-                            p_Result += this.DisableGrid("grdCreditRate", false, false);
-                            return p_Result;
+                            result += this.DisableGrid("grdCreditRate", false, false);
+                            return result;
 
                         case COLLECTIONS_NODE_TYPE.MLServiceRequest:
-                            p_Result += this.DisableGrid("grdServiceRequest", true, true);
-                            return p_Result;
+                            result += this.DisableGrid("grdServiceRequest", true, true);
+                            return result;
 
                         case COLLECTIONS_NODE_TYPE.MLOneoffCharge:
-                            p_Result += this.DisableGrid("grdOneoffCharge", true, true);
-                            return p_Result;
+                            result += this.DisableGrid("grdOneoffCharge", true, true);
+                            return result;
 
                         case COLLECTIONS_NODE_TYPE.MLNotice:
-                            p_Result += this.DisableGrid("grdMSNotice", true, true);
-                            return p_Result;
+                            result += this.DisableGrid("grdMSNotice", true, true);
+                            return result;
 
                         case COLLECTIONS_NODE_TYPE.MLLog:
-                            p_Result += this.DisableGrid("grdMSLogs", true, true);
-                            return p_Result;
+                            result += this.DisableGrid("grdMSLogs", true, true);
+                            return result;
 
                         case COLLECTIONS_NODE_TYPE.MLAlert:
-                            p_Result += this.DisableGrid("gridMSAlert", true, true);
-                            return p_Result;
+                            result += this.DisableGrid("gridMSAlert", true, true);
+                            return result;
 
                         case COLLECTIONS_NODE_TYPE.MLDepositDemand:
-                            p_Result += this.DisableGrid("grdDepositCharge", true, true);
-                            return p_Result;
+                            result += this.DisableGrid("grdDepositCharge", true, true);
+                            return result;
 
                         case COLLECTIONS_NODE_TYPE.MLOneoffPenalty:
-                            p_Result += this.DisableGrid("grdOneoffPenalty", true, true);
-                            return p_Result;
+                            result += this.DisableGrid("grdOneoffPenalty", true, true);
+                            return result;
 
                         case COLLECTIONS_NODE_TYPE.MLCreditRating:
-                            p_Result += this.DisableGrid("grdCreditRate", true, true);
-                            return p_Result;
+                            result += this.DisableGrid("grdCreditRate", true, true);
+                            return result;
                     }
                 }
             }
-            return p_Result;
+            return result;
         }
 
         protected override Result InitialLoad()
         {
-            Result p_Result = Result.Success;
-            p_Result = base.InitialLoad();
-            if (p_Result.IsSuccess)
+            Result result = base.InitialLoad();
+            if (result.IsSuccess)
             {
-                p_Result += base.SetViewTabTitle("Collections");
+                result += base.SetViewTabTitle("Collections");
             }
-            if (!p_Result.IsSuccess)
+            if (!result.IsSuccess)
             {
-                return p_Result;
+                return result;
             }
             Tree tree = (Tree)this.FindControl("trCollectionsSetupTree");
             if (tree != null)
             {
-                int nullDefault = NullDefault.IntDefault;
-                p_Result += this.CheckSetupNode(ref nullDefault);
-                if (p_Result.IsSuccess && (nullDefault != NullDefault.IntDefault))
+                int setupKey = NullDefault.IntDefault;
+                result += this.CheckSetupNode(ref setupKey);
+                if (result.IsSuccess && (setupKey != NullDefault.IntDefault))
                 {
-                    m_CollectionsSetup_Node_Id = "Setup_0_" + nullDefault;
+                    m_CollectionsSetup_Node_Id = "Setup_0_" + setupKey;
                     tree.RootNode.Children[0].NodeId = m_CollectionsSetup_Node_Id;
                 }
                 if (this.CheckforChildren(tree.RootNode.Children[0].NodeId).IsSuccess)
@@ -294,58 +292,57 @@ namespace Welririx.Billing
                     this.AddContextMenu("Create Group", tree.RootNode.Children[0], m_ADDGROUPACCESSCODE);
                 }
             }
-            if (!p_Result.IsSuccess)
+            if (!result.IsSuccess)
             {
-                return p_Result;
+                return result;
             }
-            object value = base.GetStateValue("CurrentPage");
-            if (value == null)
+            object currentPageState = base.GetStateValue("CurrentPage");
+            if (currentPageState == null)
             {
-                return p_Result;
+                return result;
             }
-            string p_Value = Converter.CastToString(value);
-            if (p_Value.Equals("CollectionsGroup"))
+            string currentPage = Converter.CastToString(currentPageState);
+            if (currentPage.Equals("CollectionsGroup"))
             {
-                p_Result += this.RenderCollectionsGroupPage();
-                if (!p_Result.IsSuccess)
+                result += this.RenderCollectionsGroupPage();
+                if (!result.IsSuccess)
                 {
-                    return p_Result;
+                    return result;
                 }
-                object obj3 = base.GetStateValue("Action");
-                if (obj3 == null)
+                object action = base.GetStateValue("Action");
+                if (action == null)
                 {
-                    return p_Result;
+                    return result;
                 }
-                string str4 = Converter.CastToString(obj3);
-                if (!str4.Equals("UpdateCollectionsMilestone"))
+                if (!Converter.CastToString(action).Equals("UpdateCollectionsMilestone"))
                 {
-                    return p_Result;
+                    return result;
                 }
-                object obj4 = base.GetStateValue("IsLienScheme");
-                if (obj4 != null)
+                object isLienScheme = base.GetStateValue("IsLienScheme");
+                if (isLienScheme != null)
                 {
-                    if (Converter.StringToBoolean(Converter.CastToString(obj4)))
+                    if (Converter.StringToBoolean(Converter.CastToString(isLienScheme)))
                     {
-                        p_Result += base.EnableControl("chkLien", false);
+                        result += base.EnableControl("chkLien", false);
                     }
                 }
-                p_Result += this.OnSelectDuration();
-                p_Result += this.OnSelectNextFormula();
-                p_Result += this.OnSelectReversePaymentFormula();
-                p_Result += this.OnSelectDecrementFormula();
-                p_Result += this.OnSelectAutoDecrementFormula();
-                p_Result += this.OnSelectResolutionCodeFormula();
-                p_Result += this.OnSelectResolveFormula();
+                result += this.OnSelectDuration();
+                result += this.OnSelectNextFormula();
+                result += this.OnSelectReversePaymentFormula();
+                result += this.OnSelectDecrementFormula();
+                result += this.OnSelectAutoDecrementFormula();
+                result += this.OnSelectResolutionCodeFormula();
+                result += this.OnSelectResolveFormula();
             }
-            else if (p_Value.Equals("CollectionsScheme"))
+            else if (currentPage.Equals("CollectionsScheme"))
             {
-                p_Result += this.RenderCollectionsSchemePage();
+                result += this.RenderCollectionsSchemePage();
             }
-            else if (p_Value.Equals("CollectionsMilestone"))
+            else if (currentPage.Equals("CollectionsMilestone"))
             {
-                p_Result += this.RenderCollectionsMilestonePage();
+                result += this.RenderCollectionsMilestonePage();
             }
-            return p_Result;
+            return result;
         }
 
         public Result OnConditionFormulaPopup()
@@ -358,43 +355,42 @@ namespace Welririx.Billing
             {
                 if (base.VContext != null)
                 {
-                    ICollection keys = base.VContext.ControlValues.Keys;
-                    IEnumerator enumerator = keys.GetEnumerator();
-                    string str5 = NullDefault.StringDefault;
+                    IEnumerator enumerator = base.VContext.ControlValues.Keys.GetEnumerator();
+                    string controlName = NullDefault.StringDefault;
                     while (enumerator.MoveNext())
                     {
-                        str5 = enumerator.Current.ToString();
-                        if (str5.EndsWith("grdMSNotice"))
+                        controlName = enumerator.Current.ToString();
+                        if (controlName.EndsWith("grdMSNotice"))
                         {
                             workObject = "Welririx.Billing.DelinquencyMSNotice";
                             propertyName = "gcNoticeConditionFormula";
                         }
-                        else if (str5.EndsWith("grdOneoffCharge"))
+                        else if (controlName.EndsWith("grdOneoffCharge"))
                         {
                             workObject = "Welririx.Billing.DelinquencyMSOneoffCharge";
                             propertyName = "gcOneoffChargeConditionalFormula";
                         }
-                        else if (str5.EndsWith("grdDepositCharge"))
+                        else if (controlName.EndsWith("grdDepositCharge"))
                         {
                             workObject = "Welririx.Billing.DelinquencyMSDeposit";
                             propertyName = "gcDepositConditionalFormula";
                         }
-                        else if (str5.EndsWith("grdServiceRequest"))
+                        else if (controlName.EndsWith("grdServiceRequest"))
                         {
                             workObject = "Welririx.Billing.DelinquencyMSServiceRequest";
                             propertyName = "gcRequestConditionalFormula";
                         }
-                        else if (str5.EndsWith("gridMSAlert"))
+                        else if (controlName.EndsWith("gridMSAlert"))
                         {
                             workObject = "Welririx.Billing.DelinquencyMSAlert";
                             propertyName = "gcAlertConditionFormula";
                         }
-                        else if (str5.EndsWith("grdOneoffPenalty"))
+                        else if (controlName.EndsWith("grdOneoffPenalty"))
                         {
                             workObject = "Welririx.Billing.DelinquencyMSOneoffPenalty";
                             propertyName = "gcOneoffPenaltyConditionalFormula";
                         }
-                        else if (str5.EndsWith("grdCreditRate"))
+                        else if (controlName.EndsWith("grdCreditRate"))
                         {
                             workObject = "Welririx.Billing.DelinquencyMSCreditRate";
                             propertyName = "gcCreditRatingConditionalFormula";
@@ -410,7 +406,7 @@ namespace Welririx.Billing
             }
             catch (Exception exception)
             {
-                result += new Result(this, 8L, ResultSeverity.Error, "Unhandled exception occurred in OnConditionFormulaPopup method", exception);
+                result += new Result(this, ResultCodesApplet.UnHandledException, ResultSeverity.Error, "Unhandled exception occurred in OnConditionFormulaPopup method", exception);
             }
             return result;
         }
@@ -418,15 +414,15 @@ namespace Welririx.Billing
         public Result OnConditionFormulaPopupClosed(params object[] p_SelectedRecord)
         {
             Result result = Result.Success;
-            string p_Name = NullDefault.StringDefault;
+            string propertyName = NullDefault.StringDefault;
             if (base.VContext.Session[this.SessionPopupSource] != null)
             {
-                p_Name = (string)base.VContext.Session[this.SessionPopupSource];
+                propertyName = (string)base.VContext.Session[this.SessionPopupSource];
                 base.VContext.Session.Remove(this.SessionPopupSource);
             }
             if (p_SelectedRecord == null)
             {
-                result += new Result(this, 2L, ResultSeverity.Error, base.LoadLocalString("OnFormulaPopupClosedUnabletoGetRecords", new string[0]));
+                result += new Result(this, ResultCodesApplet.FAILOperation, ResultSeverity.Error, base.LoadLocalString("OnFormulaPopupClosedUnabletoGetRecords"));
                 return result;
             }
             if (p_SelectedRecord.Length <= 0)
@@ -436,28 +432,27 @@ namespace Welririx.Billing
             GridState state = (GridState)p_SelectedRecord[0];
             if (state == null)
             {
-                result += new Result(this, 2L, ResultSeverity.Error, base.LoadLocalString("OnFormulaPopupClosedUnabletoGetRecords", new string[0]));
+                result += new Result(this, ResultCodesApplet.FAILOperation, ResultSeverity.Error, base.LoadLocalString("OnFormulaPopupClosedUnabletoGetRecords"));
                 return result;
             }
-            int num = Converter.CastToInt(Converter.CastToString(state.SelectedKey));
-            if (num > 1)
+            int formulaKey = Converter.CastToInt(Converter.CastToString(state.SelectedKey));
+            if (formulaKey > 1)
             {
-                result += this.SetConditionFormulaKey(p_Name, Converter.CastToString(state.SelectedRows[0].Cells["dispName"].Value), num);
+                result += this.SetConditionFormulaKey(propertyName, Converter.CastToString(state.SelectedRows[0].Cells["dispName"].Value), formulaKey);
                 return result;
             }
-            result += new Result(this, 2L, ResultSeverity.Error, base.LoadLocalString("OnFormulaPopupClosedUnabletoGetFormulaKey", new string[0]));
+            result += new Result(this, ResultCodesApplet.FAILOperation, ResultSeverity.Error, base.LoadLocalString("OnFormulaPopupClosedUnabletoGetFormulaKey"));
             return result;
         }
         protected override Result SetDefaultValues()
         {
-            Result p_Result = Result.Success;
-            p_Result = base.SetDefaultValues();
-            if (!p_Result.IsSuccess)
+            Result result = base.SetDefaultValues();
+            if (!result.IsSuccess)
             {
-                return p_Result;
+                return result;
             }
-            IDelinquencyGroup comp = (IDelinquencyGroup)base.NewComponent("Welririx.Billing.DelinquencyGroup", base.CurrentUser);
-            IDelinquencyGroupCollection comps = (IDelinquencyGroupCollection)base.NewComponent("Welririx.Billing.DelinquencyGroupCollection", base.CurrentUser);
+            IDelinquencyGroup group = (IDelinquencyGroup)base.NewComponent("Welririx.Billing.DelinquencyGroup", base.CurrentUser);
+            IDelinquencyGroupCollection groups = (IDelinquencyGroupCollection)base.NewComponent("Welririx.Billing.DelinquencyGroupCollection", base.CurrentUser);
             IDelinquencyScheme scheme = (IDelinquencyScheme)base.NewComponent("Welririx.Billing.DelinquencyScheme", base.CurrentUser);
             IDelinquencySchemeCollection schemes = (IDelinquencySchemeCollection)base.NewComponent("Welririx.Billing.DelinquencySchemeCollection", base.CurrentUser);
             IDelinquencyMilestone milestone = (IDelinquencyMilestone)base.NewComponent("Welririx.Billing.DelinquencyMilestone", base.CurrentUser);
@@ -478,8 +473,8 @@ namespace Welririx.Billing
             IDelinquencyMSOneoffPenaltyCollection oneoffPenalties = (IDelinquencyMSOneoffPenaltyCollection)ServerApplication.NewComponent("Welririx.Billing.DelinquencyMSOneoffPenaltyCollection", null, base.CurrentUser);
             IDelinquencyMSCreditRate creditRate = (IDelinquencyMSCreditRate)ServerApplication.NewComponent("Welririx.Billing.DelinquencyMSCreditRate", null, base.CurrentUser);
             IDelinquencyMSCreditRateCollection creditRates = (IDelinquencyMSCreditRateCollection)ServerApplication.NewComponent("Welririx.Billing.DelinquencyMSCreditRateCollection", null, base.CurrentUser);
-            base.AddToComplist(comp, "CollectionsGroup");
-            base.AddToComplist(comps, "CollectionsGroups");
+            base.AddToComplist(group, "CollectionsGroup");
+            base.AddToComplist(groups, "CollectionsGroups");
             base.AddToComplist(scheme, "CollectionsScheme");
             base.AddToComplist(schemes, "CollectionsSchemes");
             base.AddToComplist(milestone, "CollectionsMilestone");
@@ -500,18 +495,18 @@ namespace Welririx.Billing
             base.AddToComplist(oneoffPenalties, "DelinquencyMSOneoffPenaltyCollection");
             base.AddToComplist(creditRate, "DelinquencyMSCreditRate");
             base.AddToComplist(creditRates, "DelinquencyMSCreditRateCollection");
-            return p_Result;
+            return result;
         }
 
         public override Result InitView()
         {
-            Result p_Result = Result.Success;
+            Result result = Result.Success;
             this.SaveStateValue("CurrentPage", "ManageCollectionsSetup.aspx");
-            if (p_Result.IsSuccess)
+            if (result.IsSuccess)
             {
-                p_Result += base.SetViewPage(this.PageUrl);
+                result += base.SetViewPage(this.PageUrl);
             }
-            return p_Result;
+            return result;
         }
     }
 }
