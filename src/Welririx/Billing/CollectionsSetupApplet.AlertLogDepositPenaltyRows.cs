@@ -25,21 +25,21 @@ namespace Welririx.Billing
                
                 if (objMSAlert == null)
                 {
-                    rsltReturn += new Result(this, 2, ResultSeverity.Error, LoadLocalString("LoadMSAlertByGridRowUnabletoLoadObj"));
+                    rsltReturn += new Result(this, ResultCodesApplet.FAILOperation, ResultSeverity.Error, LoadLocalString("LoadMSAlertByGridRowUnabletoLoadObj"));
                 }
                 //GridStateRow
                
                 GridState objAlertGridState = base.GetControlValue(base.GetDecoratedName("gridMSAlert")) as GridState;
                 if (objAlertGridState == null)
                 {
-                    rsltReturn += new Result(this, 5, ResultSeverity.Error, LoadLocalString("LoadMSAlertByGridRowCouldNotGetGridState"));
+                    rsltReturn += new Result(this, ResultCodesApplet.NOGridState, ResultSeverity.Error, LoadLocalString("LoadMSAlertByGridRowCouldNotGetGridState"));
                 }
 
                 // Get the parent ID
                 string strParentID = Converter.CastToString(this.GetStateValue("GridParentNodeID"));
                 if (strParentID == null)
                 {
-                    rsltReturn += new Result(this, 4, ResultSeverity.Error, LoadLocalString("LoadMSAlertByGridRowUnabletoGetParentID"));
+                    rsltReturn += new Result(this, ResultCodesApplet.NOParentId, ResultSeverity.Error, LoadLocalString("LoadMSAlertByGridRowUnabletoGetParentID"));
                 }
 
                 if (rsltReturn.IsSuccess)
@@ -245,16 +245,16 @@ namespace Welririx.Billing
 
                     if (objMSLog == null)
                     {
-                        rsltReturn += new Result(this, 2, ResultSeverity.Error, LoadLocalString("LoadMSLogByGridRowUnabletoLoadObj"));
+                        rsltReturn += new Result(this, ResultCodesApplet.FAILOperation, ResultSeverity.Error, LoadLocalString("LoadMSLogByGridRowUnabletoLoadObj"));
                     }
 
                     if (objLogGridState == null)
                     {
-                        rsltReturn += new Result(this, 5, ResultSeverity.Error, LoadLocalString("LoadMSLogByGridRowCouldnotGetGridState"));
+                        rsltReturn += new Result(this, ResultCodesApplet.NOGridState, ResultSeverity.Error, LoadLocalString("LoadMSLogByGridRowCouldnotGetGridState"));
                     }
                     if (strParentID == null)
                     {
-                        rsltReturn += new Result(this, 4, ResultSeverity.Error, LoadLocalString("LoadMSLogByGridRowUnabletoGetParentID"));
+                        rsltReturn += new Result(this, ResultCodesApplet.NOParentId, ResultSeverity.Error, LoadLocalString("LoadMSLogByGridRowUnabletoGetParentID"));
                     }
                 }
 
@@ -323,7 +323,7 @@ namespace Welririx.Billing
                         else
                         {
                             //Failed to load log type
-                            rsltReturn += new Result(this, 2, ResultSeverity.Error, LoadLocalString("LoadMSLogByGridRow(UnabletoLoadLogType"));
+                            rsltReturn += new Result(this, ResultCodesApplet.FAILOperation, ResultSeverity.Error, LoadLocalString("LoadMSLogByGridRow(UnabletoLoadLogType"));
                         }
 
                         rsltReturn += validateCodeRslt;
@@ -404,20 +404,20 @@ namespace Welririx.Billing
                 GridState.GridRowCollection objGridRow = new GridState.GridRowCollection();
                 if (objMSDeposit == null)
                 {
-                    rsltReturn += new Result(this, 2, ResultSeverity.Error, LoadLocalString("SetupDelinquencyApplet_LoadServiceRequestByGridRowUnabletoLoadObj"));
+                    rsltReturn += new Result(this, ResultCodesApplet.FAILOperation, ResultSeverity.Error, LoadLocalString("SetupDelinquencyApplet_LoadServiceRequestByGridRowUnabletoLoadObj"));
                 }
                 //GridRow
                 GridState objGridState = base.GetControlValue(base.GetDecoratedName("grdDepositCharge")) as GridState;
                 if (objGridState == null)
                 {
-                    rsltReturn += new Result(this, 6, ResultSeverity.Error, LoadLocalString("SetupDelinquencyApplet_LoadDepositChargeByGridRowUnabletoGetGridState"));
+                    rsltReturn += new Result(this, ResultCodesApplet.NOComponent, ResultSeverity.Error, LoadLocalString("SetupDelinquencyApplet_LoadDepositChargeByGridRowUnabletoGetGridState"));
                 }
 
                 // Get the parent ID
                 string strParentID = Converter.CastToString(this.GetStateValue("GridParentNodeID"));
                 if (strParentID == null)
                 {
-                    rsltReturn += new Result(this, 4, ResultSeverity.Error, LoadLocalString("SetupDelinquencyApplet_LoadDepositChargeByGridRowUnabletoGetParentID"));
+                    rsltReturn += new Result(this, ResultCodesApplet.NOParentId, ResultSeverity.Error, LoadLocalString("SetupDelinquencyApplet_LoadDepositChargeByGridRowUnabletoGetParentID"));
                 }
 
                 if (rsltReturn.IsSuccess)
@@ -576,20 +576,20 @@ namespace Welririx.Billing
                 GridState.GridRowCollection objGridRow = new GridState.GridRowCollection();
                 if (objMSOneoffPenalty == null)
                 {
-                    rsltReturn += new Result(this, 2, ResultSeverity.Error, LoadLocalString("SetupDelinquencyApplet_LoadOneoffPenaltyByGridRowUnabletoLoadObj"));
+                    rsltReturn += new Result(this, ResultCodesApplet.FAILOperation, ResultSeverity.Error, LoadLocalString("SetupDelinquencyApplet_LoadOneoffPenaltyByGridRowUnabletoLoadObj"));
                 }
                 //GridRow
                 GridState objGridState = base.GetControlValue(base.GetDecoratedName("grdOneoffPenalty")) as GridState;
                 if (objGridState == null)
                 {
-                    rsltReturn += new Result(this, 6, ResultSeverity.Error, LoadLocalString("SetupDelinquencyApplet_LoadOneoffPenaltyByGridRowUnabletoGetGridState"));
+                    rsltReturn += new Result(this, ResultCodesApplet.NOComponent, ResultSeverity.Error, LoadLocalString("SetupDelinquencyApplet_LoadOneoffPenaltyByGridRowUnabletoGetGridState"));
                 }
 
                 // Get the parent ID
                 string strParentID = Converter.CastToString(this.GetStateValue("GridParentNodeID"));
                 if (strParentID == null)
                 {
-                    rsltReturn += new Result(this, 4, ResultSeverity.Error, LoadLocalString("SetupDelinquencyApplet_LoadOneoffPenaltyByGridRowUnabletoGetParentID"));
+                    rsltReturn += new Result(this, ResultCodesApplet.NOParentId, ResultSeverity.Error, LoadLocalString("SetupDelinquencyApplet_LoadOneoffPenaltyByGridRowUnabletoGetParentID"));
                 }
 
                 if (rsltReturn.IsSuccess)
@@ -760,12 +760,12 @@ namespace Welririx.Billing
                 }
                 else
                 {
-                    rsltReturn += new Result(this, 2, ResultSeverity.Error, "Load is failed on LineItemSetupCollection in ValidateOneoffChargeForPenalty().");
+                    rsltReturn += new Result(this, ResultCodesApplet.FAILOperation, ResultSeverity.Error, "Load is failed on LineItemSetupCollection in ValidateOneoffChargeForPenalty().");
                 }
             }
             else
             {
-                rsltReturn += new Result(this, 6, ResultSeverity.Error, "Null LineItemSetupCollection component in ValidateOneoffChargeForPenalty().");
+                rsltReturn += new Result(this, ResultCodesApplet.NOComponent, ResultSeverity.Error, "Null LineItemSetupCollection component in ValidateOneoffChargeForPenalty().");
             }
             return rsltReturn;
         }

@@ -142,14 +142,14 @@ namespace Welririx.Billing
 								result += SetControlValue(GetDecoratedName(srcControlName), Converter.CastToString(gridState.SelectedRows[0].Cells["dispName"].Value));
 						}
 						else
-							result += new Result(this, 2, ResultSeverity.Error, LoadLocalString("OnFormulaPopupClosedUnableTogetKey"));
+							result += new Result(this, ResultCodesApplet.FAILOperation, ResultSeverity.Error, LoadLocalString("OnFormulaPopupClosedUnableTogetKey"));
 					}
 					else
-						result += new Result(this, 2, ResultSeverity.Error, LoadLocalString("OnFormulaPopupClosedUnabletoGetRecords"));
+						result += new Result(this, ResultCodesApplet.FAILOperation, ResultSeverity.Error, LoadLocalString("OnFormulaPopupClosedUnabletoGetRecords"));
 				}
 			}
 			else
-				result += new Result(this, 2, ResultSeverity.Error, LoadLocalString("OnFormulaPopupClosedUnabletoGetRecords"));
+				result += new Result(this, ResultCodesApplet.FAILOperation, ResultSeverity.Error, LoadLocalString("OnFormulaPopupClosedUnabletoGetRecords"));
 			return result;
 		}
 
@@ -209,13 +209,13 @@ namespace Welririx.Billing
                             result += SetControlValue(GetDecoratedName(srcControlName), Converter.CastToString(row.Cells[gridState.Columns[(object)"gcDelinquencyMilestone.Code"]].Value));
 						}
 						else
-							result += new Result(this, 2, ResultSeverity.Error, LoadLocalString("OnDecrementMilestonePopupClosedUnabletoFindID"));
+							result += new Result(this, ResultCodesApplet.FAILOperation, ResultSeverity.Error, LoadLocalString("OnDecrementMilestonePopupClosedUnabletoFindID"));
 					}
 					else
-						result += new Result(this, 6, ResultSeverity.Error, LoadLocalString("OnDecrementMilestonePopupClosedUnabletoLoadCollection"));
+						result += new Result(this, ResultCodesApplet.NOComponent, ResultSeverity.Error, LoadLocalString("OnDecrementMilestonePopupClosedUnabletoLoadCollection"));
 				}
 				else
-					result += new Result(this, 5, ResultSeverity.Error, LoadLocalString("OnDecrementMilestonePopupClosedUnabletoGetGridState"));
+					result += new Result(this, ResultCodesApplet.NOGridState, ResultSeverity.Error, LoadLocalString("OnDecrementMilestonePopupClosedUnabletoGetGridState"));
 			}
 			return result;
 		}
@@ -386,17 +386,17 @@ namespace Welririx.Billing
                             }
                             catch (Exception e)
                             {
-                                result += new Result(this, 2, ResultSeverity.Error, e.Message + " in OnOneoffChargePopupClosed()");
+                                result += new Result(this, ResultCodesApplet.FAILOperation, ResultSeverity.Error, e.Message + " in OnOneoffChargePopupClosed()");
                             }
                         }
                         else
                         {
-                            result += new Result(this, 2, ResultSeverity.Error, LoadLocalString("OnOneoffChargePopupClosedUabletoLoadObj"));
+                            result += new Result(this, ResultCodesApplet.FAILOperation, ResultSeverity.Error, LoadLocalString("OnOneoffChargePopupClosedUabletoLoadObj"));
                         }
                     }
                     else
                     {
-                        result += new Result(this, 2, ResultSeverity.Error, LoadLocalString("OnOneoffChargePopupClosedUnabletoCreateObj"));
+                        result += new Result(this, ResultCodesApplet.FAILOperation, ResultSeverity.Error, LoadLocalString("OnOneoffChargePopupClosedUnabletoCreateObj"));
                     }
                 }
             }
@@ -431,12 +431,12 @@ namespace Welririx.Billing
                 }
                 else
                 {
-                    result += new Result(this, 2, ResultSeverity.Error, LoadLocalString("ValidateOneoffChargeFailedtoLoadCollection"));
+                    result += new Result(this, ResultCodesApplet.FAILOperation, ResultSeverity.Error, LoadLocalString("ValidateOneoffChargeFailedtoLoadCollection"));
                 }
             }
             else
             {
-                result += new Result(this, 6, ResultSeverity.Error, LoadLocalString("ValidateOneoffChargeNullCollection"));
+                result += new Result(this, ResultCodesApplet.NOComponent, ResultSeverity.Error, LoadLocalString("ValidateOneoffChargeNullCollection"));
             }
 
             return result;
@@ -546,17 +546,17 @@ namespace Welririx.Billing
                         }
                         catch (Exception e)
                         {
-                            result += new Result(this, 2, ResultSeverity.Error, "OnSelectRequestType(): " + e.Message);
+                            result += new Result(this, ResultCodesApplet.FAILOperation, ResultSeverity.Error, "OnSelectRequestType(): " + e.Message);
                         }
                     }
                     else
                     {
-                        result += new Result(this, 2, ResultSeverity.Error, LoadLocalString("OnSelectRequestTypeUnabletoLoadObj"));
+                        result += new Result(this, ResultCodesApplet.FAILOperation, ResultSeverity.Error, LoadLocalString("OnSelectRequestTypeUnabletoLoadObj"));
                     }
                 }
                 else
                 {
-                    result += new Result(this, 2, ResultSeverity.Error, LoadLocalString("OnSelectRequestTypeUnabletoCreateObj"));
+                    result += new Result(this, ResultCodesApplet.FAILOperation, ResultSeverity.Error, LoadLocalString("OnSelectRequestTypeUnabletoCreateObj"));
                 }
             }
 
@@ -731,17 +731,17 @@ namespace Welririx.Billing
                             }
                             catch (Exception e)
                             {
-                                result += new Result(this, 2, ResultSeverity.Error, e.Message + " in OnDepositChargePopupClosed()");
+                                result += new Result(this, ResultCodesApplet.FAILOperation, ResultSeverity.Error, e.Message + " in OnDepositChargePopupClosed()");
                             }
                         }
                         else
                         {
-                            result += new Result(this, 2, ResultSeverity.Error, LoadLocalString("SetupDelinquencyApplet_OnDepositChargePopupClosedUnabletoLoadObj"));
+                            result += new Result(this, ResultCodesApplet.FAILOperation, ResultSeverity.Error, LoadLocalString("SetupDelinquencyApplet_OnDepositChargePopupClosedUnabletoLoadObj"));
                         }
                     }
                     else
                     {
-                        result += new Result(this, 2, ResultSeverity.Error, LoadLocalString("SetupDelinquencyApplet_OnDepositChargePopupClosedUnabletoCreateObj"));
+                        result += new Result(this, ResultCodesApplet.FAILOperation, ResultSeverity.Error, LoadLocalString("SetupDelinquencyApplet_OnDepositChargePopupClosedUnabletoCreateObj"));
                     }
                 }
             }
@@ -777,12 +777,12 @@ namespace Welririx.Billing
                 }
                 else
                 {
-                    result += new Result(this, 2, ResultSeverity.Error, LoadLocalString("SetupDelinquencyApplet_OnDepositChargeTextChangeFailedtoLoadCollection"));
+                    result += new Result(this, ResultCodesApplet.FAILOperation, ResultSeverity.Error, LoadLocalString("SetupDelinquencyApplet_OnDepositChargeTextChangeFailedtoLoadCollection"));
                 }
             }
             else
             {
-                result += new Result(this, 6, ResultSeverity.Error, LoadLocalString("SetupDelinquencyApplet_ValidateDepositChargeNullComponent"));
+                result += new Result(this, ResultCodesApplet.NOComponent, ResultSeverity.Error, LoadLocalString("SetupDelinquencyApplet_ValidateDepositChargeNullComponent"));
             }
 
             return result;
@@ -864,10 +864,10 @@ namespace Welririx.Billing
                         }
                     }
                     else
-                        result += new Result(this, 6, ResultSeverity.Error, LoadLocalString("OnResolutionCodePopupCloseUnabletoLoadObj"));
+                        result += new Result(this, ResultCodesApplet.NOComponent, ResultSeverity.Error, LoadLocalString("OnResolutionCodePopupCloseUnabletoLoadObj"));
                 }
                 else
-                    result += new Result(this, 5, ResultSeverity.Error, LoadLocalString("OnResolutionCodePopupCloseUnabletoGetGridState"));
+                    result += new Result(this, ResultCodesApplet.NOGridState, ResultSeverity.Error, LoadLocalString("OnResolutionCodePopupCloseUnabletoGetGridState"));
             }
             return result;
         }
@@ -890,7 +890,7 @@ namespace Welririx.Billing
 				result = CallChildApplet("Welririx.Resources.ContactCustomSearchApplet", new EventDelegate(OnCollectionsAgencyPopupClose), "cbExpire", Welririx.Core.Entity.ResourcesEntity.CONTACT_IDENTITY, true, true, PagePath + "/IdentityLookupCollectionsAgencyPopup.ascx", collSearchData);
 			}
 			else
-				result += new Result(this, 6, ResultSeverity.Error, LoadLocalString("OnClickCollectionsAgencyPopupNullComponent"));
+				result += new Result(this, ResultCodesApplet.NOComponent, ResultSeverity.Error, LoadLocalString("OnClickCollectionsAgencyPopupNullComponent"));
 			return result;
 		}
 

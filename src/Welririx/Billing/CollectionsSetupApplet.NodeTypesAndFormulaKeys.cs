@@ -105,7 +105,7 @@ namespace Welririx.Billing
                 }
                 else
                 {
-                    l_Result += new Result(this, (long)ResultCodesApplet.NOComponent, ResultSeverity.Error, base.LoadLocalString("SetParentNodeFormulaKeyUnabletoLoadObj"));
+                    l_Result += new Result(this, ResultCodesApplet.NOComponent, ResultSeverity.Error, base.LoadLocalString("SetParentNodeFormulaKeyUnabletoLoadObj"));
                 }
             }
             else if (p_FormulaName.Equals("ebEntryMilestoneFormula"))
@@ -118,7 +118,7 @@ namespace Welririx.Billing
                 }
                 else
                 {
-                    l_Result += new Result(this, (long)ResultCodesApplet.NOComponent, ResultSeverity.Error, base.LoadLocalString("SetParentNodeFormulaKeyUnabletoLoadCollectionsScheme Obj"));
+                    l_Result += new Result(this, ResultCodesApplet.NOComponent, ResultSeverity.Error, base.LoadLocalString("SetParentNodeFormulaKeyUnabletoLoadCollectionsScheme Obj"));
                 }
             }
             else if (p_FormulaName.Equals(GetDecoratedName("ebDurationFormula")) ||
@@ -170,7 +170,7 @@ namespace Welririx.Billing
                 }
                 else
                 {
-                    l_Result += new Result(this, (long)ResultCodesApplet.NOComponent, ResultSeverity.Error, base.LoadLocalString("SetParentNodeFormulaKeyUnabletoLoadCollectionsMilestoneObj"));
+                    l_Result += new Result(this, ResultCodesApplet.NOComponent, ResultSeverity.Error, base.LoadLocalString("SetParentNodeFormulaKeyUnabletoLoadCollectionsMilestoneObj"));
                 }
             }
 
@@ -275,7 +275,7 @@ namespace Welririx.Billing
             }
             else
             {
-                l_Result += new Result(this, (long)ResultCodesApplet.NOComponent, ResultSeverity.Error, base.LoadLocalString("SetupDelinquencyApplet_CheckBillTypeUnabletoLoadObj"));
+                l_Result += new Result(this, ResultCodesApplet.NOComponent, ResultSeverity.Error, base.LoadLocalString("SetupDelinquencyApplet_CheckBillTypeUnabletoLoadObj"));
             }
 
             return l_Result;
@@ -310,7 +310,7 @@ namespace Welririx.Billing
             }
             else
             {
-                l_Result += new Result(this, (long)ResultCodesApplet.NOComponent, ResultSeverity.Error, base.LoadLocalString("SetupDelinquencyApplet_CheckBillTypeUnabletoLoadObj"));
+                l_Result += new Result(this, ResultCodesApplet.NOComponent, ResultSeverity.Error, base.LoadLocalString("SetupDelinquencyApplet_CheckBillTypeUnabletoLoadObj"));
             }
 
             return l_Result;

@@ -78,14 +78,14 @@ namespace Welririx.Billing
                         }
                         else
                         {
-                            l_ResultReturn += new Result(this, 6, ResultSeverity.Error, LoadLocalString("OnLoadCollectionsSchemePopupUnabletoLoadCollection"));
+                            l_ResultReturn += new Result(this, ResultCodesApplet.NOComponent, ResultSeverity.Error, LoadLocalString("OnLoadCollectionsSchemePopupUnabletoLoadCollection"));
                         }
                     }
                 }
             }
             else
             {
-                l_ResultReturn += new Result(this, 6, ResultSeverity.Emergency, LoadLocalString("OnLoadCollectionsSchemePopupUnabletoLoadObj"));
+                l_ResultReturn += new Result(this, ResultCodesApplet.NOComponent, ResultSeverity.Emergency, LoadLocalString("OnLoadCollectionsSchemePopupUnabletoLoadObj"));
             }
 
             return l_ResultReturn;
@@ -151,25 +151,25 @@ namespace Welririx.Billing
                                     }
                                     else
                                     {
-                                        l_ResultReturn += new Result(this, 6, ResultSeverity.Error, LoadLocalString("OnLoadCollectionsMilestonePopupUnabletoLoadCollectionDatebase"));
+                                        l_ResultReturn += new Result(this, ResultCodesApplet.NOComponent, ResultSeverity.Error, LoadLocalString("OnLoadCollectionsMilestonePopupUnabletoLoadCollectionDatebase"));
                                     }
                                 }
                                 else
                                 {
-                                    l_ResultReturn += new Result(this, 6, ResultSeverity.Error, LoadLocalString("OnLoadCollectionsMilestonePopupUnabletoCreateObj"));
+                                    l_ResultReturn += new Result(this, ResultCodesApplet.NOComponent, ResultSeverity.Error, LoadLocalString("OnLoadCollectionsMilestonePopupUnabletoCreateObj"));
                                 }
                             }
                         }
                         else
                         {
-                            l_ResultReturn += new Result(this, 6, ResultSeverity.Error, LoadLocalString("OnLoadCollectionsMilestonePopupUnabletoLoadObj"));
+                            l_ResultReturn += new Result(this, ResultCodesApplet.NOComponent, ResultSeverity.Error, LoadLocalString("OnLoadCollectionsMilestonePopupUnabletoLoadObj"));
                         }
                     }
                 }
             }
             else
             {
-                l_ResultReturn += new Result(this, 6, ResultSeverity.Emergency, LoadLocalString("OnLoadCollectionsMilestonePopupUnabletoLoadBusObj"));
+                l_ResultReturn += new Result(this, ResultCodesApplet.NOComponent, ResultSeverity.Emergency, LoadLocalString("OnLoadCollectionsMilestonePopupUnabletoLoadBusObj"));
             }
 
             return l_ResultReturn;
@@ -203,7 +203,7 @@ namespace Welririx.Billing
             }
             else
             {
-                l_ResultReturn += new Result(this, 6, ResultSeverity.Error, LoadLocalString("OnSaveCollectionsGroupRecordUnabletoLoadObj"));
+                l_ResultReturn += new Result(this, ResultCodesApplet.NOComponent, ResultSeverity.Error, LoadLocalString("OnSaveCollectionsGroupRecordUnabletoLoadObj"));
             }
 
             return l_ResultReturn;
@@ -253,7 +253,7 @@ namespace Welririx.Billing
             }
             else
             {
-                l_ResultReturn += new Result(this, 6, ResultSeverity.Error, LoadLocalString("OnSaveCollectionsSchemeRecordUnabletoLoadCollectionsScheme "));
+                l_ResultReturn += new Result(this, ResultCodesApplet.NOComponent, ResultSeverity.Error, LoadLocalString("OnSaveCollectionsSchemeRecordUnabletoLoadCollectionsScheme "));
             }
 
             p_bValidScheme = l_bValidScheme;
@@ -375,12 +375,12 @@ namespace Welririx.Billing
                                 }
                                 else
                                 {
-                                    l_ResultReturn += new Result(this, 2, ResultSeverity.Error, "Failed to Load DelinquencyGroup object with the given GroupKey = " + l_CollectionsGroup.GroupKey);
+                                    l_ResultReturn += new Result(this, ResultCodesApplet.FAILOperation, ResultSeverity.Error, "Failed to Load DelinquencyGroup object with the given GroupKey = " + l_CollectionsGroup.GroupKey);
                                 }
                             }
                             else
                             {
-                                l_ResultReturn += new Result(this, 2, ResultSeverity.Error, "Failed to Load DelinquencyGroup object with the given GroupKey = " + l_CollectionsGroup.GroupKey);
+                                l_ResultReturn += new Result(this, ResultCodesApplet.FAILOperation, ResultSeverity.Error, "Failed to Load DelinquencyGroup object with the given GroupKey = " + l_CollectionsGroup.GroupKey);
                             }
                         }
                     }
@@ -404,12 +404,12 @@ namespace Welririx.Billing
                                 }
                                 else
                                 {
-                                    l_ResultReturn += new Result(this, 2, ResultSeverity.Error, "Failed to Load DelinquencyScheme object with the given SchemeKey = " + l_CollectionsScheme.SchemeKey);
+                                    l_ResultReturn += new Result(this, ResultCodesApplet.FAILOperation, ResultSeverity.Error, "Failed to Load DelinquencyScheme object with the given SchemeKey = " + l_CollectionsScheme.SchemeKey);
                                 }
                             }
                             else
                             {
-                                l_ResultReturn += new Result(this, 2, ResultSeverity.Error, "Failed to Load DelinquencyGroup object with the given SchemeKey = " + l_CollectionsScheme.SchemeKey);
+                                l_ResultReturn += new Result(this, ResultCodesApplet.FAILOperation, ResultSeverity.Error, "Failed to Load DelinquencyGroup object with the given SchemeKey = " + l_CollectionsScheme.SchemeKey);
                             }
                         }
                     }
@@ -443,7 +443,7 @@ namespace Welririx.Billing
             }
             else
             {
-                l_ResultReturn += new Result(this, 2, ResultSeverity.Error, LoadLocalString("RenderCollectionsGroupPageUnabletoGetSessionValue"));
+                l_ResultReturn += new Result(this, ResultCodesApplet.FAILOperation, ResultSeverity.Error, LoadLocalString("RenderCollectionsGroupPageUnabletoGetSessionValue"));
             }
 
             if (l_ResultReturn.IsSuccess)
@@ -487,13 +487,13 @@ namespace Welririx.Billing
                     }
                     else
                     {
-                        l_ResultReturn += new Result(this, 6, ResultSeverity.Emergency, LoadLocalString("RenderCollectionsSchemePageNullComponent"));
+                        l_ResultReturn += new Result(this, ResultCodesApplet.NOComponent, ResultSeverity.Emergency, LoadLocalString("RenderCollectionsSchemePageNullComponent"));
                     }
                 }
             }
             else
             {
-                l_ResultReturn += new Result(this, 2, ResultSeverity.Error, LoadLocalString("RenderCollectionsSchemePageUnabletoGetSessionValue"));
+                l_ResultReturn += new Result(this, ResultCodesApplet.FAILOperation, ResultSeverity.Error, LoadLocalString("RenderCollectionsSchemePageUnabletoGetSessionValue"));
             }
 
             if (l_ResultReturn.IsSuccess)
@@ -551,7 +551,7 @@ namespace Welririx.Billing
             }
             else
             {
-                l_ResultReturn += new Result(this, 2, ResultSeverity.Error, LoadLocalString("RenderCollectionsMilestonePageUnabletoGetSessionValue"));
+                l_ResultReturn += new Result(this, ResultCodesApplet.FAILOperation, ResultSeverity.Error, LoadLocalString("RenderCollectionsMilestonePageUnabletoGetSessionValue"));
             }
 
             return l_ResultReturn;
@@ -571,7 +571,7 @@ namespace Welririx.Billing
             }
             else
             {
-                l_ResultReturn += new Result(this, 5, ResultSeverity.Error, LoadLocalString("SetGridFormulaKeyCannotFindGridState", p_GridName));
+                l_ResultReturn += new Result(this, ResultCodesApplet.NOGridState, ResultSeverity.Error, LoadLocalString("SetGridFormulaKeyCannotFindGridState", p_GridName));
             }
 
             return l_ResultReturn;

@@ -69,19 +69,19 @@ namespace Welririx.Billing
                         }
                         else
                         {
-                            returnResult += new Result(this, 2, ResultSeverity.Error, LoadLocalString("OnResolutionCodePopupCloseUnabletoFindID"));
+                            returnResult += new Result(this, ResultCodesApplet.FAILOperation, ResultSeverity.Error, LoadLocalString("OnResolutionCodePopupCloseUnabletoFindID"));
                         }
                         
                     }
                     else
                     {
-                        returnResult += new Result(this, 6, ResultSeverity.Error, LoadLocalString("OnResolutionCodePopupCloseUnabletoLoadCollection"));
+                        returnResult += new Result(this, ResultCodesApplet.NOComponent, ResultSeverity.Error, LoadLocalString("OnResolutionCodePopupCloseUnabletoLoadCollection"));
                     }
 
                 }
                 else
                 {
-                    returnResult += new Result(this, 5, ResultSeverity.Error, LoadLocalString("OnResolutionCodePopupCloseUnabletoGetGridState"));
+                    returnResult += new Result(this, ResultCodesApplet.NOGridState, ResultSeverity.Error, LoadLocalString("OnResolutionCodePopupCloseUnabletoGetGridState"));
                 }
 
 
@@ -115,7 +115,7 @@ namespace Welririx.Billing
                 else
                 {
                     returnResult +=
-                        new Result(this, 2, ResultSeverity.Error,
+                        new Result(this, ResultCodesApplet.FAILOperation, ResultSeverity.Error,
                                    LoadLocalString("OnSaveRecordUnabletoGetSessionValue"));
                 }
 
@@ -439,7 +439,7 @@ namespace Welririx.Billing
             }
             else
             {
-                returnResult += new Result(this, 2, ResultSeverity.Error, "Action State value NOT FOUND in RefreshTree()");
+                returnResult += new Result(this, ResultCodesApplet.FAILOperation, ResultSeverity.Error, "Action State value NOT FOUND in RefreshTree()");
             }
             return returnResult;
         }
@@ -470,7 +470,7 @@ namespace Welririx.Billing
             }
             else
             {
-                returnResult += new Result(this, 6, ResultSeverity.Error, LoadLocalString("OnConditionFormulaChangeCouldnotValidateFormula"));
+                returnResult += new Result(this, ResultCodesApplet.NOComponent, ResultSeverity.Error, LoadLocalString("OnConditionFormulaChangeCouldnotValidateFormula"));
             }
 
             return returnResult;
@@ -553,7 +553,7 @@ namespace Welririx.Billing
             }
             else
             {
-                returnResult += new Result(this, 6, ResultSeverity.Error, "CorrespondenceProcessSetup component is NULL in OnCorrespondenceProcessSetupZoom().", returnResult.Exception);
+                returnResult += new Result(this, ResultCodesApplet.NOComponent, ResultSeverity.Error, "CorrespondenceProcessSetup component is NULL in OnCorrespondenceProcessSetupZoom().", returnResult.Exception);
             }
 
             // For getting correct process type.
@@ -608,7 +608,7 @@ namespace Welririx.Billing
                     }
                     else
                     {
-                        returnResult += new Result(this, 5, ResultSeverity.Error, LoadLocalString("CannotFindGridState","grdMSNotice"));
+                        returnResult += new Result(this, ResultCodesApplet.NOGridState, ResultSeverity.Error, LoadLocalString("CannotFindGridState","grdMSNotice"));
                     }
                 }
             }
@@ -638,7 +638,7 @@ namespace Welririx.Billing
             }
             else
             {
-                returnResult += new Result(this, 6, ResultSeverity.Error, "Null object");
+                returnResult += new Result(this, ResultCodesApplet.NOComponent, ResultSeverity.Error, "Null object");
             }
 
             if (!isValidProcessType)

@@ -223,7 +223,7 @@ namespace Welririx.Billing
 			} 
 			else 
 			{
-				l_Result += new Result(this, 3, ResultSeverity.Fatal, LoadLocalString("OnCloseWindowUnabletoSwapView"));
+				l_Result += new Result(this, ResultCodesApplet.NORefresh, ResultSeverity.Fatal, LoadLocalString("OnCloseWindowUnabletoSwapView"));
 			}
 			return l_Result;
 		}
@@ -247,7 +247,7 @@ namespace Welririx.Billing
 					}
 					else 
 					{
-						l_Result += new Result(this, 6, ResultSeverity.Fatal, LoadLocalString("OnCollectionsAgencyChangeNullComponent"));
+						l_Result += new Result(this, ResultCodesApplet.NOComponent, ResultSeverity.Fatal, LoadLocalString("OnCollectionsAgencyChangeNullComponent"));
 					}
 
 					if (l_Result.IsSuccess)
@@ -277,7 +277,7 @@ namespace Welririx.Billing
 					}
 					else
 					{
-						l_Result += new Result(this, 2, ResultSeverity.Fatal, LoadLocalString("OnCollectionsAgencyChangeLoadFailed"));
+						l_Result += new Result(this, ResultCodesApplet.FAILOperation, ResultSeverity.Fatal, LoadLocalString("OnCollectionsAgencyChangeLoadFailed"));
 					}
 				}
 				else
@@ -287,7 +287,7 @@ namespace Welririx.Billing
 			}
 			else
 			{
-				l_Result += new Result(this, 7, ResultSeverity.Fatal, LoadLocalString("OnCollectionsAgencyChangeNullValue", m_COLLECTIONSAGENCYEditBox));
+				l_Result += new Result(this, ResultCodesApplet.NOTFoundControl, ResultSeverity.Fatal, LoadLocalString("OnCollectionsAgencyChangeNullValue", m_COLLECTIONSAGENCYEditBox));
 			}
 
 			if (l_Result.IsSuccess != true)
@@ -334,7 +334,7 @@ namespace Welririx.Billing
 					}
 					else		
 					{
-						l_Result += new Result(this, 6, ResultSeverity.Fatal, "CollectionsScheme component is NULL in OnCollectionsAgencyPopupClose.");
+						l_Result += new Result(this, ResultCodesApplet.NOComponent, ResultSeverity.Fatal, "CollectionsScheme component is NULL in OnCollectionsAgencyPopupClose.");
 					}
 				}
 			}
@@ -371,7 +371,7 @@ namespace Welririx.Billing
 					}
 					else		
 					{
-						l_Result += new Result(this, 6, ResultSeverity.Fatal, "CollectionsScheme component is NULL in OnCollectionsManagerPopupClose.");
+						l_Result += new Result(this, ResultCodesApplet.NOComponent, ResultSeverity.Fatal, "CollectionsScheme component is NULL in OnCollectionsManagerPopupClose.");
 					}
 				}
 			}
@@ -397,7 +397,7 @@ namespace Welririx.Billing
 					}
 					else 
 					{
-						l_Result += new Result(this, 6, ResultSeverity.Fatal, LoadLocalString("OnCollectionsManagerChangeNullComponent"));
+						l_Result += new Result(this, ResultCodesApplet.NOComponent, ResultSeverity.Fatal, LoadLocalString("OnCollectionsManagerChangeNullComponent"));
 					}
 					if (l_Result.IsSuccess)
 					{
@@ -424,7 +424,7 @@ namespace Welririx.Billing
 					}
 					else
 					{
-						l_Result += new Result(this, 2, ResultSeverity.Fatal, LoadLocalString("OnCollectionsManagerChangeLoadFailed"));
+						l_Result += new Result(this, ResultCodesApplet.FAILOperation, ResultSeverity.Fatal, LoadLocalString("OnCollectionsManagerChangeLoadFailed"));
 					}
 				}
 				else
@@ -434,7 +434,7 @@ namespace Welririx.Billing
 			}
 			else
 			{
-				l_Result += new Result(this, 7, ResultSeverity.Fatal, LoadLocalString("OnCollectionsManagerChangeNullValue", m_COLLECTIONSMANAGEREditBox));
+				l_Result += new Result(this, ResultCodesApplet.NOTFoundControl, ResultSeverity.Fatal, LoadLocalString("OnCollectionsManagerChangeNullValue", m_COLLECTIONSMANAGEREditBox));
 			}
 
 			if (l_Result.IsSuccess != true)
@@ -582,14 +582,14 @@ namespace Welririx.Billing
 						}
 						else
 						{
-							l_Result +=	new Result(this, 6, ResultSeverity.Fatal, LoadLocalString("OnLoadCollectionsGroupPopupUnableToLoadObj"));
+							l_Result +=	new Result(this, ResultCodesApplet.NOComponent, ResultSeverity.Fatal, LoadLocalString("OnLoadCollectionsGroupPopupUnableToLoadObj"));
 						}
 					}
 				}
 			} 
 			else 
 			{
-				l_Result +=	new Result(this, 6, ResultSeverity.Fatal, LoadLocalString("OnLoadCollectionsGroupPopupUnabletoLoadCollection"));
+				l_Result +=	new Result(this, ResultCodesApplet.NOComponent, ResultSeverity.Fatal, LoadLocalString("OnLoadCollectionsGroupPopupUnabletoLoadCollection"));
 			}
 			return l_Result;
 		}
@@ -632,7 +632,7 @@ namespace Welririx.Billing
 					} 
 					else		
 					{
-						l_Result += new Result(this, 6, ResultSeverity.Fatal, LoadLocalString("OnValueModeTextChangeUnabletoLoadCollection"));
+						l_Result += new Result(this, ResultCodesApplet.NOComponent, ResultSeverity.Fatal, LoadLocalString("OnValueModeTextChangeUnabletoLoadCollection"));
 					}
 				}
 			}
@@ -695,12 +695,12 @@ namespace Welririx.Billing
 					} 
 					else 
 					{
-						l_Result +=	new Result(this, 2, ResultSeverity.Fatal, LoadLocalString("GetCountNumberUnableoRunStatement"));
+						l_Result +=	new Result(this, ResultCodesApplet.FAILOperation, ResultSeverity.Fatal, LoadLocalString("GetCountNumberUnableoRunStatement"));
 					}
 				}
 				else
 				{
-					l_Result += new Result(this, 2, ResultSeverity.Fatal, LoadLocalString("GetCountNumberUnabletoLoadSchema"));
+					l_Result += new Result(this, ResultCodesApplet.FAILOperation, ResultSeverity.Fatal, LoadLocalString("GetCountNumberUnabletoLoadSchema"));
 				}
 			}
 			return l_Result;
