@@ -66,9 +66,9 @@ namespace Welririx.Billing
                         {
                             if (l_ResultReturn.IsNoDataFound)
                             {
-                                string l_Key = NullDefault.StringDefault;
-                                l_ResultReturn += LoadLocalString(ref l_Key, "NoDataFound");
-                                l_ResultReturn += OpenMessageBox(l_Key);
+                                string l_Message = NullDefault.StringDefault;
+                                l_ResultReturn += LoadLocalString(ref l_Message, "NoDataFound");
+                                l_ResultReturn += OpenMessageBox(l_Message);
                             }
                             else
                             {
@@ -124,19 +124,19 @@ namespace Welririx.Billing
                         {
                             if (l_ResultReturn.IsNoDataFound)
                             {
-                                string l_Key = NullDefault.StringDefault;
-                                l_ResultReturn += LoadLocalString(ref l_Key, "NoDataFound");
-                                l_ResultReturn += OpenMessageBox(l_Key);
+                                string l_Message = NullDefault.StringDefault;
+                                l_ResultReturn += LoadLocalString(ref l_Message, "NoDataFound");
+                                l_ResultReturn += OpenMessageBox(l_Message);
                             }
                             else
                             {
-                                var l_CollectionsMilestone2 = (IDelinquencyMilestone)ServerApplication.NewComponent(m_COLLECTIONSMILESTONEMoniker, null, CurrentUser);
+                                var l_DecrementMilestone = (IDelinquencyMilestone)ServerApplication.NewComponent(m_COLLECTIONSMILESTONEMoniker, null, CurrentUser);
 
-                                if (null != l_CollectionsMilestone2)
+                                if (null != l_DecrementMilestone)
                                 {
-                                    l_CollectionsMilestone2.MilestoneKey = l_CollectionsMilestone.DecrementMilestone.MilestoneKey;
+                                    l_DecrementMilestone.MilestoneKey = l_CollectionsMilestone.DecrementMilestone.MilestoneKey;
 
-                                    l_ResultReturn += l_CollectionsMilestone2.Load();
+                                    l_ResultReturn += l_DecrementMilestone.Load();
 
                                     if (l_ResultReturn.IsSuccess)
                                     {
@@ -145,9 +145,9 @@ namespace Welririx.Billing
                                         l_ResultReturn += CheckIsLienScheme(Converter.CastToInt(m_SelectedNode.ParentKey), out l_bIsLienScheme);
                                         SaveStateValue("IsLienScheme", l_bIsLienScheme);
                                         if (l_bIsLienScheme)
-                                            l_ResultReturn += OpenCollectionsPopup("/ManageCollectionsMilestone.aspx", 784, 476, "Liens Milestone", "UpdateCollectionsMilestone", m_SelectedNode.ParentKey, l_CollectionsMilestone2.Code);
+                                            l_ResultReturn += OpenCollectionsPopup("/ManageCollectionsMilestone.aspx", 784, 476, "Liens Milestone", "UpdateCollectionsMilestone", m_SelectedNode.ParentKey, l_DecrementMilestone.Code);
                                         else
-                                            l_ResultReturn += OpenCollectionsPopup("/ManageCollectionsMilestone.aspx", 784, 476, "Collections Milestone", "UpdateCollectionsMilestone", m_SelectedNode.ParentKey, l_CollectionsMilestone2.Code);
+                                            l_ResultReturn += OpenCollectionsPopup("/ManageCollectionsMilestone.aspx", 784, 476, "Collections Milestone", "UpdateCollectionsMilestone", m_SelectedNode.ParentKey, l_DecrementMilestone.Code);
                                     }
                                     else
                                     {
@@ -178,7 +178,6 @@ namespace Welririx.Billing
         private Result OnSaveCollectionsGroupRecord(string p_CurrentAction, int p_ParentId, int p_NodeId)
         {
             var l_ResultReturn = Result.Success;
-            var l_Key = NullDefault.IntDefault;
 
             var l_CollectionsGroup = (IDelinquencyGroup)CompList.GetByID(m_CollectionsGroup);
 
@@ -326,29 +325,29 @@ namespace Welririx.Billing
 
         private bool CheckControlValueIfFormula(string controlName)
         {
-            object value = controlName != null ? GetControlValueContaining(controlName) : null;
-            return value != null && value.ToString() == "Formula";
+            object l_ControlValue = controlName != null ? GetControlValueContaining(controlName) : null;
+            return l_ControlValue != null && l_ControlValue.ToString() == "Formula";
         }
 
         private bool CheckControlValue(string p_ControlName)
         {
-            object value = p_ControlName != null ? GetControlValueContaining(p_ControlName) : null;
+            object l_ControlValue = p_ControlName != null ? GetControlValueContaining(p_ControlName) : null;
             return
-                value != null &&
-                !Converter.CastToString(value).Trim().Equals(NullDefault.StringDefault);
+                l_ControlValue != null &&
+                !Converter.CastToString(l_ControlValue).Trim().Equals(NullDefault.StringDefault);
         }
         private Result ParseNode(string p_Node, ref COLLECTIONS_NODE p_NodeInfo)
         {
             var l_ResultReturn = Result.Success;
 
-            var l_Key = p_Node.Split(Convert.ToChar("_"));
-            if (l_Key.Length == 3)
+            var l_NodeParts = p_Node.Split(Convert.ToChar("_"));
+            if (l_NodeParts.Length == 3)
             {
-                var l_NodeType = (COLLECTIONS_NODE_TYPE)Enum.Parse(typeof(COLLECTIONS_NODE_TYPE), l_Key[0]);
+                var l_NodeType = (COLLECTIONS_NODE_TYPE)Enum.Parse(typeof(COLLECTIONS_NODE_TYPE), l_NodeParts[0]);
 
                 p_NodeInfo.NodeType = l_NodeType;
-                p_NodeInfo.ParentKey = l_Key[1];
-                p_NodeInfo.NodeId = l_Key[2];
+                p_NodeInfo.ParentKey = l_NodeParts[1];
+                p_NodeInfo.NodeId = l_NodeParts[2];
 
                 p_NodeInfo.ParentNodeId = p_Node;
 
@@ -556,7 +555,7 @@ namespace Welririx.Billing
 
             return l_ResultReturn;
         }
-        private Result SetGridFormulaKey(string p_GridName, string p_GridColumnName, string p_FormulaName, int p_nCalcKey)
+        private Result SetGridFormulaKey(string p_GridName, string p_GridColumnName, string p_FormulaDisplayName, int p_FormulaKey)
         {
             var l_ResultReturn = Result.Success;
 
@@ -564,10 +563,10 @@ namespace Welririx.Billing
 
             if (null != l_GridState)
             {
-                SaveStateValue("HandlerKey", p_nCalcKey);
+                SaveStateValue("HandlerKey", p_FormulaKey);
 
-                l_ResultReturn += l_GridState.SetCellValue("_EDITOR_RECORD_", l_GridState.Columns["gcHandlerKey"], p_nCalcKey);
-                l_ResultReturn += l_GridState.SetCellValue("_EDITOR_RECORD_", l_GridState.Columns[p_GridColumnName], p_FormulaName);
+                l_ResultReturn += l_GridState.SetCellValue("_EDITOR_RECORD_", l_GridState.Columns["gcHandlerKey"], p_FormulaKey);
+                l_ResultReturn += l_GridState.SetCellValue("_EDITOR_RECORD_", l_GridState.Columns[p_GridColumnName], p_FormulaDisplayName);
             }
             else
             {

@@ -71,14 +71,8 @@ namespace Welririx.Billing
 		{
             
 
-			//Check Result
-			Result l_Result = Result.Success;	
-
 			//Call Base Class
-			l_Result = base.InitialLoad();
-
-			//Return
-			return l_Result;
+			return base.InitialLoad();
 		}
 		#endregion
 

@@ -20,17 +20,17 @@ namespace Welririx.Billing
 		}			
 		
 		#region InitView
-		public Result InitView(int p_sIdentityKey)
+		public Result InitView(int p_IdentityKey)
 		{
 			Result l_Result = Result.Success;
-			DBOperativeCollection intidentityList = new DBOperativeCollection(); 
+			DBOperativeCollection l_Filter = new DBOperativeCollection(); 
 			
-			if(p_sIdentityKey > 1)
+			if(p_IdentityKey > 1)
 			{
-				intidentityList.Add(new IDOperativeByCommonID(m_CONTACTIDENTITYProductFamily, "ContactIdentity.IdentityKey", ComparisonOperator.Equals, p_sIdentityKey));
+				l_Filter.Add(new IDOperativeByCommonID(m_CONTACTIDENTITYProductFamily, "ContactIdentity.IdentityKey", ComparisonOperator.Equals, p_IdentityKey));
 			}
 
-			l_Result += base.InitView(true, true,PageUrl,intidentityList);
+			l_Result += base.InitView(true, true,PageUrl,l_Filter);
 
 			return l_Result;
 		} 
