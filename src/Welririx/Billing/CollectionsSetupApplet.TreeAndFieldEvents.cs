@@ -210,7 +210,7 @@ namespace Welririx.Billing
 					//update the br Create Collection Group node if this is the 1st Scheme Group.
 					if (l_SelectedNode.NodeType == COLLECTIONS_NODE_TYPE.Setup)	
 					{
-						if (CheckforChildren(l_SelectedNode.ParentNodeId).IsSuccess == true)
+						if (CheckforChildren(l_SelectedNode.ParentNodeId).IsSuccess)
 						{
 							TreeNodeWeb node	= new TreeNodeWeb(m_CollectionsSetup_Node_Id,"Collections Group");
 							node.MightHaveChildren = true;
@@ -290,7 +290,7 @@ namespace Welririx.Billing
 				l_Result += new Result(this, ResultCodesApplet.NOTFoundControl, ResultSeverity.Fatal, LoadLocalString("OnCollectionsAgencyChangeNullValue", m_COLLECTIONSAGENCYEditBox));
 			}
 
-			if (l_Result.IsSuccess != true)
+			if (!l_Result.IsSuccess)
 			{
 				l_Result +=	SetControlValue(GetDecoratedName(m_COLLECTIONSAGENCYNAMEEditBox), NullDefault.StringDefault);
 			}
@@ -316,7 +316,7 @@ namespace Welririx.Billing
 					IDelinquencyScheme					l_Component		=	CompList.GetByID(m_CollectionsScheme) as IDelinquencyScheme;
 					if (l_Component != null)
 					{
-						((IContactIdentityBase)l_Component.CollectionsAgency).IdentityKey			=	Core.Converter.CastToInt(l_GridState.SelectedRows[0].Cells["ContactIdentity.IdentityKey"].Value);
+						l_Component.CollectionsAgency.IdentityKey			=	Core.Converter.CastToInt(l_GridState.SelectedRows[0].Cells["ContactIdentity.IdentityKey"].Value);
 						string								l_AgencyName	=	Core.Converter.CastToString(l_GridState.SelectedRows[0].Cells["ContactIdentity.LastName"].Value);
 						l_Result += SetControlValue(GetDecoratedName(m_COLLECTIONSAGENCYNAMEEditBox), l_AgencyName);
 						l_Result += Page.AddCommand(new CmdSetFocus(GetDecoratedName(m_COLLECTIONSAGENCYEditBox)));
@@ -354,7 +354,7 @@ namespace Welririx.Billing
 					IDelinquencyScheme						l_Component		=	CompList.GetByID(m_CollectionsScheme) as IDelinquencyScheme;
 					if (l_Component != null)
 					{
-						((IEmployeeBase)l_Component.CollectionsManager).EmployeeID					=	Core.Converter.CastToString(l_GridState.SelectedRows[0].Cells["Employee.EmployeeID"].Value);
+						l_Component.CollectionsManager.EmployeeID					=	Core.Converter.CastToString(l_GridState.SelectedRows[0].Cells["Employee.EmployeeID"].Value);
 						string									l_ManagerName	=	Core.Converter.CastToString(l_GridState.SelectedRows[0].Cells["Employee.Contact.Identity.LastName"].Value);
 						l_Result += SetControlValue(GetDecoratedName(m_COLLECTIONSMANAGERNAMEEditBox), l_ManagerName);
 						l_Result += Page.AddCommand(new CmdSetFocus(GetDecoratedName(m_COLLECTIONSMANAGEREditBox)));
@@ -392,7 +392,7 @@ namespace Welririx.Billing
 					IEmployee						l_Component	=		(IEmployee)NewComponent("Welririx.Resources.Employee", CurrentUser);
 					if (l_Component != null)
 					{
-						((IEmployeeBase)l_Component).EmployeeID =	l_EmployeeID;
+						l_Component.EmployeeID =	l_EmployeeID;
 						l_Result += l_Component.LoadByID();
 					}
 					else 
@@ -437,7 +437,7 @@ namespace Welririx.Billing
 				l_Result += new Result(this, ResultCodesApplet.NOTFoundControl, ResultSeverity.Fatal, LoadLocalString("OnCollectionsManagerChangeNullValue", m_COLLECTIONSMANAGEREditBox));
 			}
 
-			if (l_Result.IsSuccess != true)
+			if (!l_Result.IsSuccess)
 			{
 				l_Result +=	SetControlValue(GetDecoratedName(m_COLLECTIONSMANAGERNAMEEditBox), NullDefault.StringDefault);
 			}
@@ -495,10 +495,9 @@ namespace Welririx.Billing
 		{
 			Result l_Result = Result.Success;
 
-			string l_ResultionCode = NullDefault.StringDefault;
-			l_ResultionCode = Converter.CastToString(GetControlValue(GetDecoratedName(p_SourceId)));
+			string l_ResolutionCode = Converter.CastToString(GetControlValue(GetDecoratedName(p_SourceId)));
 
-			if (l_ResultionCode != NullDefault.StringDefault)
+			if (l_ResolutionCode != NullDefault.StringDefault)
 			{
 				IComponentCode l_Code;
 				// lien or non-lien CollectionResolution
@@ -511,7 +510,7 @@ namespace Welririx.Billing
 					l_Code = ServerApplication.NewComponent<Welririx.Property.ILienResolution>();
 				}
 
-				l_Code.Code = l_ResultionCode;
+				l_Code.Code = l_ResolutionCode;
 				l_Result = l_Code.Load();
 				if (l_Result.IsNoDataFound)
 				{
@@ -527,19 +526,18 @@ namespace Welririx.Billing
 		{
 			Result									l_Result			=		Result.Success;
 			string									l_SourceId			=		VContext.SourceID;
-			int                                     l_MilestoneKey      =       NullDefault.IntDefault;
+			int                                     l_HandlerKey        =       NullDefault.IntDefault;
 			string									l_EventName			=       NullDefault.StringDefault;
-			string									l_EventKeyword		=		NullDefault.StringDefault;
+			string									l_HandlerDisplayName	=		NullDefault.StringDefault;
 			string									l_FormulaMode		=		Converter.CastToString(GetControlValue(GetDecoratedName(l_SourceId)));
-			CompList.GetByID(m_CollectionsMilestone);
 
 			l_Result += GetEventName(l_SourceId, out l_EventName);
 			if (l_Result.IsSuccess)
 			{
-				l_Result += ValidateFormula(l_SourceId, l_EventName, l_FormulaMode, ref l_MilestoneKey, ref l_EventKeyword);
+				l_Result += ValidateFormula(l_SourceId, l_EventName, l_FormulaMode, ref l_HandlerKey, ref l_HandlerDisplayName);
 				if (l_Result.IsSuccess)
 				{
-					l_Result += SetFormulaKey(l_SourceId, l_MilestoneKey);
+					l_Result += SetFormulaKey(l_SourceId, l_HandlerKey);
 				}
 			}
 			return l_Result;
@@ -615,19 +613,19 @@ namespace Welririx.Billing
 					{
 						if (l_SourceId.Equals(GetDecoratedName("ebDecrementMilestone")))
 						{
-							((IDelinquencyMilestoneBase)l_Milestone.DecrementMilestone).MilestoneKey = l_MilestoneKey;
+							l_Milestone.DecrementMilestone.MilestoneKey = l_MilestoneKey;
 						}
 						else if (l_SourceId.Equals(GetDecoratedName("ebNextMilestone")))
 						{
-							((IDelinquencyMilestoneBase)l_Milestone.NextMilestone).MilestoneKey = l_MilestoneKey;
+							l_Milestone.NextMilestone.MilestoneKey = l_MilestoneKey;
 						}  
 						else if (l_SourceId.Equals(GetDecoratedName("ebPaymentReverseMilestone")))
 						{
-							((IDelinquencyMilestoneBase)l_Milestone.ReversePayMilestone).MilestoneKey = l_MilestoneKey;
+							l_Milestone.ReversePayMilestone.MilestoneKey = l_MilestoneKey;
 						} 
 						else if (l_SourceId.Equals(GetDecoratedName("ebAutoDecrementMilestone")))
 						{
-							((IDelinquencyMilestoneBase)l_Milestone.AutoDecrementMilestone).MilestoneKey = l_MilestoneKey;
+							l_Milestone.AutoDecrementMilestone.MilestoneKey = l_MilestoneKey;
 						}
 					} 
 					else		
@@ -665,10 +663,10 @@ namespace Welririx.Billing
 			p_iChildCount = 0;
 
 			// Add Select all condition
-			DBOperativeCollection					l_RetreivedCols		=		new DBOperativeCollection();
-			if (l_RetreivedCols != null) 
+			DBOperativeCollection					l_RetrievedCols		=		new DBOperativeCollection();
+			if (l_RetrievedCols != null) 
 			{
-				l_RetreivedCols.Add(new IDOperativeByCommonID(m_FamilyNAME, p_TableColumn));
+				l_RetrievedCols.Add(new IDOperativeByCommonID(m_FamilyNAME, p_TableColumn));
 			}
 
 			// Add Where condition
@@ -691,7 +689,7 @@ namespace Welririx.Billing
 					l_Result += l_DataSource.Init(l_Schema, CurrentUser.GetProvider());
 					if (l_Result.IsSuccess)
 					{
-						l_Result += l_DataSource.SelectCount(l_RetreivedCols, l_wheres, ref p_iChildCount);
+						l_Result += l_DataSource.SelectCount(l_RetrievedCols, l_wheres, ref p_iChildCount);
 					} 
 					else 
 					{

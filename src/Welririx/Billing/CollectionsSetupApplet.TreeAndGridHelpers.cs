@@ -242,7 +242,7 @@ namespace Welririx.Billing
             return result;
         }
 
-        private Result DisplayActionGrid(string tableName, string pageName)
+        private Result DisplayActionGrid(string p_ComponentName, string p_PageName)
         {
             Result result = Result.Success;
             IDelinquencyMilestoneCollection l_objDelinquencyMilestoneColl =
@@ -280,10 +280,10 @@ namespace Welririx.Billing
 
                     IDelinquencyMSNoticeCollection l_objNoticeCollection = (IDelinquencyMSNoticeCollection)CompList.GetByID(m_CollectionsMSNotices);
 
-                    foreach (IDelinquencyMSNotice l_objD_Notice in l_objNoticeCollection)
+                    foreach (IDelinquencyMSNotice l_objNotice in l_objNoticeCollection)
                     {
-                        if(l_objD_Notice.CorrespondenceProcessSetup.CorrespondenceProcessSetupKey <= 1 || l_objD_Notice.CorrespondenceProcessSetup.Name.Length <= 0)
-                        l_objD_Notice.CorrespondenceProcessSetup.Name = "Not Defined";
+                        if(l_objNotice.CorrespondenceProcessSetup.CorrespondenceProcessSetupKey <= 1 || l_objNotice.CorrespondenceProcessSetup.Name.Length <= 0)
+                        l_objNotice.CorrespondenceProcessSetup.Name = "Not Defined";
                         
                     }
                 }
@@ -306,7 +306,7 @@ namespace Welririx.Billing
                 }
                 if (result.IsSuccess)
                 {
-                    result += SwapView("uccTypes", PagePath + pageName);
+                    result += SwapView("uccTypes", PagePath + p_PageName);
                 }
                 else
                 {
@@ -410,7 +410,7 @@ namespace Welririx.Billing
             return l_resReturn;
         }
 
-        private Result DisplayMilestoneGrid(string p_ComponentName, string p_Userp_ControlName)
+        private Result DisplayMilestoneGrid(string p_ComponentName, string p_UserControlName)
         {
             Result l_resReturn = Result.Success;
 
@@ -418,11 +418,11 @@ namespace Welririx.Billing
 
             if (l_objDataColl != null)
             {
-                object l_objStateValue = GetStateValue("GridParentNodeID");
+                object l_objGridParentNodeId = GetStateValue("GridParentNodeID");
 
-                if (l_objStateValue != null)
+                if (l_objGridParentNodeId != null)
                 {
-                    l_resReturn += l_objDataColl.SetProperty("Milestone", Converter.CastToInt(l_objStateValue));
+                    l_resReturn += l_objDataColl.SetProperty("Milestone", Converter.CastToInt(l_objGridParentNodeId));
 
                     if (l_resReturn.IsSuccess)
                     {
@@ -439,7 +439,7 @@ namespace Welririx.Billing
 
                         if (l_resReturn.IsSuccess)
                         {
-                            l_resReturn += SwapView("uccTypes", PagePath + p_Userp_ControlName);
+                            l_resReturn += SwapView("uccTypes", PagePath + p_UserControlName);
                         }
                         else
                         {
@@ -654,12 +654,12 @@ namespace Welririx.Billing
             Result l_resReturn = Result.Success;
 
            
-            IDelinquencyGroupCollection l_objCollectionsGroup =
+            IDelinquencyGroupCollection l_objCollectionsGroupColl =
                  NewComponent(m_COLLECTIONSGROUPSMoniker, CurrentUser) as IDelinquencyGroupCollection;
             
-            if (l_objCollectionsGroup != null)
+            if (l_objCollectionsGroupColl != null)
             {
-                l_resReturn += l_objCollectionsGroup.LoadDelinquencyGroupBySetup(Converter.CastToInt(m_SelectedNode.NodeId));
+                l_resReturn += l_objCollectionsGroupColl.LoadDelinquencyGroupBySetup(Converter.CastToInt(m_SelectedNode.NodeId));
 
                 if (l_resReturn.IsSuccess)
                 {
@@ -667,10 +667,10 @@ namespace Welririx.Billing
                     {
                         l_resReturn += RefreshTree();
                     }
-                    else if (l_objCollectionsGroup.Count > NullDefault.IntDefault)
+                    else if (l_objCollectionsGroupColl.Count > NullDefault.IntDefault)
                     {
-                        IDelinquencyGroup l_objCollectionsGrp = l_objCollectionsGroup[0] as IDelinquencyGroup;
-                        l_resReturn += AddRootChildNode(l_objCollectionsGrp);
+                        IDelinquencyGroup l_objCollectionsGroup = l_objCollectionsGroupColl[0] as IDelinquencyGroup;
+                        l_resReturn += AddRootChildNode(l_objCollectionsGroup);
                     }
                 }
                 else
@@ -772,10 +772,10 @@ namespace Welririx.Billing
                 {
                     if (l_resReturn.IsNoDataFound)
                     {
-                        string NoDataFound = NullDefault.StringDefault;
+                        string l_Message = NullDefault.StringDefault;
 
-                        l_resReturn += LoadLocalString(ref NoDataFound, "NoDataFound");
-                        l_resReturn += OpenMessageBox(NoDataFound);
+                        l_resReturn += LoadLocalString(ref l_Message, "NoDataFound");
+                        l_resReturn += OpenMessageBox(l_Message);
                         l_resReturn += RefreshTree();
                     }
                     else
