@@ -54,15 +54,15 @@ namespace Welririx.Billing
                         else if (p_PageMode == COLLECTIONS_PAGE_MODE.Edit)
                         {
                             objGridRow = objAlertGridState.UpdatedRows;
-                            ((IDelinquencyMSAlertBase)objMSAlert).MilestoneAlertKey = GetIntCellValue(objGridRow[0].Cells["gcMilestoneAlertKey"].Value);
-                            rsltReturn += ((IComponent)objMSAlert).LoadByKey();
+                            objMSAlert.MilestoneAlertKey = GetIntCellValue(objGridRow[0].Cells["gcMilestoneAlertKey"].Value);
+                            rsltReturn += objMSAlert.LoadByKey();
                         }
                         else if (p_PageMode == COLLECTIONS_PAGE_MODE.Delete)
                         {
                             if (objAlertGridState.DeletedKeys.Count > 0)
                             {
-                                ((IDelinquencyMSAlertBase)objMSAlert).MilestoneAlertKey = GetIntCellValue(objAlertGridState.DeletedKeys[0]);
-                                rsltReturn += ((IComponent)objMSAlert).LoadByKey();
+                                objMSAlert.MilestoneAlertKey = GetIntCellValue(objAlertGridState.DeletedKeys[0]);
+                                rsltReturn += objMSAlert.LoadByKey();
                             }
                         }
 
@@ -72,11 +72,11 @@ namespace Welririx.Billing
                     bool boolValidCode = NullDefault.BoolDefault;
                     if (rsltReturn.IsSuccess && p_PageMode != COLLECTIONS_PAGE_MODE.Delete)
                     {
-                        ((IDelinquencyMilestoneBase)((IDelinquencyMSAlertBase)objMSAlert).Milestone).MilestoneKey = Converter.CastToInt(strParentID);
-                        ((IDelinquencyMSAlertBase)objMSAlert).Alert.Code = GetStringCellValue(objGridRow[0].Cells["gcAlertDefineKey"].Value);
+                        objMSAlert.Milestone.MilestoneKey = Converter.CastToInt(strParentID);
+                        objMSAlert.Alert.Code = GetStringCellValue(objGridRow[0].Cells["gcAlertDefineKey"].Value);
                         //check if this alert is valid
                         Result validateCodeRslt = Result.Success;
-                        validateCodeRslt += ((IComponent)((IDelinquencyMSAlertBase)objMSAlert).Alert).LoadByID();
+                        validateCodeRslt += objMSAlert.Alert.LoadByID();
                         if (validateCodeRslt.IsSuccess)
                         {
                             if (validateCodeRslt.IsNoDataFound)
@@ -96,25 +96,25 @@ namespace Welririx.Billing
                         //Direction: ConditionFormula. 
                         if (rsltReturn.IsSuccess)
                         {
-                            ((IDelinquencyMSAlertBase)objMSAlert).IncrementResolution.Code = this.GetStringCellValue(objGridRow[0].Cells["gcIncrement"].Value);
-                            ((IDelinquencyMSAlertBase)objMSAlert).DecrementResolution.Code = this.GetStringCellValue(objGridRow[0].Cells["gcDecrement"].Value);
-                            ((IDelinquencyMSAlertBase)objMSAlert).BelowResolution.Code = this.GetStringCellValue(objGridRow[0].Cells["gcFormula"].Value);
-                            ((IDelinquencyMSAlertBase)objMSAlert).PaidOffResolution.Code = this.GetStringCellValue(objGridRow[0].Cells["gcFullPayment"].Value);
+                            objMSAlert.IncrementResolution.Code = this.GetStringCellValue(objGridRow[0].Cells["gcIncrement"].Value);
+                            objMSAlert.DecrementResolution.Code = this.GetStringCellValue(objGridRow[0].Cells["gcDecrement"].Value);
+                            objMSAlert.BelowResolution.Code = this.GetStringCellValue(objGridRow[0].Cells["gcFormula"].Value);
+                            objMSAlert.PaidOffResolution.Code = this.GetStringCellValue(objGridRow[0].Cells["gcFullPayment"].Value);
 
-                            ((IDelinquencyMSAlertBase)objMSAlert).ApplyToAccount = this.GetBooleanCellValue(objGridRow[0].Cells["gcApplyToAccount"].Value);
-                            ((IDelinquencyMSAlertBase)objMSAlert).ApplyToContact = this.GetBooleanCellValue(objGridRow[0].Cells["gcApplyToContact"].Value);
-                            ((IDelinquencyMSAlertBase)objMSAlert).Reason.Code = this.GetStringCellValue(objGridRow[0].Cells["gcAlertReason"].Value);
-                            ((IDelinquencyMSAlertBase)objMSAlert).DisplayOrder = this.GetIntCellValue(objGridRow[0].Cells["gcDisplayorder"].Value);
+                            objMSAlert.ApplyToAccount = this.GetBooleanCellValue(objGridRow[0].Cells["gcApplyToAccount"].Value);
+                            objMSAlert.ApplyToContact = this.GetBooleanCellValue(objGridRow[0].Cells["gcApplyToContact"].Value);
+                            objMSAlert.Reason.Code = this.GetStringCellValue(objGridRow[0].Cells["gcAlertReason"].Value);
+                            objMSAlert.DisplayOrder = this.GetIntCellValue(objGridRow[0].Cells["gcDisplayorder"].Value);
 
 
                             //perform on
                             PerformDMSActionType performOn = (PerformDMSActionType)Enum.Parse(typeof(PerformDMSActionType), GetStringCellValue(objGridRow[0].Cells["gdPerformOn"].Value));
-                            ((IDelinquencyMSAlertBase)objMSAlert).PerformOn = performOn;
+                            objMSAlert.PerformOn = performOn;
 
                             //Direction: convert some 
-                            if (((IDelinquencyMSAlertBase)objMSAlert).PerformOn.Equals(PerformDMSActionType.Consider_Only))
+                            if (objMSAlert.PerformOn.Equals(PerformDMSActionType.Consider_Only))
                             {
-                                ((IDelinquencyMSAlertBase)objMSAlert).PerformOn = PerformDMSActionType.All_Selected;
+                                objMSAlert.PerformOn = PerformDMSActionType.All_Selected;
                             }
 
 
@@ -122,21 +122,21 @@ namespace Welririx.Billing
                             if (ConditionFormula.Equals(NullDefault.StringDefault))
                             {
                                 //this condition is not mandatory. 
-                                rsltReturn += ((IDelinquencyMSAlertBase)objMSAlert).ConditionFormula.Clear();
+                                rsltReturn += objMSAlert.ConditionFormula.Clear();
                             }
                             else
                             {
                                 //that may have been changed. Revalidate them. 
                                 AppletUtilities appletUtil = new AppletUtilities();
                                 int lookuphandlerKey;
-                                string strErrorMessage;
-                                rsltReturn += appletUtil.ValidateFormula(this.CurrentUser, m_COLLECTIONSALERTMoniker, "ConditionFormula", ConditionFormula, out lookuphandlerKey, out strErrorMessage);
+                                string strHandlerDisplayName;
+                                rsltReturn += appletUtil.ValidateFormula(this.CurrentUser, m_COLLECTIONSALERTMoniker, "ConditionFormula", ConditionFormula, out lookuphandlerKey, out strHandlerDisplayName);
 
                                 if (rsltReturn.IsSuccess)
                                 {
                                     if (lookuphandlerKey != NullDefault.IntDefault)
                                     {
-                                        ((IDelinquencyMSAlertBase)objMSAlert).ConditionFormula.HandlerKey = lookuphandlerKey;
+                                        objMSAlert.ConditionFormula.HandlerKey = lookuphandlerKey;
                                     }
                                     else
                                     {
@@ -149,7 +149,7 @@ namespace Welririx.Billing
                                             if (strHandlerKey != NullDefault.StringDefault)
                                             {
                                                 int handlerKey = Converter.CastToInt(strHandlerKey);
-                                                ((IDelinquencyMSAlertBase)objMSAlert).ConditionFormula.HandlerKey = handlerKey;
+                                                objMSAlert.ConditionFormula.HandlerKey = handlerKey;
                                             }                                        
                                         }
                                     }
@@ -178,9 +178,9 @@ namespace Welririx.Billing
                                 }
                                 else
                                 {
-                                    if (((IDelinquencyMSAlertBase)objMSAlert).PerformOn.Equals(PerformDMSActionType.Consider_Only))
+                                    if (objMSAlert.PerformOn.Equals(PerformDMSActionType.Consider_Only))
                                     {
-                                        ((IDelinquencyMSAlertBase)objMSAlert).PerformOn = PerformDMSActionType.All_Selected;
+                                        objMSAlert.PerformOn = PerformDMSActionType.All_Selected;
                                     }
                                     if (p_PageMode == COLLECTIONS_PAGE_MODE.Create)
                                     {
@@ -270,15 +270,15 @@ namespace Welririx.Billing
                         else if (p_PageMode == COLLECTIONS_PAGE_MODE.Edit)
                         {
                             objGridRow = objLogGridState.UpdatedRows;
-                            ((IDelinquencyMSLogBase)objMSLog).MilestoneLogKey = GetIntCellValue(objGridRow[0].Cells["gdkey"].Value);
-                            rsltReturn += ((IComponent)objMSLog).LoadByKey();
+                            objMSLog.MilestoneLogKey = GetIntCellValue(objGridRow[0].Cells["gdkey"].Value);
+                            rsltReturn += objMSLog.LoadByKey();
                         }
                         else if (p_PageMode == COLLECTIONS_PAGE_MODE.Delete)
                         {
                             if (objLogGridState.DeletedKeys.Count > 0)
                             {
-                                ((IDelinquencyMSLogBase)objMSLog).MilestoneLogKey = GetIntCellValue(objLogGridState.DeletedKeys[0]);
-                                rsltReturn += ((IComponent)objMSLog).LoadByKey();
+                                objMSLog.MilestoneLogKey = GetIntCellValue(objLogGridState.DeletedKeys[0]);
+                                rsltReturn += objMSLog.LoadByKey();
                             }
 
                         }
@@ -291,19 +291,19 @@ namespace Welririx.Billing
                 {
                     if (p_PageMode != COLLECTIONS_PAGE_MODE.Delete)
                     {
-                        ((IDelinquencyMilestoneBase)((IDelinquencyMSLogBase)objMSLog).Milestone).MilestoneKey = Converter.CastToInt(strParentID);
-                        ((IDelinquencyMSLogBase)objMSLog).LogType.Code = this.GetStringCellValue(objGridRow[0].Cells["dgLog"].Value);
+                        objMSLog.Milestone.MilestoneKey = Converter.CastToInt(strParentID);
+                        objMSLog.LogType.Code = this.GetStringCellValue(objGridRow[0].Cells["dgLog"].Value);
 
                         //DIRECTION: PerformOn
                         PerformDMSActionType performOn = (PerformDMSActionType)Enum.Parse(typeof(PerformDMSActionType), GetStringCellValue(objGridRow[0].Cells["gdPerformOn"].Value));
-                        ((IDelinquencyMSLogBase)objMSLog).PerformOn = performOn;
+                        objMSLog.PerformOn = performOn;
 
                         //DIRECTION: Display Order
-                        ((IDelinquencyMSLogBase)objMSLog).DisplayOrder = GetIntCellValue(objGridRow[0].Cells["gdDisplayOrder"].Value);
+                        objMSLog.DisplayOrder = GetIntCellValue(objGridRow[0].Cells["gdDisplayOrder"].Value);
 
                         //check if this log type is valid
                         Result validateCodeRslt = Result.Success;
-                        validateCodeRslt += ((IComponent)((IDelinquencyMSLogBase)objMSLog).LogType).LoadByID();
+                        validateCodeRslt += objMSLog.LogType.LoadByID();
                         if (validateCodeRslt.IsSuccess)
                         {
                             if (validateCodeRslt.IsNoDataFound)
@@ -434,15 +434,15 @@ namespace Welririx.Billing
                         else if (p_PageMode == COLLECTIONS_PAGE_MODE.Edit)
                         {
                             objGridRow = objGridState.UpdatedRows;
-                            ((IDelinquencyMSDepositBase)objMSDeposit).DelinquencyMSDepositKey = GetIntCellValue(objGridRow[0].Cells["gcDepositKey"].Value);
-                            rsltReturn += ((IComponent)objMSDeposit).LoadByKey();
+                            objMSDeposit.DelinquencyMSDepositKey = GetIntCellValue(objGridRow[0].Cells["gcDepositKey"].Value);
+                            rsltReturn += objMSDeposit.LoadByKey();
                         }
                         else if (p_PageMode == COLLECTIONS_PAGE_MODE.Delete)
                         {
                             if (objGridState.DeletedKeys.Count > 0)
                             {
-                                ((IDelinquencyMSDepositBase)objMSDeposit).DelinquencyMSDepositKey = GetIntCellValue(objGridState.DeletedKeys[0]);
-                                rsltReturn += ((IComponent)objMSDeposit).LoadByKey();
+                                objMSDeposit.DelinquencyMSDepositKey = GetIntCellValue(objGridState.DeletedKeys[0]);
+                                rsltReturn += objMSDeposit.LoadByKey();
                             }
 
                         }
@@ -452,36 +452,36 @@ namespace Welririx.Billing
                     {
                         if (p_PageMode != COLLECTIONS_PAGE_MODE.Delete)
                         {
-                            ((IDelinquencyMilestoneBase)((IDelinquencyMSDepositBase)objMSDeposit).Milestone).MilestoneKey = Converter.CastToInt(strParentID);
+                            objMSDeposit.Milestone.MilestoneKey = Converter.CastToInt(strParentID);
 
                             //Perform On/
                             PerformDMSActionType performOn = (PerformDMSActionType)Enum.Parse(typeof(PerformDMSActionType), GetStringCellValue(objGridRow[0].Cells["gdPerformOn"].Value));
-                            ((IDelinquencyMSDepositBase)objMSDeposit).PerformOn = performOn;
+                            objMSDeposit.PerformOn = performOn;
 
                             //DIRECTION: Display Order
-                            ((IDelinquencyMSDepositBase)objMSDeposit).DisplayOrder = GetIntCellValue(objGridRow[0].Cells["gdDisplayOrder"].Value);
+                            objMSDeposit.DisplayOrder = GetIntCellValue(objGridRow[0].Cells["gdDisplayOrder"].Value);
 
                             //ConditionFormula may be manually updated
                             string ConditionFormula = this.GetStringCellValue(objGridRow[0].Cells["gcDepositConditionalFormula"].Value);
                             if (ConditionFormula.Equals(NullDefault.StringDefault))
                             {
-                                rsltReturn += ((IDelinquencyMSDepositBase)objMSDeposit).ConditionFormula.Clear();
+                                rsltReturn += objMSDeposit.ConditionFormula.Clear();
                             }
                             else
                             {
-                                string momentHandlerKey = GetStringCellValue(objGridRow[0].Cells["gcHandlerKey"].Value);
-                                if (momentHandlerKey != NullDefault.StringDefault)
+                                string strHandlerKey = GetStringCellValue(objGridRow[0].Cells["gcHandlerKey"].Value);
+                                if (strHandlerKey != NullDefault.StringDefault)
                                 {
-                                    int momentHandlerInt = Converter.CastToInt(momentHandlerKey);
+                                    int handlerKey = Converter.CastToInt(strHandlerKey);
 
                                     //Load HandlerKey if there is value in VisualApplet
-                                    ((IDelinquencyMSDepositBase)objMSDeposit).ConditionFormula.HandlerKey = momentHandlerInt;
+                                    objMSDeposit.ConditionFormula.HandlerKey = handlerKey;
                                 }
                             }
 
                             if (rsltReturn.IsSuccess)
                             {
-                                ((IDelinquencyMSDepositBase)objMSDeposit).DepositCharge.Code = this.GetStringCellValue(objGridRow[0].Cells["gcDepositCharge"].Value);
+                                objMSDeposit.DepositCharge.Code = this.GetStringCellValue(objGridRow[0].Cells["gcDepositCharge"].Value);
 
                                 rsltReturn += this.ValidateDepositCharge(objMSDeposit, ref boolValidCode);
                                 //if the invalid charge was just entered, display message and display old value
@@ -512,7 +512,7 @@ namespace Welririx.Billing
                                         rsltReturn += objGridState.ClearData();
                                         rsltReturn += objGridState.Refresh(true);
                                     }
-                                    else if (((IDelinquencyMSDepositBase)objMSDeposit).PerformOn.Equals(PerformDMSActionType.Consider_Only))
+                                    else if (objMSDeposit.PerformOn.Equals(PerformDMSActionType.Consider_Only))
                                     {
                                         rsltReturn += this.DisplayMessage("INVALIDPerformOn");
                                         rsltReturn += objGridState.ClearData();
@@ -606,15 +606,15 @@ namespace Welririx.Billing
                         else if (p_PageMode == COLLECTIONS_PAGE_MODE.Edit)
                         {
                             objGridRow = objGridState.UpdatedRows;
-                            ((IDelinquencyMSOneoffPenaltyBase)objMSOneoffPenalty).DelinquencyMSOneoffPenaltyKey = GetIntCellValue(objGridRow[0].Cells["gcOneoffPenaltyKey"].Value);
-                            rsltReturn += ((IComponent)objMSOneoffPenalty).LoadByKey();
+                            objMSOneoffPenalty.DelinquencyMSOneoffPenaltyKey = GetIntCellValue(objGridRow[0].Cells["gcOneoffPenaltyKey"].Value);
+                            rsltReturn += objMSOneoffPenalty.LoadByKey();
                         }
                         else if (p_PageMode == COLLECTIONS_PAGE_MODE.Delete)
                         {
                             if (objGridState.DeletedKeys.Count > 0)
                             {
-                                ((IDelinquencyMSOneoffPenaltyBase)objMSOneoffPenalty).DelinquencyMSOneoffPenaltyKey = GetIntCellValue(objGridState.DeletedKeys[0]);
-                                rsltReturn += ((IComponent)objMSOneoffPenalty).LoadByKey();
+                                objMSOneoffPenalty.DelinquencyMSOneoffPenaltyKey = GetIntCellValue(objGridState.DeletedKeys[0]);
+                                rsltReturn += objMSOneoffPenalty.LoadByKey();
                             }
 
                         }
@@ -624,19 +624,19 @@ namespace Welririx.Billing
                     {
                         if (p_PageMode != COLLECTIONS_PAGE_MODE.Delete)
                         {
-                            ((IDelinquencyMilestoneBase)((IDelinquencyMSOneoffPenaltyBase)objMSOneoffPenalty).Milestone).MilestoneKey = Converter.CastToInt(strParentID);
+                            objMSOneoffPenalty.Milestone.MilestoneKey = Converter.CastToInt(strParentID);
 
                             //Perform On/
                             PerformDMSActionType performOn = (PerformDMSActionType)Enum.Parse(typeof(PerformDMSActionType), GetStringCellValue(objGridRow[0].Cells["gdPerformOn"].Value));
-                            ((IDelinquencyMSOneoffPenaltyBase)objMSOneoffPenalty).PerformOn = performOn;
+                            objMSOneoffPenalty.PerformOn = performOn;
 
                             //DIRECTION: Display Order
-                            ((IDelinquencyMSOneoffPenaltyBase)objMSOneoffPenalty).DisplayOrder = GetIntCellValue(objGridRow[0].Cells["gdDisplayOrder"].Value);
+                            objMSOneoffPenalty.DisplayOrder = GetIntCellValue(objGridRow[0].Cells["gdDisplayOrder"].Value);
 
 
                             if (rsltReturn.IsSuccess)
                             {
-                                ((IDelinquencyMSOneoffPenaltyBase)objMSOneoffPenalty).OneOffCharge.Code = this.GetStringCellValue(objGridRow[0].Cells["gcOneoffCharge"].Value);
+                                objMSOneoffPenalty.OneOffCharge.Code = this.GetStringCellValue(objGridRow[0].Cells["gcOneoffCharge"].Value);
 
                                 rsltReturn += this.ValidateOneoffChargeForPenalty(objMSOneoffPenalty, ref boolValidCode);
                                 //if the invalid charge was just entered, display message and display old value
@@ -654,17 +654,17 @@ namespace Welririx.Billing
                             string ConditionFormula = this.GetStringCellValue(objGridRow[0].Cells["gcOneoffPenaltyConditionalFormula"].Value);
                             if (ConditionFormula.Equals(NullDefault.StringDefault))
                             {
-                                rsltReturn += ((IDelinquencyMSOneoffPenaltyBase)objMSOneoffPenalty).ConditionFormula.Clear();
+                                rsltReturn += objMSOneoffPenalty.ConditionFormula.Clear();
                             }
                             else
                             {
-                                string momentHandlerKey = GetStringCellValue(objGridRow[0].Cells["gcHandlerKey"].Value);
-                                if (momentHandlerKey != NullDefault.StringDefault)
+                                string strHandlerKey = GetStringCellValue(objGridRow[0].Cells["gcHandlerKey"].Value);
+                                if (strHandlerKey != NullDefault.StringDefault)
                                 {
-                                    int momentHandlerInt = Converter.CastToInt(momentHandlerKey);
+                                    int handlerKey = Converter.CastToInt(strHandlerKey);
 
                                     //Load HandlerKey if there is value in VisualApplet
-                                    ((IDelinquencyMSOneoffPenaltyBase)objMSOneoffPenalty).ConditionFormula.HandlerKey = momentHandlerInt;
+                                    objMSOneoffPenalty.ConditionFormula.HandlerKey = handlerKey;
                                 }
                             }
                         }
@@ -685,7 +685,7 @@ namespace Welririx.Billing
                                         rsltReturn += objGridState.ClearData();
                                         rsltReturn += objGridState.Refresh(true);
                                     }
-                                    else if (((IDelinquencyMSOneoffPenaltyBase)objMSOneoffPenalty).PerformOn.Equals(PerformDMSActionType.Consider_Only))
+                                    else if (objMSOneoffPenalty.PerformOn.Equals(PerformDMSActionType.Consider_Only))
                                     {
                                         rsltReturn += this.DisplayMessage("INVALIDPerformOn");
                                         rsltReturn += objGridState.ClearData();
@@ -746,12 +746,12 @@ namespace Welririx.Billing
             ILineItemSetupCollection objLineItemSetups = base.NewComponent(m_LINEITEMSETUPSMoniker, base.CurrentUser) as ILineItemSetupCollection;
             if (objLineItemSetups != null)
             {
-                rsltReturn += objLineItemSetups.LoadLineItemSetupCodeForOneoffCharge(((IDelinquencyMSOneoffPenaltyBase)p_objMSOneoffPenalty).OneOffCharge.Code);
+                rsltReturn += objLineItemSetups.LoadLineItemSetupCodeForOneoffCharge(p_objMSOneoffPenalty.OneOffCharge.Code);
                 if (rsltReturn.IsSuccess)
                 {
                     if (!rsltReturn.IsNoDataFound && objLineItemSetups.Count >= 1)
                     {
-                        rsltReturn += ((IDelinquencyMSOneoffPenaltyBase)p_objMSOneoffPenalty).OneOffCharge.CopyFrom(objLineItemSetups[0]);
+                        rsltReturn += p_objMSOneoffPenalty.OneOffCharge.CopyFrom(objLineItemSetups[0]);
                         if (rsltReturn.IsSuccess)
                         {
                             p_bValidOneoffCharge = true;

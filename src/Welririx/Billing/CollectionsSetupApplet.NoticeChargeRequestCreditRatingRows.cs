@@ -152,23 +152,23 @@ namespace Welririx.Billing
                             else
                             {
                                 AppletUtilities appletUtilities = new AppletUtilities();
-                                int p_FormulaKey;
-                                string p_ScriptletKey;
+                                int formulaHandlerKey;
+                                string formulaDisplayName;
 
                                 result += appletUtilities.ValidateFormula(
                                     this.CurrentUser,
                                     CollectionsSetupApplet.m_COLLECTIONSNOTICEMoniker,
                                     "ConditionFormula",
                                     conditionFormula,
-                                    out p_FormulaKey,
-                                    out p_ScriptletKey);
+                                    out formulaHandlerKey,
+                                    out formulaDisplayName);
 
                                 if (result.IsSuccess)
                                 {
-                                    if (p_FormulaKey != NullDefault.IntDefault)
+                                    if (formulaHandlerKey != NullDefault.IntDefault)
                                     {
                                         // set Key
-                                        delinquencyMSNotice.ConditionFormula.HandlerKey = p_FormulaKey;
+                                        delinquencyMSNotice.ConditionFormula.HandlerKey = formulaHandlerKey;
                                     }
                                     else
                                     {
@@ -258,7 +258,7 @@ namespace Welririx.Billing
             Result result = Result.Success;
 
             // Type cast DelinquencyMSNotice component to interface.
-            IDelinquencyMSNotice delinquencyMSNoticeSave =
+            IDelinquencyMSNotice delinquencyMSNotice =
                 (IDelinquencyMSNotice)this.CompList.GetByID(
                 m_CollectionsMSNoticeComp);
 
@@ -278,19 +278,19 @@ namespace Welririx.Billing
             {
                 // Because there is only one row added/updated since the user can
                 // add only one page attachment at a time.
-                delinquencyMSNoticeSave.MilestoneNoticeKey =
+                delinquencyMSNotice.MilestoneNoticeKey =
                     this.GetIntCellValue(gridStateCollectionMSNotice.DeletedKeys[0]);
 
-                result += delinquencyMSNoticeSave.LoadByKey();
+                result += delinquencyMSNotice.LoadByKey();
 
                 if (result.IsSuccess)
                 {
                     // if CorrespondenceProcessSetup record available
-                    if (delinquencyMSNoticeSave.CorrespondenceProcessSetup.CorrespondenceProcessSetupKey > 1)
+                    if (delinquencyMSNotice.CorrespondenceProcessSetup.CorrespondenceProcessSetupKey > 1)
                     {
                         // set key and load info
                         correspondenceProcessSetup.CorrespondenceProcessSetupKey =
-                            delinquencyMSNoticeSave.CorrespondenceProcessSetup.CorrespondenceProcessSetupKey;
+                            delinquencyMSNotice.CorrespondenceProcessSetup.CorrespondenceProcessSetupKey;
 
                         result += correspondenceProcessSetup.LoadByKey();
 
@@ -413,7 +413,7 @@ namespace Welririx.Billing
                         }
                     }
 
-                    bool valWern = NullDefault.BoolDefault;
+                    bool isValidCode = NullDefault.BoolDefault;
 
                     // Do this for Create/Update - retrieves whether changes to the object were made.
                     if (result.IsSuccess)
@@ -457,23 +457,23 @@ namespace Welririx.Billing
                             else
                             {
                                 AppletUtilities appletUtilities = new AppletUtilities();
-                                int p_FormulaKey;
-                                string p_ScriptletKey;
+                                int formulaHandlerKey;
+                                string formulaDisplayName;
 
                                 result += appletUtilities.ValidateFormula(
                                     this.CurrentUser,
                                     CollectionsSetupApplet.m_COLLECTIONSONEOFFCHARGEMoniker,
                                     "ConditionFormula",
                                     conditionFormula,
-                                    out p_FormulaKey,
-                                    out p_ScriptletKey);
+                                    out formulaHandlerKey,
+                                    out formulaDisplayName);
 
                                 if (result.IsSuccess)
                                 {
-                                    if (p_FormulaKey != NullDefault.IntDefault)
+                                    if (formulaHandlerKey != NullDefault.IntDefault)
                                     {
                                         // set Key
-                                        delinquencyMSOneoffCharge.ConditionFormula.HandlerKey = p_FormulaKey;
+                                        delinquencyMSOneoffCharge.ConditionFormula.HandlerKey = formulaHandlerKey;
                                     }
                                     else
                                     {
@@ -502,9 +502,9 @@ namespace Welririx.Billing
                                 delinquencyMSOneoffCharge.OneoffCharge.Code =
                                     this.GetStringCellValue(gridRows[0].Cells["gcOneoffCharge"].Value);
 
-                                result += this.ValidateOneoffCharge(delinquencyMSOneoffCharge, ref valWern);
+                                result += this.ValidateOneoffCharge(delinquencyMSOneoffCharge, ref isValidCode);
 
-                                if (result.IsSuccess && !valWern)
+                                if (result.IsSuccess && !isValidCode)
                                 {
                                     result += DisplayMessage("InvalidOneoffCharge");
 
@@ -521,7 +521,7 @@ namespace Welririx.Billing
 
                         if (result.IsSuccess)
                         {
-                            if ((valWern == true) || (p_PageMode == CollectionsSetupApplet.COLLECTIONS_PAGE_MODE.Delete))
+                            if ((isValidCode) || (p_PageMode == CollectionsSetupApplet.COLLECTIONS_PAGE_MODE.Delete))
                             {
                                 int keyCount = NullDefault.IntDefault;
 
@@ -541,7 +541,7 @@ namespace Welririx.Billing
                                     }
                                     // performOn 32 INVALID OPTION from B1_MILESTONE_OFFCHARGE
                                     else if (delinquencyMSOneoffCharge.PerformOn.Equals(
-                                        (PerformDMSActionType)32))
+                                        PerformDMSActionType.Consider_Only))
                                     {
                                         result += DisplayMessage("INVALIDPerformOn");
                                         result += gridStateCollectionMSOneoffCharge.ClearData();
@@ -703,7 +703,7 @@ namespace Welririx.Billing
                         }
                     }
 
-                    bool valWern = NullDefault.BoolDefault;
+                    bool isValidCode = NullDefault.BoolDefault;
 
                     // Do this for Create/Update - retrieves whether changes to the object were made.
                     if (result.IsSuccess)
@@ -750,23 +750,23 @@ namespace Welririx.Billing
                                 else
                                 {
                                     AppletUtilities appletUtilities = new AppletUtilities();
-                                    int p_FormulaKey;
-                                    string p_ScriptletKey;
+                                    int formulaHandlerKey;
+                                    string formulaDisplayName;
 
                                     result += appletUtilities.ValidateFormula(
                                         this.CurrentUser,
                                         CollectionsSetupApplet.m_COLLECTIONSSERVICEREQUESTMoniker,
                                             "ConditionFormula",
                                         conditionFormula,
-                                        out p_FormulaKey,
-                                        out p_ScriptletKey);
+                                        out formulaHandlerKey,
+                                        out formulaDisplayName);
 
                                     if (result.IsSuccess)
                                     {
-                                        if (p_FormulaKey != NullDefault.IntDefault)
+                                        if (formulaHandlerKey != NullDefault.IntDefault)
                                         {
                                             // set Key
-                                            delinquencyMSServiceRequest.ConditionFormula.HandlerKey = p_FormulaKey;
+                                            delinquencyMSServiceRequest.ConditionFormula.HandlerKey = formulaHandlerKey;
                                         }
                                         else
                                         {
@@ -821,7 +821,7 @@ namespace Welririx.Billing
                                     }
                                     else
                                     {
-                                        valWern = true;
+                                        isValidCode = true;
                                     }
                                 }
                                 else
@@ -842,7 +842,7 @@ namespace Welririx.Billing
 
                         if (result.IsSuccess)
                         {
-                            if ((valWern == true) || (p_PageMode == CollectionsSetupApplet.COLLECTIONS_PAGE_MODE.Delete))
+                            if ((isValidCode) || (p_PageMode == CollectionsSetupApplet.COLLECTIONS_PAGE_MODE.Delete))
                             {
                                 int keyCount = NullDefault.IntDefault;
 
@@ -861,7 +861,7 @@ namespace Welririx.Billing
                                     }
                                     // performOn 32 INVALID OPTION from B1_MILESTONE_TASK
                                     else if (delinquencyMSServiceRequest.PerformOn.Equals(
-                                        (PerformDMSActionType)32))
+                                        PerformDMSActionType.Consider_Only))
                                     {
                                         result += DisplayMessage("INVALIDPerformOn");
                                         result += gridStateCollectionMSServiceTask.Refresh(true);
@@ -1020,7 +1020,7 @@ namespace Welririx.Billing
                     }
 
                     // bool flag to indicate if the validation warrants
-                    bool valWern = NullDefault.BoolDefault;
+                    bool isValidCode = NullDefault.BoolDefault;
 
                     // Do this for Create/Update - retrieves whether changes to the object were made.
                     if (result.IsSuccess)
@@ -1096,7 +1096,7 @@ namespace Welririx.Billing
                                     }
                                     else
                                     {
-                                        valWern = true;
+                                        isValidCode = true;
                                     }
                                 }
                                 else
@@ -1118,7 +1118,7 @@ namespace Welririx.Billing
                         // if creditrating record are all where required, proceed
                         if (result.IsSuccess)
                         {
-                            if ((valWern == true) || (pageMode == CollectionsSetupApplet.COLLECTIONS_PAGE_MODE.Delete))
+                            if ((isValidCode) || (pageMode == CollectionsSetupApplet.COLLECTIONS_PAGE_MODE.Delete))
                             {
                                 // Retrieves the count of MSCreditRate
                                 int keyCount = NullDefault.IntDefault;
@@ -1137,7 +1137,7 @@ namespace Welririx.Billing
                                     }
                                     // performOn 32 INVALID OPTION from B1_MILESTONE_TASK
                                     else if (delinquencyMSCreditRate.PerformOn.Equals(
-                                        (PerformDMSActionType)32))
+                                        PerformDMSActionType.Consider_Only))
                                     {
                                         result += DisplayMessage("INVALIDPerformOn");
                                         result += gridStateCreditRatingGrid.Refresh(true);
