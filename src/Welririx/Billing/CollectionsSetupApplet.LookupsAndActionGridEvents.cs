@@ -42,18 +42,18 @@ namespace Welririx.Billing
 				srcId = VContext.SourceID;
 			}
 
-			string popuAppletName = NullDefault.StringDefault;
+			string formulaEventName = NullDefault.StringDefault;
 
             switch (srcId)
             {
                 case ("ebEntrySchemeFormula"):
                     //EntrySchemeFormula
-                    popuAppletName = "EntrySchemeFormula";
+                    formulaEventName = "EntrySchemeFormula";
                     formulaSetupMoniker = "Welririx.Billing.CollectionsGroup";
                     break;
                 case ("ebEntryMilestoneFormula"):
                     //EntryMilestoneFormula
-                    popuAppletName = "EntryMilestoneFormula";
+                    formulaEventName = "EntryMilestoneFormula";
                     formulaSetupMoniker = "Welririx.Billing.CollectionsScheme";
                     break;
                 case ("ebDurationFormula"):
@@ -68,39 +68,39 @@ namespace Welririx.Billing
                         if (srcId.Equals(GetDecoratedName("ebDurationFormula")))
                         {
                             //DurationFormula
-                            popuAppletName = "DurationFormula";
+                            formulaEventName = "DurationFormula";
                         }
                         else if (srcId.Equals(GetDecoratedName("ebCreditHistoryFormula")))
                         {
-                            popuAppletName = "CreditRatingPointsFormula";
+                            formulaEventName = "CreditRatingPointsFormula";
                         }
                         else if (srcId.Equals(GetDecoratedName("ebNextMilestoneFormula")))
                         {
                             //NextMilestoneFormula
-                            popuAppletName = "NextMilestoneFormula";
+                            formulaEventName = "NextMilestoneFormula";
                         }
                         else if (srcId.Equals(GetDecoratedName("ebPaymentReverseMilestoneFormula")))
                         {
                             //ReversePayMilestoneFormula
-                            popuAppletName = "ReversePayMilestoneFormula";
+                            formulaEventName = "ReversePayMilestoneFormula";
                         }
                         else if (srcId.Equals(GetDecoratedName("ebDecrementMilestoneFormula")))
                         {
                             //DecrementMilestoneFormula
-                            popuAppletName = "DecrementMilestoneFormula";
+                            formulaEventName = "DecrementMilestoneFormula";
                         }
                         else if (srcId.Equals(GetDecoratedName("ebAutoDecrementMilestoneFormula")))
                         {
                             //AutoDecrementMilestoneFormula
-                            popuAppletName = "AutoDecrementMilestoneFormula";
+                            formulaEventName = "AutoDecrementMilestoneFormula";
                         }
                         else if (srcId.Equals(GetDecoratedName("ebResolveFormula")))
                         {
-                            popuAppletName = "ResolveFormula";
+                            formulaEventName = "ResolveFormula";
                         }
                         else if (srcId.Equals(GetDecoratedName("ebResolutionCodeFormula")))
                         {
-                            popuAppletName = "ResolutionCodeFormula";
+                            formulaEventName = "ResolutionCodeFormula";
                         }
 
                         formulaSetupMoniker = "Welririx.Billing.CollectionsMilestone";
@@ -108,7 +108,7 @@ namespace Welririx.Billing
                     }
             }
 
-			result += CallChildApplet(m_FormulaEditorPopupMoniker, new EventDelegate(OnFormulaPopupClosed), formulaSetupMoniker, popuAppletName, "Formula Popup", 0, 0, 0);
+			result += CallChildApplet(m_FormulaEditorPopupMoniker, new EventDelegate(OnFormulaPopupClosed), formulaSetupMoniker, formulaEventName, "Formula Popup", 0, 0, 0);
 			return result;
 		}
 
@@ -161,13 +161,13 @@ namespace Welririx.Billing
 		public Result OnDecrementMilestonePopupClick()
 		{
 			Result result = Result.Success;
-			string milestoneKey = NullDefault.StringDefault;
+			string schemeKey = NullDefault.StringDefault;
 			object objParentID = GetStateValue("ParentId");
 			if (objParentID != null)
 			{
-				milestoneKey = Converter.CastToString(objParentID);
+				schemeKey = Converter.CastToString(objParentID);
 				SaveStateValue("SourceId", VContext.SourceID);
-				result += CallChildApplet(m_DecrementMilestonePopupMoniker, new EventDelegate(OnDecrementMilestonePopupClosed), milestoneKey);
+				result += CallChildApplet(m_DecrementMilestonePopupMoniker, new EventDelegate(OnDecrementMilestonePopupClosed), schemeKey);
 			}
 			return result;
 		}
@@ -195,7 +195,7 @@ namespace Welririx.Billing
 							GridState.GridRow row = gridState.SelectedRows[0];
 							if (row != null)
 							{
-                                object objValue = row.Cells[gridState.Columns[(object)"gcDelinquencyMilestoneKey"]].Value;
+                                object objValue = row.Cells[gridState.Columns["gcDelinquencyMilestoneKey"]].Value;
 								if (srcControlName.Equals(GetDecoratedName("ebDecrementMilestone")))
 									objMilestone.DecrementMilestone.MilestoneKey = Converter.CastToInt(objValue);
 								else if (srcControlName.Equals("ebNextMilestone"))
@@ -206,7 +206,7 @@ namespace Welririx.Billing
 									objMilestone.AutoDecrementMilestone.MilestoneKey = Converter.CastToInt(objValue);
 
 							}
-                            result += SetControlValue(GetDecoratedName(srcControlName), Converter.CastToString(row.Cells[gridState.Columns[(object)"gcDelinquencyMilestone.Code"]].Value));
+                            result += SetControlValue(GetDecoratedName(srcControlName), Converter.CastToString(row.Cells[gridState.Columns["gcDelinquencyMilestone.Code"]].Value));
 						}
 						else
 							result += new Result(this, ResultCodesApplet.FAILOperation, ResultSeverity.Error, LoadLocalString("OnDecrementMilestonePopupClosedUnabletoFindID"));
@@ -359,14 +359,14 @@ namespace Welririx.Billing
                 if ((gridState != null) && (gridState.SelectedRows.Count > 0))
                 {
                     GridState.GridRow row = gridState.SelectedRows[0];
-                    int key = Converter.CastToInt(row.Cells[gridState.Columns[(object)"LineItemSetup.LineItemSetupKey"]].Value);
-                    result += SetControlValue(VContext.SourceID, Converter.CastToString(row.Cells[gridState.Columns[(object)"LineItemSetup.Code"]].Value));
-                    ILineItemSetup objLectureItemSetup = ServerApplication.NewComponent(m_LINEITEMSETUPMoniker, CurrentUser) as ILineItemSetup;
+                    int key = Converter.CastToInt(row.Cells[gridState.Columns["LineItemSetup.LineItemSetupKey"]].Value);
+                    result += SetControlValue(VContext.SourceID, Converter.CastToString(row.Cells[gridState.Columns["LineItemSetup.Code"]].Value));
+                    ILineItemSetup objLineItemSetup = ServerApplication.NewComponent(m_LINEITEMSETUPMoniker, CurrentUser) as ILineItemSetup;
 
-                    if (objLectureItemSetup != null)
+                    if (objLineItemSetup != null)
                     {
-                        objLectureItemSetup.LineItemSetupKey = Converter.CastToInt(MemberName.LINE_ITEM_SETUP_KEY, row.Cells[gridState.Columns[(object)"LineItemSetup.LineItemSetupKey"]].Value);
-                        result += objLectureItemSetup.LoadByKey();
+                        objLineItemSetup.LineItemSetupKey = Converter.CastToInt(MemberName.LINE_ITEM_SETUP_KEY, row.Cells[gridState.Columns["LineItemSetup.LineItemSetupKey"]].Value);
+                        result += objLineItemSetup.LoadByKey();
 
                         if (result.IsSuccess)
                         {
@@ -375,11 +375,11 @@ namespace Welririx.Billing
                                 IDictionaryEnumerator enumerator = VContext.ControlValues.GetEnumerator();
                                 while (enumerator.MoveNext())
                                 {
-                                    if (enumerator.Key != null && (Converter.CastToString(enumerator.Key).Contains("grdOneoffCharge") == true)
+                                    if (enumerator.Key != null && Converter.CastToString(enumerator.Key).Contains("grdOneoffCharge")
                                     && (enumerator.Value is GridState))
                                     {
-                                        GridState applyForFeeTypeGridState = enumerator.Value as GridState;
-                                        result += applyForFeeTypeGridState.SetCellValue(GridState.EDITOR_RECORD, applyForFeeTypeGridState.Columns[(object)"gcLineItemSetupKey"], objLectureItemSetup.LineItemSetupKey);
+                                        GridState oneoffChargeGridState = enumerator.Value as GridState;
+                                        result += oneoffChargeGridState.SetCellValue(GridState.EDITOR_RECORD, oneoffChargeGridState.Columns["gcLineItemSetupKey"], objLineItemSetup.LineItemSetupKey);
                                         break;
                                     }
                                 }
@@ -533,12 +533,12 @@ namespace Welririx.Billing
                             IDictionaryEnumerator enumerator = VContext.ControlValues.GetEnumerator();
                             while (enumerator.MoveNext())
                             {
-                                if ((Converter.CastToString(enumerator.Key).Contains("grdServiceRequest") == true)
+                                if (Converter.CastToString(enumerator.Key).Contains("grdServiceRequest")
                                 && (enumerator.Value is GridState))
                                 {
                                     GridState ServiceRequestGridState = enumerator.Value as GridState;
 
-                                    result += ServiceRequestGridState.SetCellValue(GridState.EDITOR_RECORD, ServiceRequestGridState.Columns[(object)"gcServiceRequestKey"], objRequestType.RequestTypeKey);
+                                    result += ServiceRequestGridState.SetCellValue(GridState.EDITOR_RECORD, ServiceRequestGridState.Columns["gcServiceRequestKey"], objRequestType.RequestTypeKey);
 
                                     break;
                                 }
@@ -704,14 +704,14 @@ namespace Welririx.Billing
                 if ((gridState != null) && (gridState.SelectedRows.Count > 0))
                 {
                     GridState.GridRow row = gridState.SelectedRows[0];
-                    int key = Converter.CastToInt(row.Cells[gridState.Columns[(object)"LineItemSetup.LineItemSetupKey"]].Value);
-                    result += SetControlValue(VContext.SourceID, Converter.CastToString(row.Cells[gridState.Columns[(object)"LineItemSetup.Code"]].Value));
-                    ILineItemSetup objLectureItemSetup = ServerApplication.NewComponent(m_LINEITEMSETUPMoniker, CurrentUser) as ILineItemSetup;
+                    int key = Converter.CastToInt(row.Cells[gridState.Columns["LineItemSetup.LineItemSetupKey"]].Value);
+                    result += SetControlValue(VContext.SourceID, Converter.CastToString(row.Cells[gridState.Columns["LineItemSetup.Code"]].Value));
+                    ILineItemSetup objLineItemSetup = ServerApplication.NewComponent(m_LINEITEMSETUPMoniker, CurrentUser) as ILineItemSetup;
 
-                    if (objLectureItemSetup != null)
+                    if (objLineItemSetup != null)
                     {
-                        objLectureItemSetup.LineItemSetupKey = Converter.CastToInt(MemberName.LINE_ITEM_SETUP_KEY, row.Cells[gridState.Columns[(object)"LineItemSetup.LineItemSetupKey"]].Value);
-                        result += objLectureItemSetup.LoadByKey();
+                        objLineItemSetup.LineItemSetupKey = Converter.CastToInt(MemberName.LINE_ITEM_SETUP_KEY, row.Cells[gridState.Columns["LineItemSetup.LineItemSetupKey"]].Value);
+                        result += objLineItemSetup.LoadByKey();
 
                         if (result.IsSuccess)
                         {
@@ -720,11 +720,11 @@ namespace Welririx.Billing
                                 IDictionaryEnumerator enumerator = VContext.ControlValues.GetEnumerator();
                                 while (enumerator.MoveNext())
                                 {
-                                    if (enumerator.Key != null && (Converter.CastToString(enumerator.Key).Contains("grdDepositCharge") == true)
+                                    if (enumerator.Key != null && Converter.CastToString(enumerator.Key).Contains("grdDepositCharge")
                                     && (enumerator.Value is GridState))
                                     {
-                                        GridState applyForFeeTypeGridState = enumerator.Value as GridState;
-                                        result += applyForFeeTypeGridState.SetCellValue(GridState.EDITOR_RECORD, applyForFeeTypeGridState.Columns[(object)"gcLineItemSetupKey"], objLectureItemSetup.LineItemSetupKey);
+                                        GridState depositChargeGridState = enumerator.Value as GridState;
+                                        result += depositChargeGridState.SetCellValue(GridState.EDITOR_RECORD, depositChargeGridState.Columns["gcLineItemSetupKey"], objLineItemSetup.LineItemSetupKey);
                                         break;
                                     }
                                 }
@@ -858,9 +858,9 @@ namespace Welririx.Billing
                         GridState.GridRow row = gridState.SelectedRows[0];
                         if (row != null)
                         {
-                            object value = row.Cells[gridState.Columns[(object)"gcProcessCode"]].Value;
+                            object objProcessCode = row.Cells[gridState.Columns["gcProcessCode"]].Value;
 
-                            objMilestone.ResolutionCode.Code = Converter.CastToString(value);
+                            objMilestone.ResolutionCode.Code = Converter.CastToString(objProcessCode);
                         }
                     }
                     else

@@ -26,20 +26,20 @@ namespace Welririx.Billing
 
             if (p_GridRow != null && p_GridRow.Length > 0 && (p_GridRow[0] is GridState))
             {
-                GridState gridStates = (GridState)p_GridRow[0];
+                GridState gridState = (GridState)p_GridRow[0];
 
-                if (gridStates != null)
+                if (gridState != null)
                 {
                     IDelinquencyMilestone objMilestone = (IDelinquencyMilestone)CompList.GetByID(m_CollectionsMilestone);
 
                     if (objMilestone != null)
                     {
-                        object collectionsMSSettingKeyState= GetStateValue("SourceId");
+                        object sourceIdState = GetStateValue("SourceId");
 
-                        if (collectionsMSSettingKeyState != null)
+                        if (sourceIdState != null)
                         {
                             //used to display record in grid.
-                            GridState.GridRow rowSelected = gridStates.SelectedRows[0];
+                            GridState.GridRow rowSelected = gridState.SelectedRows[0];
 
                             if (rowSelected != null)
                             {
@@ -394,22 +394,15 @@ namespace Welririx.Billing
         }
         #endregion event handlers
 
-        #region AddCodeNode
-
-
-        #endregion
-
         #region Helper
 
         /// <summary>
         /// This refreshes the tree after the user has completed changes.
         /// </summary>
-        /// <returns> Result containing success or failure substance debug .</returns>
+        /// <returns> Result containing success or failure.</returns>
         public Result RefreshTree()
         {
-            Result returnResult = Result.Success;
-            returnResult = Page.AddCommand(new CmdResetNode(m_Collections_Tree_Id, m_CollectionsSetup_Node_Id));
-            return returnResult;
+            return Page.AddCommand(new CmdResetNode(m_Collections_Tree_Id, m_CollectionsSetup_Node_Id));
         }
 
         public Result RefreshTree(COLLECTIONS_NODE p_SelectedNodeInfo)
@@ -483,7 +476,7 @@ namespace Welririx.Billing
 
             IDelinquencyScheme delinquencyScheme = (IDelinquencyScheme)NewComponent(m_COLLECTIONSSCHEMEMoniker, CurrentUser);
 
-            delinquencyScheme.SchemeKey = Converter.CastToInt(p_iParentID);
+            delinquencyScheme.SchemeKey = p_iParentID;
 
             result += delinquencyScheme.LoadByKey();
 
@@ -538,7 +531,7 @@ namespace Welririx.Billing
         public Result OnCorrespondenceProcessSetupPopup()
         {
             Result returnResult = Result.Success;
-            int milestoneNoticeKey = NullDefault.IntDefault;
+            int correspondenceProcessSetupKey = NullDefault.IntDefault;
             int searchType = NullDefault.IntDefault;
             IDelinquencyMSNotice objDelinquencyMilestoneCorrespondence = (IDelinquencyMSNotice)CompList.GetByID(m_CollectionsMSNoticeComp);
             GridState grdMilestoneCorrespondence = (GridState)GetControlValueContaining("grdMSNotice");
@@ -549,7 +542,7 @@ namespace Welririx.Billing
             }
             if (objDelinquencyMilestoneCorrespondence != null)
             {
-                milestoneNoticeKey = objDelinquencyMilestoneCorrespondence.CorrespondenceProcessSetup.CorrespondenceProcessSetupKey;
+                correspondenceProcessSetupKey = objDelinquencyMilestoneCorrespondence.CorrespondenceProcessSetup.CorrespondenceProcessSetupKey;
             }
             else
             {
@@ -557,7 +550,7 @@ namespace Welririx.Billing
             }
 
             // For getting correct process type.
-            if (!((IDelinquencySchemeBase)(objDelinquencyMilestoneCorrespondence.Milestone.Scheme)).Code.ToUpper().Equals("LIENS"))
+            if (!objDelinquencyMilestoneCorrespondence.Milestone.Scheme.Code.ToUpper().Equals("LIENS"))
             {
 
                 searchType = 6;
@@ -569,9 +562,9 @@ namespace Welririx.Billing
                 searchType = 7;
             }
             //Call the CorrespondenceSetupLookup applet
-            if (milestoneNoticeKey != NullDefault.IntDefault && milestoneNoticeKey > 1)
+            if (correspondenceProcessSetupKey != NullDefault.IntDefault && correspondenceProcessSetupKey > 1)
             {
-                returnResult += CallChildApplet("Welririx.Core.Correspondence.CorrespondenceSetupLookupApplet", new EventDelegate(OnCorrespondenceProcessSetupPopupClose), true, milestoneNoticeKey, searchType);
+                returnResult += CallChildApplet("Welririx.Core.Correspondence.CorrespondenceSetupLookupApplet", new EventDelegate(OnCorrespondenceProcessSetupPopupClose), true, correspondenceProcessSetupKey, searchType);
             }
             else
             {
@@ -615,17 +608,17 @@ namespace Welririx.Billing
             return returnResult;
         }
 
-        private Result GetProcessTypeValue(string p_sProcessType, out int p_sProcessTypeValue)
+        private Result GetProcessTypeValue(string p_sProcessType, out int p_iProcessTypeValue)
         {
             Result returnResult = Result.Success;
             int iProcessKey = NullDefault.IntDefault;
             bool isValidProcessType = false;
             DataTable processTypeTable = new DataTable();
-            ICorrespondenceProcessSetup correspondeceProcessSetup = NewComponent("Welririx.Core.Correspondence.CorrespondenceProcessSetup", CurrentUser) as ICorrespondenceProcessSetup;
+            ICorrespondenceProcessSetup correspondenceProcessSetup = NewComponent("Welririx.Core.Correspondence.CorrespondenceProcessSetup", CurrentUser) as ICorrespondenceProcessSetup;
 
-            if (correspondeceProcessSetup != null)
+            if (correspondenceProcessSetup != null)
             {
-                returnResult += correspondeceProcessSetup.GetCorrespondenceProcessFromConfig(ref processTypeTable);
+                returnResult += correspondenceProcessSetup.GetCorrespondenceProcessFromConfig(ref processTypeTable);
                 if (processTypeTable != null && processTypeTable.Rows.Count > 0)
                 {
                     DataRow[] foundRows = processTypeTable.Select("ProcessName='" + Converter.CastToString(p_sProcessType).Replace("'", "''") + "'");
@@ -646,7 +639,7 @@ namespace Welririx.Billing
                 returnResult += DisplayMessage(m_NOTEXISTSPROCESSTYPEKEY);
             }
 
-            p_sProcessTypeValue = iProcessKey;
+            p_iProcessTypeValue = iProcessKey;
 
             return returnResult;
         }
@@ -659,19 +652,19 @@ namespace Welririx.Billing
         {
             Result returnResult = Result.Success;
 
-            TreeNodeWeb tree = new TreeNodeWeb(p_NodeInfo.NodeId, p_NodeInfo.NodeText);
-            tree.IconUrl = IconUrl;
+            TreeNodeWeb treeNode = new TreeNodeWeb(p_NodeInfo.NodeId, p_NodeInfo.NodeText);
+            treeNode.IconUrl = IconUrl;
             if (CheckforChildren(p_NodeInfo.NodeId).IsSuccess)
             {
-                tree.MightHaveChildren = true;
+                treeNode.MightHaveChildren = true;
             }
             else
             {
-                tree.MightHaveChildren = false;
+                treeNode.MightHaveChildren = false;
             }
 
 
-            returnResult += Page.AddCommand(new CmdAddTreeNode(m_Collections_Tree_Id, p_NodeInfo.ParentNodeId, tree));
+            returnResult += Page.AddCommand(new CmdAddTreeNode(m_Collections_Tree_Id, p_NodeInfo.ParentNodeId, treeNode));
 
             //Add the context menu
 
@@ -680,12 +673,12 @@ namespace Welririx.Billing
 
                 if (!p_MenuFirstOption.Equals(NullDefault.StringDefault))
                 {
-                    AddContextMenu(p_MenuFirstOption, tree, p_iFirstAccessId);
+                    AddContextMenu(p_MenuFirstOption, treeNode, p_iFirstAccessId);
                 }
 
                 if (!p_MenuSecondOption.Equals(NullDefault.StringDefault))
                 {
-                    AddContextMenu(p_MenuSecondOption, tree, p_iSecondAccessId);
+                    AddContextMenu(p_MenuSecondOption, treeNode, p_iSecondAccessId);
                 }
             }
             return returnResult;
@@ -698,10 +691,10 @@ namespace Welririx.Billing
         {
             Result returnResult = Result.Success;
 
-            TreeNodeWeb tree = new TreeNodeWeb(p_NodeInfo.NodeId, p_NodeInfo.NodeText);
-            tree.IconUrl = "none";
-            tree.MightHaveChildren = false;
-            returnResult += Page.AddCommand(new CmdAddTreeNode(m_Collections_Tree_Id, p_NodeInfo.ParentNodeId, tree));
+            TreeNodeWeb treeNode = new TreeNodeWeb(p_NodeInfo.NodeId, p_NodeInfo.NodeText);
+            treeNode.IconUrl = "none";
+            treeNode.MightHaveChildren = false;
+            returnResult += Page.AddCommand(new CmdAddTreeNode(m_Collections_Tree_Id, p_NodeInfo.ParentNodeId, treeNode));
 
             return returnResult;
         }

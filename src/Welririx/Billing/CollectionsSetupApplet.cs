@@ -349,7 +349,7 @@ namespace Welririx.Billing
         {
             Result result = Result.Success;
             string workObject = NullDefault.StringDefault;
-            string dispName = "ConditionFormula";
+            string eventName = "ConditionFormula";
             string propertyName = NullDefault.StringDefault;
             try
             {
@@ -401,7 +401,7 @@ namespace Welririx.Billing
                             break;
                         }
                     }
-                    result += base.CallChildApplet("Welririx.Billing.CollectionsSetupFormulaPopupApplet", new EventDelegate(this.OnConditionFormulaPopupClosed), new object[] { workObject, dispName, "Formula Popup", 0, 0, 0 });
+                    result += base.CallChildApplet("Welririx.Billing.CollectionsSetupFormulaPopupApplet", new EventDelegate(this.OnConditionFormulaPopupClosed), workObject, eventName, "Formula Popup", 0, 0, 0);
                 }
             }
             catch (Exception exception)
