@@ -521,7 +521,7 @@ namespace Welririx.Billing
 
                         if (result.IsSuccess)
                         {
-                            if ((isValidCode) || (p_PageMode == CollectionsSetupApplet.COLLECTIONS_PAGE_MODE.Delete))
+                            if (isValidCode || (p_PageMode == CollectionsSetupApplet.COLLECTIONS_PAGE_MODE.Delete))
                             {
                                 int keyCount = NullDefault.IntDefault;
 
@@ -842,7 +842,7 @@ namespace Welririx.Billing
 
                         if (result.IsSuccess)
                         {
-                            if ((isValidCode) || (p_PageMode == CollectionsSetupApplet.COLLECTIONS_PAGE_MODE.Delete))
+                            if (isValidCode || (p_PageMode == CollectionsSetupApplet.COLLECTIONS_PAGE_MODE.Delete))
                             {
                                 int keyCount = NullDefault.IntDefault;
 
@@ -1118,7 +1118,7 @@ namespace Welririx.Billing
                         // if creditrating record are all where required, proceed
                         if (result.IsSuccess)
                         {
-                            if ((isValidCode) || (pageMode == CollectionsSetupApplet.COLLECTIONS_PAGE_MODE.Delete))
+                            if (isValidCode || (pageMode == CollectionsSetupApplet.COLLECTIONS_PAGE_MODE.Delete))
                             {
                                 // Retrieves the count of MSCreditRate
                                 int keyCount = NullDefault.IntDefault;
