@@ -21,6 +21,7 @@ namespace Welririx.Billing
         LoadChildrenForCollectionsMilestonesUnabletoLoadCollectionDatebase,
         LoadChildrenForRootNodeUnabletoCreateCollectionsGroup,
         LoadChildrenForRootNodeUnabletoLoadCollection,
-        UnabletoLoadDatebaseCollection
+        UnabletoLoadDatebaseCollection,
+        LoadChildrenForCollectionsMilestonesUnabletoLoadCollection
     }
 }

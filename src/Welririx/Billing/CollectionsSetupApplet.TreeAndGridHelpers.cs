@@ -76,6 +76,7 @@ namespace Welririx.Billing
                 {
                     l_resReturn += new Result(this, Convert.ToInt64(AddCollectionsSetupAppletError.AddHardCodedNodesError),
                         ResultSeverity.Error, LoadLocalString("AddHardCodedNodesError"));
+                    break;
                 }
             }
             return l_resReturn;
@@ -759,7 +760,7 @@ namespace Welririx.Billing
             }
             else
             {
-                l_resReturn += new Result(this, Convert.ToInt64(AddCollectionsSetupAppletError.LoadChildrenForCollectionsGroupUnabletoLoadCollection),
+                l_resReturn += new Result(this, Convert.ToInt64(AddCollectionsSetupAppletError.LoadChildrenForCollectionsMilestonesUnabletoLoadCollection),
                     ResultSeverity.Error, LoadLocalString("LoadChildrenForCollectionsMilestonesUnabletoLoadCollection"));
             }
 
